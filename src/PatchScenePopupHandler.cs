@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PatchScenePopupHandler : MonoBehaviour
+{
+	public GameObject okBtn;
+	public GameObject cancelBtn;
+}
