@@ -3,7 +3,7 @@ using System.Collections.Generic;
 //Zip 사용을 위해 필요한 것들.
 using System;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 
 public class GameSystemUtil {
