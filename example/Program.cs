@@ -1,8 +1,183 @@
 // The example host: plays the engine's part for a script of typed commands.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
 public static class Program
 {
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
 	public static int Main(string[] args)
 	{
-		return 0;
+		var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		int failures = 0, n = 0;
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			n++;
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Run(Split(line)); }
+			catch (Exception e)
+			{
+				while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+				Console.WriteLine("error (line " + n + "): " + e.Message);
+				failures++;
+			}
+			if (EngineHost.QuitRequested) { Console.WriteLine("application quit"); break; }
+		}
+		return failures == 0 ? 0 : 1;
+	}
+
+	static void Run(List<string> t)
+	{
+		switch (t[0])
+		{
+			case "load":
+				var prefab = Resources.Load<GameObject>(t[1]) ?? throw new Exception("no prefab at Resources/" + t[1]);
+				var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				go.name = t.Count > 3 && t[2] == "as" ? t[3] : prefab.name;
+				break;
+			case "new":
+				var parts = t[1].Split('/');
+				var made = new GameObject(parts[^1]);
+				if (parts.Length > 1) made.transform.SetParent(Obj(string.Join("/", parts[..^1])).transform, false);
+				if (t.Count > 2) foreach (var c in t[2].Split(',')) made.AddComponent(Type(c));
+				break;
+			case "call":
+				var (target, member) = Member(t[1], t[2]);
+				Print(Invoke(target.GetType(), target, member, t.Skip(3).ToList(), target as MonoBehaviour));
+				break;
+			case "static":
+				var dot = t[1].Split('.');
+				int k = dot.Length - 1;
+				while (k > 1 && EngineHost.FindType(string.Join(".", dot[..k])) == null) k--;
+				object obj = null; var type = Type(string.Join(".", dot[..k]));
+				foreach (var m in dot[k..^1]) { obj = Get(type, obj, m); type = obj.GetType(); }
+				Print(Invoke(type, obj, dot[^1], t.Skip(2).ToList(), obj as MonoBehaviour));
+				break;
+			case "set":
+				var (owner, name) = Member(t[1], t[2]);
+				Set(owner, name, t[3]);
+				break;
+			case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(t[1], true)); EngineHost.Frame(); break;
+			case "touch": EngineHost.Touch(new Vector2(F(t[1]), F(t[2]))); EngineHost.Frame(); break;
+			case "click": EngineHost.Click(F(t[1]), F(t[2])); EngineHost.Frame(); break;
+			case "tap": EngineHost.Tap(Obj(t[1])); break;
+			case "frames": EngineHost.Frames(int.Parse(t[1], Inv)); break;
+			case "seconds": EngineHost.Seconds(F(t[1])); break;
+			case "dump": Console.Write(EngineHost.Dump(t.Count > 1 ? Obj(t[1]) : null)); break;
+			case "echo": Console.WriteLine(string.Join(" ", t.Skip(1))); break;
+			default: throw new Exception("unknown command " + t[0]);
+		}
+	}
+
+	static List<string> Split(string line)
+	{
+		var r = new List<string>();
+		int i = 0;
+		while (i < line.Length)
+		{
+			if (char.IsWhiteSpace(line[i])) { i++; continue; }
+			if (line[i] == '"')
+			{
+				int end = line.IndexOf('"', i + 1);
+				if (end < 0) end = line.Length;
+				r.Add(line.Substring(i + 1, end - i - 1));
+				i = end + 1;
+			}
+			else
+			{
+				int end = i;
+				while (end < line.Length && !char.IsWhiteSpace(line[end])) end++;
+				r.Add(line.Substring(i, end - i));
+				i = end;
+			}
+		}
+		return r;
+	}
+
+	static float F(string s) => float.Parse(s, Inv);
+
+	static GameObject Obj(string path) => EngineHost.Find(path) ?? throw new Exception("no object " + path);
+
+	static Type Type(string name) => EngineHost.FindType(name) ?? throw new Exception("no type " + name);
+
+	static (object, string) Member(string path, string compDotMember)
+	{
+		int i = compDotMember.LastIndexOf('.');
+		if (i < 0) throw new Exception("expected <Component>.<member>, got " + compDotMember);
+		var go = Obj(path);
+		var cname = compDotMember.Substring(0, i);
+		object target = cname == "GameObject" ? go : (object)go.GetComponent(Type(cname)) ?? throw new Exception(path + " has no " + cname);
+		return (target, compDotMember.Substring(i + 1));
+	}
+
+	static object Get(Type type, object obj, string name)
+	{
+		var p = type.GetProperty(name, Any);
+		if (p != null) return p.GetValue(obj);
+		var f = type.GetField(name, Any) ?? throw new Exception(type.Name + " has no " + name);
+		return f.GetValue(obj);
+	}
+
+	static object Invoke(Type type, object target, string name, List<string> args, MonoBehaviour runner)
+	{
+		var flags = Any & ~(target == null ? BindingFlags.Instance : BindingFlags.Static);
+		var methods = type.GetMethods(flags).Where(m => m.Name == name && !m.IsGenericMethodDefinition).ToList();
+		if (methods.Count == 0 && args.Count == 0) return Get(type, target, name) ?? "null";
+		if (methods.Count == 0) throw new Exception(type.Name + " has no method " + name);
+		var m = methods.FirstOrDefault(x => x.GetParameters().Length == args.Count)
+			?? methods.FirstOrDefault(x => x.GetParameters().Length > args.Count && x.GetParameters().Skip(args.Count).All(p => p.IsOptional))
+			?? throw new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
+		var ps = m.GetParameters();
+		var values = ps.Select((p, k) => k < args.Count ? Parse(args[k], p.ParameterType) : p.DefaultValue).ToArray();
+		var r = m.Invoke(target, values);
+		if (r is IEnumerator e && runner != null) { runner.StartCoroutine(e); return null; }
+		return m.ReturnType == typeof(void) ? null : r ?? "null";
+	}
+
+	static void Set(object target, string name, string value)
+	{
+		for (var t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var p = t.GetProperty(name, Any | BindingFlags.DeclaredOnly);
+			if (p != null && p.CanWrite) { p.SetValue(target, Parse(value, p.PropertyType)); return; }
+			var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, Parse(value, f.FieldType)); return; }
+		}
+		throw new Exception(target.GetType().Name + " has no " + name);
+	}
+
+	static object Parse(string s, Type type)
+	{
+		if (type.IsByRef) type = type.GetElementType();
+		if (s == "null" && !type.IsValueType) return null;
+		if (type == typeof(string) || type == typeof(object)) return s;
+		if (type.IsEnum) return Enum.Parse(type, s, true);
+		if (type == typeof(bool)) return bool.Parse(s);
+		if (type.IsPrimitive || type == typeof(decimal)) return Convert.ChangeType(s, type, Inv);
+		var n = s.Split(',').Select(x => float.TryParse(x, NumberStyles.Float, Inv, out var v) ? v : 0).ToArray();
+		if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
+		if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
+		if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+		if (type == typeof(GameObject) || type == typeof(UnityEngine.Object) && !s.Contains(':')) return Obj(s);
+		if (typeof(Component).IsAssignableFrom(type)) return Obj(s).GetComponent(type) ?? throw new Exception(s + " has no " + type.Name);
+		if (typeof(UnityEngine.Object).IsAssignableFrom(type)) return Resources.Load(s.Replace("res:", ""), type) ?? throw new Exception("no resource " + s);
+		throw new Exception("cannot read " + s + " as " + type.Name);
+	}
+
+	static void Print(object r)
+	{
+		if (r == null) return;
+		if (r is IEnumerable list && !(r is string)) r = "[" + string.Join(", ", list.Cast<object>()) + "]";
+		Console.WriteLine("-> " + (r is float f ? f.ToString("0.###", Inv) : r is UnityEngine.Object o && !o ? "null" : r));
 	}
 }

@@ -90,13 +90,13 @@ public class Appmanager : Singleton<Appmanager>
 				// of navigating.
 				EndGamePopup();
 			}
-			else if( TutorialManager.GetState( Common.ETutorialType.Battle ) != Common.ETutorialTriggerType.NONE ||
-			         TutorialManager.GetState( Common.ETutorialType.Dungeon ) != Common.ETutorialTriggerType.NONE ||
-			         TutorialManager.GetState( Common.ETutorialType.Shop ) != Common.ETutorialTriggerType.NONE ||
-			         TutorialManager.GetState( Common.ETutorialType.Forge ) != Common.ETutorialTriggerType.NONE ||
-			         TutorialManager.GetState( Common.ETutorialType.Skill ) != Common.ETutorialTriggerType.NONE || 
-					 TutorialManager.GetState( Common.ETutorialType.Tower ) != Common.ETutorialTriggerType.NONE || 
-					 TutorialManager.GetState( Common.ETutorialType.Chaos ) != Common.ETutorialTriggerType.NONE ) {
+			else if( TutorialManager.GetState( Common.ETutorialType.Battle ) != Common.ETutorialState.None ||
+			         TutorialManager.GetState( Common.ETutorialType.Dungeon ) != Common.ETutorialState.None ||
+			         TutorialManager.GetState( Common.ETutorialType.Shop ) != Common.ETutorialState.None ||
+			         TutorialManager.GetState( Common.ETutorialType.Forge ) != Common.ETutorialState.None ||
+			         TutorialManager.GetState( Common.ETutorialType.Skill ) != Common.ETutorialState.None || 
+					 TutorialManager.GetState( Common.ETutorialType.Tower ) != Common.ETutorialState.None || 
+					 TutorialManager.GetState( Common.ETutorialType.Chaos ) != Common.ETutorialState.None ) {
 				EndGamePopup();
 			}			
 			else if( Singleton<StateManager>.Instance.CurrentState.ID == StateID.OPTION ) {

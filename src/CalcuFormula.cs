@@ -1,5 +1,3 @@
-using Datas;
-
 /// <summary>
 /// Reached through Singleton&lt;CalcuFormula&gt;; it declares no members of its own.
 /// </summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Common;
-using Constants;
-using DataAccess.Fine;
 using Client.Structure;
 
 /// <summary>

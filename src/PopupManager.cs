@@ -11,10 +11,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Common;
-using Constants;
 using Client.Enum;
 using Client.Structure;
-using DataAccess.Fine;
 
 // Popup List
 // 1. NormalPopup

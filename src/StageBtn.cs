@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CombatStatFormula;
 
 public class StageBtn : MonoBehaviour {
 

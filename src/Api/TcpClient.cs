@@ -36,6 +36,8 @@ namespace Api
                 return false;
             }
 
+            _mSocket = new Socket(SocketType.Stream, ProtocolType.Tcp);
+            _mSocket.BeginConnect(pHost, pPort, __mConnectCallback, _mSocket);
             return true;
         }
 		

@@ -1,0 +1,4 @@
+public enum AnimationPlayType
+{
+    Play, Blend, CrossFade, Queued
+}

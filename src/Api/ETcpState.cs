@@ -1,0 +1,9 @@
+// Connection state of a TcpCore.
+namespace Api
+{
+	public enum ETcpState
+	{
+		Disconnected,
+		Connected,
+	}
+}

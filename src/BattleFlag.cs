@@ -1,0 +1,9 @@
+// Switches that hold a battle: Time (player touching an action button), Pause (game stopped), Perfect (counter window open).
+[System.Flags]
+public enum BattleFlag
+{
+	None = 0,
+	Time = 1,
+	Pause = 2,
+	Perfect = 4,
+}

@@ -1,0 +1,4 @@
+public enum COMBATSTRING_INDEX
+{
+    CRITICAL, MISS
+}

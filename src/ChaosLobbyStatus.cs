@@ -1,0 +1,6 @@
+// Which screen the chaos lobby shows.
+public enum ChaosLobbyStatus
+{
+	MapSetting,
+	Enchant,
+}

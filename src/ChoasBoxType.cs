@@ -1,0 +1,4 @@
+public enum ChoasBoxType
+{
+    None, Item, TileEffect, Player, Monster
+}

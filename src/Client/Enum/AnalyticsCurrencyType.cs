@@ -1,0 +1,7 @@
+namespace Client.Enum
+{
+    public enum AnalyticsCurrencyType
+    {
+        Cash, Gold, Talmeria, Rune
+    }
+}

@@ -1,0 +1,7 @@
+namespace Client.Enum
+{
+    public enum AnalyticsWhereType
+    {
+        Shop
+    }
+}

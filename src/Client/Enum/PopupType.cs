@@ -1,0 +1,7 @@
+namespace Client.Enum
+{
+    public enum PopupType
+    {
+        OneBtn, TwoBtn, LearnSkill, ForgeUnlock, TowerUnlock, ElixarUse
+    }
+}

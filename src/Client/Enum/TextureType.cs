@@ -1,0 +1,7 @@
+namespace Client.Enum
+{
+    public enum TextureType
+    {
+        Item, Material, MonPortrait, NpcFace, Loading, Ending
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EAccountLoginType
+    {
+        GPGS, Cocos
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EGradeType
+    {
+        D = 1, C, B, A, S
+    }
+}

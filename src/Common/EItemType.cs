@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EItemType
+    {
+        Weapon = 1, Armor, Material, Elixir
+    }
+}

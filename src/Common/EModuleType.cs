@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EModuleType
+    {
+        Attack_Rate = 1, Shield_Block
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EMonsterAttributeType
+    {
+        Fire = 1, Water, Wind
+    }
+}

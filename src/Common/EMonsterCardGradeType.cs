@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EMonsterCardGradeType
+    {
+        Normal = 1, Rare, Epic
+    }
+}

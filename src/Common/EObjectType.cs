@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EObjectType
+    {
+        ITEM = 1, Rune, Forge
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum EShopConsumeType
+    {
+        Cash, Gold, Talmeria_Point, Rune
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum ETutorialState
+    {
+        None, Progress, Finish
+    }
+}

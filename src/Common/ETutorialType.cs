@@ -1,0 +1,7 @@
+namespace Common
+{
+    public enum ETutorialType
+    {
+        Battle, Dungeon, Shop, Forge, Skill, Tower, Chaos
+    }
+}

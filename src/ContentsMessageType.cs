@@ -1,0 +1,4 @@
+public enum ContentsMessageType
+{
+    CongratulationEvent, Attendance, AttendanceReward
+}

@@ -1,0 +1,4 @@
+public enum EBoxType
+{
+    Gold, Potion, Item
+}

@@ -1,0 +1,4 @@
+public enum MonsterRotationStatus
+{
+    Front, Back
+}

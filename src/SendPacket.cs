@@ -1,0 +1,101 @@
+// The client's requests to the game server: sent through an RmiHost over TcpClient (127.0.0.1, port GAME_SERVER_PORT, default 9100); each reply is applied to UserInfo, then the caller's callback runs.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Api;
+using Client.Structure;
+
+public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
+{
+	private RmiHost __mHost;
+	private readonly Dictionary<long, Func<object, bool>> __mCallbacks = new Dictionary<long, Func<object, bool>>();
+
+	public IRmiHost Core { get; set; }
+
+	// The host, connecting (or reconnecting) when not connected; requests sent meanwhile wait for the connect.
+	private RmiHost Host
+	{
+		get
+		{
+			if (__mHost == null)
+			{
+				__mHost = new RmiHost(ECryptoType.Xor, RmiHost.DefaultKey);
+				__mHost.AttachSend(this);
+				__mHost.AttachRecv(this);
+			}
+			string aPort = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+			__mHost.Connect("127.0.0.1", string.IsNullOrEmpty(aPort) ? 9100 : int.Parse(aPort));
+			return __mHost;
+		}
+	}
+
+	void Update()
+	{
+		if (__mHost != null) { __mHost.Poll(); }
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		if (__mHost != null) { __mHost.Client.Disconnect(); }
+	}
+
+	// Draws one more card of the dungeon's reward: the server charges the rune cost and draws an item of the dungeon's tier.
+	public void ReqCompleteDungeonMoreReward(uint dungeonIndex, Func<object, bool> callback)
+	{
+		RmiHost aHost = Host;
+		Message aMessage = aHost.Alloc();
+		long aSerial = SerialNo.NewSerialValue();
+		aMessage.Write((ushort)EPacketId.ReqCompleteDungeonMoreReward);
+		aMessage.Write(aSerial);
+		aMessage.Write(dungeonIndex);
+		aMessage.Write(Singleton<UserInfo>.Instance.Rune);
+		__mCallbacks[aSerial] = callback;
+		aHost.Send(null, aMessage);
+	}
+
+	// A reply starts with its id and the serial of its request (which picks the callback).
+	public bool Process(IRmiContext pContext, Message pMessage)
+	{
+		ushort aId;
+		long aSerial;
+		pMessage.Read(out aId);
+		pMessage.Read(out aSerial);
+		Func<object, bool> aCallback;
+		if (__mCallbacks.TryGetValue(aSerial, out aCallback)) { __mCallbacks.Remove(aSerial); }
+		switch ((EPacketId)aId)
+		{
+		case EPacketId.ResCompleteDungeonMoreReward:
+			__OnResCompleteDungeonMoreReward(pMessage, aCallback);
+			return true;
+		}
+		return false;
+	}
+
+	// Reply: result (0 ok), dungeon index, rune left, then when ok the drawn card (object type, id, count).
+	private void __OnResCompleteDungeonMoreReward(Message pMessage, Func<object, bool> pCallback)
+	{
+		int aResult, aRune;
+		uint aDungeonIndex;
+		pMessage.Read(out aResult);
+		pMessage.Read(out aDungeonIndex);
+		pMessage.Read(out aRune);
+		UserInfo aUser = Singleton<UserInfo>.Instance;
+		aUser.Rune = aRune;
+		if (aResult != 0)
+		{
+			Debug.LogError("ResCompleteDungeonMoreReward failed: " + aResult);
+			return;
+		}
+
+		int aType;
+		uint aItemId, aCount;
+		pMessage.Read(out aType);
+		pMessage.Read(out aItemId);
+		pMessage.Read(out aCount);
+		RewardInfo aReward = aUser.LiveDungeon.DungeonClearReward;
+		aReward.ItemList.Clear();
+		aReward.ItemList.Add(new RewardItemInfoBase((Common.EObjectType)aType, aItemId, aCount));
+		if (pCallback != null) { pCallback(aReward); }
+	}
+}

@@ -1,0 +1,2 @@
+// Callback without arguments (popup buttons, fades).
+public delegate void VoidDelegate();

@@ -1,0 +1,7 @@
+namespace design
+{
+    public class tbl_dungeon_buff
+    {
+        public uint id;
+    }
+}

@@ -1,0 +1,140 @@
+// Stand-in for the Unity engine (UnityEngine): cameras (settings only), renderers, materials, textures, lights, particles, fog and lightmaps (no drawing).
+using System;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public int cullingMask = -1;
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+	}
+
+	public class Renderer : Component
+	{
+		Material[] m_mats = { new Material((Shader)null) };
+		public bool enabled = true;
+		public Material material { get => m_mats.FirstOrDefault(); set => m_mats = new[] { value }; }
+		public Material sharedMaterial { get => material; set => material = value; }
+		public Material[] materials { get => m_mats; set => m_mats = value ?? new Material[0]; }
+		public Material[] sharedMaterials { get => m_mats; set => materials = value; }
+		internal override void Cloned() => m_mats = m_mats.Select(m => m == null ? null : (Material)Object.Instantiate(m)).ToArray();
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) => new Shader { name = name };
+	}
+
+	public class Material : Object
+	{
+		readonly System.Collections.Generic.Dictionary<string, object> m_props = new System.Collections.Generic.Dictionary<string, object>();
+		public Shader shader;
+		public int renderQueue = 2000;
+		public Material(Shader shader) { this.shader = shader; }
+		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+		public void SetFloat(string name, float v) => m_props[name] = v;
+		public float GetFloat(string name) => m_props.TryGetValue(name, out var v) && v is float f ? f : 0;
+		public void SetColor(string name, Color v) => m_props[name] = v;
+		public Color GetColor(string name) => m_props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
+		public void SetTexture(string name, Texture v) => m_props[name] = v;
+		public Texture GetTexture(string name) => m_props.TryGetValue(name, out var v) ? v as Texture : null;
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public bool LoadImage(byte[] data)
+		{
+			if (data != null && data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+				height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+				return true;
+			}
+			width = height = 8;
+			return false;
+		}
+		public void Apply() { }
+	}
+
+	public class RenderTexture : Texture
+	{
+		public int depth;
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_bytes;
+		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+		public byte[] bytes => (byte[])m_bytes.Clone();
+		public string text
+		{
+			get
+			{
+				int skip = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
+				return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
+			}
+		}
+		public override string ToString() => text;
+	}
+
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+		public Color color = Color.white;
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float duration = 5f, startLifetime = 5f, startDelay, playbackSpeed = 1f, time;
+		public bool loop = true, playOnAwake = true;
+		bool m_playing;
+		public bool isPlaying => m_playing;
+		public void Play() => Play(true);
+		public void Play(bool withChildren) { foreach (var p in Family(withChildren)) { if (!p.m_playing) p.time = 0; p.m_playing = true; } }
+		public void Stop() => Stop(true);
+		public void Stop(bool withChildren) { foreach (var p in Family(withChildren)) p.m_playing = false; }
+		ParticleSystem[] Family(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+		internal override void Enable() { if (playOnAwake) Play(false); }
+		internal override void Tick()
+		{
+			if (!isPlaying) return;
+			time += Time.deltaTime * playbackSpeed;
+			if (!loop && time >= startDelay + duration + startLifetime) m_playing = false;
+		}
+	}
+
+	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+	public static class RenderSettings
+	{
+		public static bool fog { get; set; }
+		public static Color fogColor { get; set; } = Color.gray;
+		public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
+		public static float fogDensity { get; set; } = 0.01f;
+		public static float fogStartDistance { get; set; }
+		public static float fogEndDistance { get; set; } = 300f;
+	}
+	public sealed class LightmapData
+	{
+		public Texture2D lightmapFar { get; set; }
+		public Texture2D lightmapNear { get; set; }
+	}
+	public static class LightmapSettings
+	{
+		public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
+	}
+}

@@ -1,0 +1,430 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Client.Data.Chaos;
+using Client.Structure;
+using UnityEngine;
+using Xunit;
+
+public class ScreensTests
+{
+	static UIManager UI { get { return Singleton<UIManager>.Instance; } }
+	static UserInfo User { get { return Singleton<UserInfo>.Instance; } }
+
+	// The handler on a new object, each unset component/object field (and component list, 3 long) on a child of its own.
+	static T Wire<T>(bool activate = true) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			object v = f.GetValue(c);
+			if (Part(t) && v == null)
+				f.SetValue(c, Child(go, f.Name, t));
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Part(t.GetGenericArguments()[0]) && t.GetGenericArguments()[0] != typeof(GameObject) && (v == null || ((IList)v).Count == 0))
+			{
+				IList list = (IList)Activator.CreateInstance(t);
+				for (int i = 0; i < 3; i++)
+					list.Add(Child(go, f.Name + i, t.GetGenericArguments()[0]));
+				f.SetValue(c, list);
+			}
+		}
+		if (activate)
+			go.SetActive(true);
+		return c;
+	}
+
+	static bool Part(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract; }
+
+	static object Child(GameObject parent, string name, Type t)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		if (t == typeof(GameObject)) return go;
+		return t == typeof(Transform) ? go.transform : go.AddComponent(t);
+	}
+
+	static void Go(StateID id) { Singleton<StateManager>.Instance.GotoState(id); EngineHost.Frames(2); }
+
+	static EquipItemInfo Sword()
+	{
+		EquipItemInfo item = new EquipItemInfo(101) { Exp = 30 };
+		item.MainOptList.Add(new MainOpt { Type = (Common.EModuleType)1, Value = 80 });
+		item.SubOptList.Add(new SubOpt { Type = (Common.EOptionType)1, Value = 15000000 });
+		return item;
+	}
+
+	static MonsterCardInfo Card(long serial, uint exp, byte equipped = 0)
+	{
+		MonsterCardInfo info = new MonsterCardInfo { SerialNo = serial, MonsterTblData = Singleton<DesignData>.Instance.FindMonster(101), CardTblData = new design.tbl_monster_card { image = "goblin" }, MaxExp = 100 };
+		info.UserData.ap = 5;
+		info.UserData.exp = exp;
+		info.UserData.is_equiped = equipped;
+		Singleton<ChaosData>.Instance.MonsterCardDict[serial] = info;
+		return info;
+	}
+
+	[Fact]
+	public void EffectResultsReachTheResultScreensEquipmentAndMainMenu()
+	{
+		EngineHost.Reset();
+		User.CharInfo.AccountName = "Hero";
+		User.Gold = 500;
+		EquipItemInfo item = Sword();
+		User.EquipItemList.Add(item);
+		UI.ShowUI(UIType.MainMenu);
+		UI.ShowUI(UIType.Equipment);
+		EffectHandler fx = Wire<EffectHandler>();
+
+		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_REINFORCE);
+		User.Gold = 300;
+		fx.EndEffect(null, item);
+		EngineHost.Seconds(2f);
+		Assert.False(fx.gameObject.activeSelf);
+		ReinforceResultHandler result = UI.GetUIRoot<ReinforceResultHandler>(UIType.ItemReinforceResult);
+		Assert.Equal(item.ItemName, result.itemName.text);
+		Assert.Equal(0.25f, result.expBar.fillAmount);
+		Assert.Equal("300", UI.GetUIRoot<MainMenuHandler>(UIType.MainMenu).goldLabel.text);
+		EquipmentHandler eq = UI.GetUIRoot<EquipmentHandler>(UIType.Equipment);
+		Assert.True(eq.reinforcePanel.activeSelf);
+		Assert.Equal(item.ItemName, eq.reinforceItemName.text);
+		Assert.Equal(1, eq.invenTable.transform.childCount);
+
+		EquipItemInfo changed = Sword();
+		changed.SubOptList[0].Value = 30000000;
+		changed.SubOptList.Add(new SubOpt { Type = (Common.EOptionType)2, Value = 5000000 });
+		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_OPTIONCHANGE);
+		fx.EndEffect(item, changed);
+		EngineHost.Seconds(2f);
+		ItemOptionChangeResultHandler opt = UI.GetUIRoot<ItemOptionChangeResultHandler>(UIType.ItemOptionChangeResult);
+		Assert.NotEqual(opt.prevOptList[0].text, opt.curOptList[0].text);
+		Assert.Equal(string.Empty, opt.prevOptList[1].text);
+		Assert.NotEqual(string.Empty, opt.curOptList[1].text);
+	}
+
+	[Fact]
+	public void ClosingACongratulationShowsTheNextTownMessage()
+	{
+		EngineHost.Reset();
+		UI.ShowUI(UIType.TownMessageHandler);
+		TownMessageHandler town = UI.GetUIRoot<TownMessageHandler>(UIType.TownMessageHandler);
+		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Mira", Message = "Day 2" }));
+		town.CheckEventMessage();
+		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Rolf", Message = "Day 3" }));
+		Assert.Equal("Day 2", town.congratulation.dialogue.text);
+
+		EngineHost.Tap(town.congratulation.okBtn);
+		Assert.True(town.congratulation.gameObject.activeSelf);
+		Assert.Equal("Rolf", town.congratulation.npcName.text);
+		EngineHost.Tap(town.congratulation.okBtn);
+		Assert.False(town.congratulation.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MapSettingSelectsPlacesAndUnsetsCards()
+	{
+		EngineHost.Reset();
+		Card(7, 0);
+		Card(8, 0);
+		UI.ShowUI(UIType.ChaosMapRoot);
+		UI.ShowUI(UIType.ChaosMapSetting);
+		ChaosMapSettingHandler setting = UI.GetUIRoot<ChaosMapSettingHandler>(UIType.ChaosMapSetting);
+		MonsterCardHandler a = setting.cardList[0];
+
+		EngineHost.Tap(a.gameObject);
+		Assert.True(a.upgradeBtnTopObj.activeSelf && a.dragCom.enabled);
+		Assert.False(setting.cardList[1].dragCom.enabled);
+
+		ChaosMapTileHandler tile = UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot).mapHandler.tileList[1];
+		a.gameObject.SendMessage("OnDragDropRelease", tile.gameObject);
+		Assert.True(a.placementObj.activeSelf);
+		Assert.Equal("-5", a.apLabelInFunction.text);
+		EngineHost.Tap(a.transform.Find("Placement/OkBtn").gameObject);
+		Assert.Equal(7L, setting.placed[2]);
+		Assert.Equal(0.4f, a.alphaWidget.alpha);
+		Assert.Equal(1, Singleton<ChaosData>.Instance.MonsterCardDict[7].UserData.is_equiped);
+
+		a.OnClickUnSetBtn();
+		Assert.Empty(setting.placed);
+		Assert.Equal(1f, a.alphaWidget.alpha);
+		Assert.Equal(0u, a.tileOrderNo);
+	}
+
+	[Fact]
+	public void UpgradeOpensTheEnchantWhereMaterialsChargeTheTarget()
+	{
+		EngineHost.Reset();
+		Card(1, 30);
+		Card(2, 20);
+		Card(3, 10, 1);
+		UI.ShowUI(UIType.ChaosLobby);
+		UI.ShowUI(UIType.ChaosMapSetting);
+		UI.GetUIRoot<ChaosMapSettingHandler>(UIType.ChaosMapSetting).cardList[0].OnClickUpgradeBtn();
+		Assert.False(UI.GetUIRoot(UIType.ChaosMapSetting).activeSelf);
+		ChaosEnchantHandler en = UI.GetUIRoot<ChaosEnchantHandler>(UIType.ChaosEnchant);
+		Assert.Equal(1L, en.targetCard.CardInfo.SerialNo);
+		Assert.Equal(0.3f, en.targetCard.chargeExpSprite.fillAmount, 3);
+
+		EngineHost.Tap(en.cardList[1].gameObject);
+		EngineHost.Tap(en.cardList[2].gameObject);
+		EngineHost.Tap(en.cardList[0].gameObject);
+		Assert.Equal(0.5f, en.targetCard.chargeExpSprite.fillAmount, 3);
+		Assert.Equal("1", en.materialCountLabel.text);
+		Assert.True(en.cardList[1].seletedObj.activeSelf);
+		EngineHost.Tap(en.cardList[1].gameObject);
+		Assert.Equal(0.3f, en.targetCard.chargeExpSprite.fillAmount, 3);
+
+		EngineHost.Tap(UI.GetUIRoot(UIType.ChaosLobby).transform.Find("BackBtn").gameObject);
+		Assert.True(UI.GetUIRoot(UIType.ChaosMapSetting).activeSelf);
+		Assert.False(UI.GetUIRoot(UIType.ChaosEnchant).activeSelf);
+	}
+
+	class Pages : ScrollViewBase
+	{
+		public List<string> asked = new List<string>();
+		public override void OnItemChange(UIListItem item, object index) { item.target.GetComponent<UILabel>().text = index.ToString(); }
+		public override void OnHeadEnd(int prevPage) { asked.Add("head" + prevPage); }
+		public override void OnTailEnd(int nextPage) { asked.Add("tail" + nextPage); }
+	}
+
+	[Fact]
+	public void ScrollListDrawsRowsAndAsksForPagesAtItsEnds()
+	{
+		EngineHost.Reset();
+		GameObject go = new GameObject("List");
+		Pages pages = go.AddComponent<Pages>();
+		pages.scrollRoot = go.AddComponent<UIDraggablePanel2>();
+		List<object> data = Enumerable.Range(1, 6).Cast<object>().ToList();
+		pages.InitScroll(data, Resources.Load<GameObject>("UI/InvenItem"));
+		Assert.Equal(4, go.transform.childCount);
+
+		pages.scrollRoot.Scroll(2);
+		pages.scrollRoot.Scroll(1);
+		Assert.Equal(new[] { "tail1" }, pages.asked);
+		Assert.Equal("6", go.transform.GetChild(3).GetComponent<UILabel>().text);
+		data.Add(7);
+		pages.RefreshCurrentList();
+		pages.scrollRoot.Scroll(1);
+		pages.RefreshCurrentList();
+		pages.scrollRoot.Scroll(-5);
+		Assert.Equal(new[] { "tail1", "tail2" }, pages.asked);
+		pages.lastHeadPage = 0;
+		pages.scrollRoot.Scroll(-1);
+		Assert.Equal("head-1", pages.asked[2]);
+		Assert.Equal("1", go.transform.GetChild(0).GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void TileMessagesSitOnTheMapTileInsideTheScrollView()
+	{
+		EngineHost.Reset();
+		UI.ShowUI(UIType.ChaosMapRoot);
+		ChaosMapRootHandler map = UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot);
+		ChaosBoxOpenEffectHandler box = Wire<ChaosBoxOpenEffectHandler>();
+		User.LiveChaosTileEffect.RecoverHpPercent = 30;
+		box.ShowTileEffect(ChoasBoxType.None, 3);
+		GameObject msg = box.objList[0];
+		Assert.Same(map.scrollView.transform, msg.transform.parent);
+		Assert.Equal(map.mapHandler.tileList[2].transform.position, msg.transform.position);
+		Assert.Equal(string.Format(Util.GetString("6031"), 30), box.messageLabel.text);
+	}
+
+	[Fact]
+	public void DummyCardsFollowTheirTiles()
+	{
+		EngineHost.Reset();
+		UI.ShowUI(UIType.ChaosMapRoot);
+		ChaosMapTileHandler tile = UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot).mapHandler.tileList[0];
+		TileOnCardMover mover = new GameObject("Mover").AddComponent<TileOnCardMover>();
+		GameObject dummy = new GameObject("Dummy");
+		mover.AddCardOnTile(new ChaosDummyCard { DummyObj = dummy, TargetTileHandler = tile });
+		tile.transform.localPosition = new Vector3(10, 20, 0);
+		EngineHost.Frame();
+		Assert.Equal(tile.transform.position + new Vector3(0, 50, 0), dummy.transform.position);
+		mover.Remove(tile.OrderNo);
+		tile.transform.localPosition = Vector3.zero;
+		EngineHost.Frame();
+		Assert.Equal(70f, dummy.transform.position.y);
+	}
+
+	[Fact]
+	public void DungeonFightIsHeldByTouchPauseAndPhaseCamera()
+	{
+		EngineHost.Reset();
+		Go(StateID.DUNGEON);
+		UI.ShowUI(UIType.Dungeon);
+		DungeonBattleManager dm = UI.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
+		EsSectorInfo sector = new GameObject("Sector").AddComponent<EsSectorInfo>();
+		sector.dungeonMgr = dm;
+		GameObject monster = new GameObject("Monster");
+		sector.StartColideEvent(EsDungeonCollideEvent.eColliderType.MONSTER_BATTALE, monster);
+		Assert.False(monster.activeSelf);
+		Assert.True(dm.monsterRoot.activeSelf);
+		EngineHost.Seconds(1f);
+		Assert.Equal(59f, dm.battleTime, 2);
+
+		GameObject button = new GameObject("Button");
+		button.AddComponent<ButtonAnimationController>();
+		button.SendMessage("StartTouch");
+		EngineHost.Seconds(1f);
+		Assert.Equal(59f, dm.battleTime, 2);
+		button.SendMessage("EndTouch");
+		EngineHost.Seconds(1f);
+		Assert.Equal(58f, dm.battleTime, 2);
+
+		dm.SetBattleFlag(BattleFlag.Perfect, true);
+		CharAction enemy = new GameObject("Enemy").AddComponent<CharAction>();
+		enemy.Init();
+		enemy.AniStop();
+		Assert.False(dm.IsBattleFlag(BattleFlag.Perfect) || dm.perfectObj.activeSelf);
+
+		Time.timeScale = 0f;
+		EngineHost.Frame();
+		Assert.False(dm.monsterRoot.activeSelf);
+		Time.timeScale = 1f;
+		EngineHost.Frame();
+		Assert.True(dm.monsterRoot.activeSelf && dm.IsPlaying);
+
+		dm.StopPhaseCam(false);
+		BossPhaseEventHandler phase = Wire<BossPhaseEventHandler>();
+		User.LiveBattle.PhaseGroupJob = new List<BossPhase> { new BossPhase(new design.tbl_boss_phase { phase_no = 1 }), new BossPhase(new design.tbl_boss_phase { phase_no = 2 }) };
+		Assert.False(dm.IsPlaying);
+		phase.OnClickSkip();
+		Assert.True(dm.IsPlaying);
+		Assert.False(dm.phaseCam.activeSelf);
+	}
+
+	[Fact]
+	public void CardSelectClosesIntoTheRewardThatReturnsToTown()
+	{
+		EngineHost.Reset();
+		Go(StateID.DUNGEON);
+		UI.ShowUI(UIType.Dungeon);
+		DungeonBattleManager dm = UI.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
+		User.LiveDungeon.MonsterKillReward.Gold = 120;
+		User.LiveDungeon.MonsterKillReward.ItemList.Add(new RewardItemInfoBase(Common.EObjectType.ITEM, 101, 2));
+		Wire<CardSelectHandler>().OnClickCloseBtn();
+		Assert.True(dm.rewardHandler.gameObject.activeSelf);
+		Assert.Equal("120", dm.rewardHandler.goldLabel.text);
+		Assert.EndsWith(" x2", dm.rewardHandler.itemLabel.text);
+		EngineHost.Tap(dm.rewardHandler.transform.Find("OkBtn").gameObject);
+		EngineHost.Frames(2);
+		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
+	}
+
+	[Fact]
+	public void ChaosWinGoesBackToTheMapAndGivingUpEndsInTheChaosLobby()
+	{
+		EngineHost.Reset();
+		UnityEngine.Object.Instantiate(Resources.Load("UI/LoadingManager"));
+		Go(StateID.LOBBY);
+		Go(StateID.CHAOS_BATTLE);
+		UI.ShowUI(UIType.Chaos);
+		Wire<ChaosRewardKillHandler>().OnReturn();
+		EngineHost.Frames(2);
+		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
+
+		Go(StateID.CHAOS_BATTLE);
+		UI.ShowUI(UIType.Chaos);
+		Wire<TopStateManager>().StopGame();
+		Assert.Equal(0f, Time.timeScale);
+		EngineHost.Tap(Singleton<PopupManager>.Instance.CurPopupInfo.Obj.transform.Find("OkBtn").gameObject);
+		Assert.True(UI.GetUIRoot<ChaosBattleManager>(UIType.Chaos).IsBattleFlag(BattleFlag.Pause));
+		EngineHost.Frames(2);
+		Assert.Equal(StateID.CHAOS_LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	class Fighter : CharAction, ICharacterInfo
+	{
+		public int hp = 30;
+		public override bool IsPlayer { get { return true; } }
+		public int GetHP() { return hp; }
+		public float GetHPRate() { return hp / 120f; }
+	}
+
+	[Fact]
+	public void StatusBarReadsHpFromTheCharacterInfo()
+	{
+		EngineHost.Reset();
+		BattleStatusBarHandler bar = Wire<BattleStatusBarHandler>();
+		bar.lastHpBar.fillAmount = 1f;
+		bar.Init(new GameObject("Fighter").AddComponent<Fighter>());
+		EngineHost.Frame();
+		Assert.Equal(0.25f, bar.curHpBar.fillAmount);
+		Assert.Equal("30", bar.hpLabel.text);
+		Assert.True(bar.lastHpBar.fillAmount < 1f && bar.lastHpBar.fillAmount > 0.25f);
+	}
+
+	[Fact]
+	public void FxManagerTakesItsEffectsFromTheBattleCamera()
+	{
+		EngineHost.Reset();
+		GameObject cam = new GameObject("Cam", typeof(MotionBlur), typeof(ScreenOverlay), typeof(BloomAndLensFlares));
+		FxManager.Instance.Init(cam.AddComponent<BattleCameraController>());
+		FxManager.Instance.EnableBlur(false);
+		FxManager.Instance.EnableScreenOverlay(false);
+		Assert.False(cam.GetComponent<MotionBlur>().enabled || FxManager.Instance.IsEnableScreenOverlay());
+	}
+
+	[Fact]
+	public void StatusPanelFillsEquippedSkillSlots()
+	{
+		EngineHost.Reset();
+		CharacterStatusPanelHandler panel = Wire<CharacterStatusPanelHandler>(false);
+		panel.skillInfoList = new List<StatusSkillInfoHandler> { Wire<StatusSkillInfoHandler>(), Wire<StatusSkillInfoHandler>(), Wire<StatusSkillInfoHandler>() };
+		User.EquipSkillList.AddRange(new[] { new UserSkillInfo(2), new UserSkillInfo(0) });
+		panel.SkillSettting();
+		Assert.True(panel.skillInfoList[0].infoRoot.activeSelf);
+		Assert.Equal("2", panel.skillInfoList[0].skillLevel.text);
+		Assert.Equal("skill_guard", panel.skillInfoList[0].skillIcon.spriteName);
+		Assert.False(panel.skillInfoList[1].infoRoot.activeSelf || panel.skillInfoList[2].infoRoot.activeSelf);
+	}
+
+	[Fact]
+	public void PreviewCardsShowTheirItemsFlipAndReturnToTheirPlaces()
+	{
+		EngineHost.Reset();
+		CardPreviewUI preview = Wire<CardPreviewUI>();
+		preview.gameObject.AddComponent<TweenScale>();
+		preview.cardList = new List<PreviewCardHandler>();
+		for (int i = 0; i < 3; i++)
+		{
+			PreviewCardHandler card = Wire<PreviewCardHandler>();
+			card.tweenPos = card.gameObject.AddComponent<TweenPosition>();
+			card.tweenRot = card.gameObject.AddComponent<TweenRotation>();
+			card.transform.localPosition = new Vector3(200 * (i - 1), 0, 0);
+			preview.cardList.Add(card);
+			User.LiveDungeon.PreviewList.ItemList.Add(new RewardItemInfoBase(Common.EObjectType.ITEM, (uint)(101 + i), 1));
+		}
+		int done = 0;
+		preview.OnFinishCallBack = () => done++;
+		preview.Init();
+		Assert.Equal(new RewardItemInfoBase(Common.EObjectType.ITEM, 102, 1).ItemName, preview.cardList[1].itemName.text);
+		EngineHost.Seconds(5f);
+		Assert.Equal(1, done);
+		Assert.All(preview.cardList, c => Assert.True(c.backGround.gameObject.activeSelf && !c.itemInfoRoot.activeSelf && c.transform.localPosition.x == c.lastPosX));
+		Assert.Equal(200f, preview.cardList[2].lastPosX);
+	}
+
+	[Fact]
+	public void ClosingANoticeOpensTheNextFromTheLobby()
+	{
+		EngineHost.Reset();
+		GameObject lobby = UnityEngine.Object.Instantiate(Resources.Load("UI/Lobby")) as GameObject;
+		foreach (uint id in new uint[] { 1, 2 })
+			User.NoticeList.Add(new game.tbl_notice { id = id, title = new[] { "T" + id, "T" + id }, body = new[] { "B", "B" }, image_url = new[] { "", "" }, url_link = new[] { "", "" } });
+		lobby.GetComponent<LobbyHandler>().OpenNoticePopup();
+		NoticeHandler notice = lobby.GetComponent<LobbyHandler>().noticeHandler;
+		Assert.Equal("T1 (2)", notice.noticeTitle.text);
+		EngineHost.Tap(notice.transform.Find("CloseBtn").gameObject);
+		Assert.True(notice.gameObject.activeSelf);
+		Assert.Equal("T2 (1)", notice.noticeTitle.text);
+		EngineHost.Tap(notice.transform.Find("CloseBtn").gameObject);
+		Assert.False(notice.gameObject.activeSelf);
+	}
+}
