@@ -213,7 +213,6 @@ namespace UnityEngine
 			s_pendingLevel = null; s_pendingOp = null;
 			foreach (var go in Roots().ToList()) if (!go.m_keep) DestroyNow(go);
 			LoadedLevel = level;
-			if (Resources.Load<GameObject>("Scenes/" + level) is GameObject scene && scene) Object.Instantiate(scene).name = scene.name;
 			int index = Application.loadedLevel;
 			foreach (var mb in Behaviours()) if (!mb.m_destroyed) Call(mb, "OnLevelWasLoaded", index, true);
 			if (op != null) op.m_done = true;
