@@ -37,6 +37,6 @@ public class BattleManagerBase : MonoBehaviour
 			return;
 		battleTime = Mathf.Max(0f, battleTime - Time.deltaTime);
 		if (timeLabel != null)
-			timeLabel.text = Mathf.CeilToInt(battleTime).ToString();
+			timeLabel.text = battleTime.ToString("0");
 	}
 }

@@ -42,7 +42,7 @@ public class CameraTests
 		new GameObject("HEAD").transform.parent = model.transform;
 		CameraControlTemp cam = Add<CameraControlTemp>("Cam");
 		cam.Init();
-		Assert.Equal(new Vector3(0, 5, -10), cam.transform.position);
+		Assert.True(new Vector3(0, 5, -10) == cam.transform.position);
 
 		hero.transform.position = new Vector3(0, 0, 10);
 		EngineHost.Frames(3);

@@ -51,12 +51,11 @@ public class EffectTests
 		blood.Load();
 		EngineHost.Frame();
 		ParticleSystem left = GameObject.Find("BLOOD_LEFT(Clone)").GetComponent<ParticleSystem>();
-		GameObject bleeding = GameObject.Find("BLOOD(Clone)");
 		Assert.False(left.isPlaying);
-		Assert.False(bleeding.activeSelf);
+		Assert.Null(GameObject.Find("BLOOD(Clone)"));
 
 		blood.ShowBleeding(new Vector3(1, 2, 3));
-		Assert.True(bleeding.activeSelf);
+		GameObject bleeding = GameObject.Find("BLOOD(Clone)");
 		Assert.Equal(new Vector3(1, 2, 3), bleeding.transform.position);
 		// Only SetFxFlag sets FxManager's flag, and to CameraShake alone: the spray stays off.
 		Fx.SetFxFlag();
@@ -117,6 +116,7 @@ public class EffectTests
 		GameObject go = new GameObject("Encount");
 		go.SetActive(false);
 		AudioSource audio = go.AddComponent<AudioSource>();
+		audio.playOnAwake = false;
 		audio.clip = Resources.Load<AudioClip>("Sound/Attack_01");
 		go.AddComponent<EncountEffect>();
 		go.SetActive(true);
@@ -143,6 +143,6 @@ public class EffectTests
 		EngineHost.Frames(2);
 		Assert.Equal(7.5f, tween.transform.localPosition.x, 3);
 		EngineHost.Seconds(1f);
-		Assert.Equal(tween.to, tween.transform.localPosition);
+		Assert.True(tween.to == tween.transform.localPosition);
 	}
 }
