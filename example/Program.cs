@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 
@@ -12,9 +13,11 @@ public static class Program
 {
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+	static readonly Dictionary<string, object> Vars = new Dictionary<string, object>();
 
 	public static int Main(string[] args)
 	{
+		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
 		var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		int failures = 0, n = 0;
 		string line;
@@ -51,17 +54,19 @@ public static class Program
 				if (parts.Length > 1) made.transform.SetParent(Obj(string.Join("/", parts[..^1])).transform, false);
 				if (t.Count > 2) foreach (var c in t[2].Split(',')) made.AddComponent(Type(c));
 				break;
+			case "new-object": Vars[t[1]] = Activator.CreateInstance(Type(t[2]), true); break;
 			case "call":
 				var (target, member) = Member(t[1], t[2]);
 				Print(Invoke(target.GetType(), target, member, t.Skip(3).ToList(), target as MonoBehaviour));
 				break;
 			case "static":
-				var dot = t[1].Split('.');
+				var g = t[1].Split('<', '>');
+				var dot = g[0].Split('.');
 				int k = dot.Length - 1;
 				while (k > 1 && EngineHost.FindType(string.Join(".", dot[..k])) == null) k--;
 				object obj = null; var type = Type(string.Join(".", dot[..k]));
 				foreach (var m in dot[k..^1]) { obj = Get(type, obj, m); type = obj.GetType(); }
-				Print(Invoke(type, obj, dot[^1], t.Skip(2).ToList(), obj as MonoBehaviour));
+				Print(Invoke(type, obj, dot[^1], t.Skip(2).ToList(), obj as MonoBehaviour, g.Length > 1 ? Type(g[1]) : null));
 				break;
 			case "set":
 				var (owner, name) = Member(t[1], t[2]);
@@ -108,12 +113,13 @@ public static class Program
 
 	static GameObject Obj(string path) => EngineHost.Find(path) ?? throw new Exception("no object " + path);
 
-	static Type Type(string name) => EngineHost.FindType(name) ?? throw new Exception("no type " + name);
+	static Type Type(string name) => EngineHost.FindType(name) ?? System.Type.GetType(name) ?? throw new Exception("no type " + name);
 
 	static (object, string) Member(string path, string compDotMember)
 	{
 		int i = compDotMember.LastIndexOf('.');
 		if (i < 0) throw new Exception("expected <Component>.<member>, got " + compDotMember);
+		if (path[0] == '$') return (Vars[path.Substring(1)], compDotMember.Substring(i + 1));
 		var go = Obj(path);
 		var cname = compDotMember.Substring(0, i);
 		object target = cname == "GameObject" ? go : (object)go.GetComponent(Type(cname)) ?? throw new Exception(path + " has no " + cname);
@@ -128,17 +134,21 @@ public static class Program
 		return f.GetValue(obj);
 	}
 
-	static object Invoke(Type type, object target, string name, List<string> args, MonoBehaviour runner)
+	static object Invoke(Type type, object target, string name, List<string> args, MonoBehaviour runner, Type targ = null)
 	{
 		var flags = Any & ~(target == null ? BindingFlags.Instance : BindingFlags.Static);
-		var methods = type.GetMethods(flags).Where(m => m.Name == name && !m.IsGenericMethodDefinition).ToList();
+		var methods = type.GetMethods(flags).Where(m => m.Name == name && m.IsGenericMethodDefinition == (targ != null)).Select(m => targ != null ? m.MakeGenericMethod(targ) : m).ToList();
 		if (methods.Count == 0 && args.Count == 0) return Get(type, target, name) ?? "null";
 		if (methods.Count == 0) throw new Exception(type.Name + " has no method " + name);
-		var m = methods.FirstOrDefault(x => x.GetParameters().Length == args.Count)
-			?? methods.FirstOrDefault(x => x.GetParameters().Length > args.Count && x.GetParameters().Skip(args.Count).All(p => p.IsOptional))
-			?? throw new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
-		var ps = m.GetParameters();
-		var values = ps.Select((p, k) => k < args.Count ? Parse(args[k], p.ParameterType) : p.DefaultValue).ToArray();
+		object[] values = null;
+		Exception err = null;
+		var m = methods.Where(x => x.GetParameters().Length == args.Count || x.GetParameters().Length > args.Count && x.GetParameters().Skip(args.Count).All(p => p.IsOptional))
+			.OrderBy(x => (x.GetParameters().Length - args.Count) * 100 + x.GetParameters().Sum(p => p.ParameterType == typeof(string) || p.ParameterType == typeof(object) ? 2 : p.ParameterType.IsEnum ? 1 : 0))
+			.FirstOrDefault(x =>
+			{
+				try { values = x.GetParameters().Select((p, k) => k < args.Count ? Parse(args[k], p.ParameterType) : p.DefaultValue).ToArray(); return true; }
+				catch (Exception e) { err = e; return false; }
+			}) ?? throw err ?? new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
 		var r = m.Invoke(target, values);
 		if (r is IEnumerator e && runner != null) { runner.StartCoroutine(e); return null; }
 		return m.ReturnType == typeof(void) ? null : r ?? "null";
@@ -159,7 +169,10 @@ public static class Program
 	static object Parse(string s, Type type)
 	{
 		if (type.IsByRef) type = type.GetElementType();
+		if (s.StartsWith("$") && Vars.TryGetValue(s.Substring(1), out var v)) return v;
 		if (s == "null" && !type.IsValueType) return null;
+		if (s == "log" && typeof(Delegate).IsAssignableFrom(type)) return Log(type);
+		if (type == typeof(DateTime)) return DateTime.Parse(s, Inv);
 		if (type == typeof(string) || type == typeof(object)) return s;
 		if (type.IsEnum) return Enum.Parse(type, s, true);
 		if (type == typeof(bool)) return bool.Parse(s);
@@ -173,6 +186,25 @@ public static class Program
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type)) return Resources.Load(s.Replace("res:", ""), type) ?? throw new Exception("no resource " + s);
 		throw new Exception("cannot read " + s + " as " + type.Name);
 	}
+
+	static Delegate Log(Type type)
+	{
+		var inv = type.GetMethod("Invoke");
+		var ps = inv.GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+		Expression call = Expression.Call(typeof(Program).GetMethod(nameof(Callback), Any), Expression.Constant(inv.ReturnType),
+			Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object)))));
+		return Expression.Lambda(type, inv.ReturnType == typeof(void) ? call : Expression.Convert(call, inv.ReturnType), ps).Compile();
+	}
+
+	static object Callback(Type ret, object[] args)
+	{
+		Console.WriteLine("-> callback(" + string.Join(", ", args.Select(Brief)) + ")");
+		return ret == typeof(bool) ? true : ret.IsValueType && ret != typeof(void) ? Activator.CreateInstance(ret) : null;
+	}
+
+	static string Brief(object a) => a == null ? "null" : a is ValueType || a.GetType().GetMethod("ToString", System.Type.EmptyTypes).DeclaringType != typeof(object) ? Convert.ToString(a, Inv)
+		: "{" + string.Join(", ", a.GetType().GetFields().Select(f => f.Name + "=" + (f.GetValue(a) ?? "null"))
+			.Concat(a.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + (p.GetValue(a) ?? "null")))) + "}";
 
 	static void Print(object r)
 	{

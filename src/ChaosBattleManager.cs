@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// The chaos battle screen: a won fight goes back to the chaos map; giving up ends the chaos run in the chaos lobby.
+// The chaos battle screen: a won fight goes back to the chaos map; giving up reports the chaos completion to the game server, then goes to the chaos lobby.
 public class ChaosBattleManager : BattleManagerBase
 {
 	public void OnSendChaosComplete()
 	{
 		Time.timeScale = 1f;
 		SetBattleFlag(BattleFlag.Pause, true);
-		Singleton<StateManager>.Instance.GotoState(StateID.CHAOS_LOBBY);
+		Singleton<SendPacket>.Instance.ReqChaosComplete(Singleton<UserInfo>.Instance.LiveChaosBattle.TileTypeID, r => { Singleton<StateManager>.Instance.GotoState(StateID.CHAOS_LOBBY); return true; });
 	}
 
 	public void BattleWinReturn()

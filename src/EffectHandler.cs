@@ -71,7 +71,7 @@ public class EffectHandler : MonoBehaviour
             mainOptTypeList[i].text			= string.Empty;
             mainOptValueList[i].text		= string.Empty;
             mainOptUpDownValueList[i].text	= string.Empty;
-            upDownArrowList[i].enabled		= false;
+            upDownArrowList[i].gameObject.SetActive(false);
         }
 
         for (int i = 0; i < subOptTypeList.Count; i++)

@@ -54,6 +54,19 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 		aHost.Send(null, aMessage);
 	}
 
+	// Ends the chaos run given up on the tile being fought on: the server acknowledges the tile with its effect type from the tables.
+	public void ReqChaosComplete(uint tileTypeId, Func<object, bool> callback)
+	{
+		RmiHost aHost = Host;
+		Message aMessage = aHost.Alloc();
+		long aSerial = SerialNo.NewSerialValue();
+		aMessage.Write((ushort)EPacketId.ReqChaosComplete);
+		aMessage.Write(aSerial);
+		aMessage.Write(tileTypeId);
+		__mCallbacks[aSerial] = callback;
+		aHost.Send(null, aMessage);
+	}
+
 	// A reply starts with its id and the serial of its request (which picks the callback).
 	public bool Process(IRmiContext pContext, Message pMessage)
 	{
@@ -67,6 +80,9 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 		{
 		case EPacketId.ResCompleteDungeonMoreReward:
 			__OnResCompleteDungeonMoreReward(pMessage, aCallback);
+			return true;
+		case EPacketId.ResChaosComplete:
+			__OnResChaosComplete(pMessage, aCallback);
 			return true;
 		}
 		return false;
@@ -97,5 +113,15 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 		aReward.ItemList.Clear();
 		aReward.ItemList.Add(new RewardItemInfoBase((Common.EObjectType)aType, aItemId, aCount));
 		if (pCallback != null) { pCallback(aReward); }
+	}
+
+	// Reply: tile type id, its tile effect type (0 when not a random-effect tile); the callback gets the effect type.
+	private void __OnResChaosComplete(Message pMessage, Func<object, bool> pCallback)
+	{
+		uint aTileTypeId;
+		byte aEffectType;
+		pMessage.Read(out aTileTypeId);
+		pMessage.Read(out aEffectType);
+		if (pCallback != null) { pCallback((Common.ETileEffectType)aEffectType); }
 	}
 }

@@ -5,5 +5,7 @@ namespace Api
 	{
 		ReqCompleteDungeonMoreReward = 1,
 		ResCompleteDungeonMoreReward = 2,
+		ReqChaosComplete = 3,
+		ResChaosComplete = 4,
 	}
 }

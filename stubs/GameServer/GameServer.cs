@@ -76,6 +76,9 @@ public class GameServer : IRmiSend, IRmiRecv
 		case EPacketId.ReqCompleteDungeonMoreReward:
 			__OnReqCompleteDungeonMoreReward(pContext, aSerial, pMessage);
 			return true;
+		case EPacketId.ReqChaosComplete:
+			__OnReqChaosComplete(pContext, aSerial, pMessage);
+			return true;
 		}
 		return false;
 	}
@@ -105,6 +108,21 @@ public class GameServer : IRmiSend, IRmiRecv
 			aReply.Write(uint.Parse(aItems[Random.Shared.Next(aItems.Count)]["id"]));
 			aReply.Write(1u);
 		}
+		Core.Send(pContext, aReply);
+	}
+
+	// Request: tile type id. Reply: tile type id, its tile_effect_type in tbl_chaos_map_tile_random (0 when not a random-effect tile).
+	private void __OnReqChaosComplete(IRmiContext pContext, long pSerial, Message pRequest)
+	{
+		uint aTileTypeId;
+		pRequest.Read(out aTileTypeId);
+		Dictionary<string, string> aTile = __ReadTable("tbl_chaos_map_tile_random").Find(r => r["id"] == aTileTypeId.ToString());
+
+		Message aReply = Core.Alloc();
+		aReply.Write((ushort)EPacketId.ResChaosComplete);
+		aReply.Write(pSerial);
+		aReply.Write(aTileTypeId);
+		aReply.Write(aTile == null ? (byte)0 : byte.Parse(aTile["tile_effect_type"]));
 		Core.Send(pContext, aReply);
 	}
 

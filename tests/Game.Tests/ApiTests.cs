@@ -21,7 +21,14 @@ public class ApiTests
 		public void OnProcess(Queue<Message> pQueue) { lock (Got) Got.AddRange(pQueue); }
 	}
 
-	static void Wait(Func<bool> done) { Assert.True(SpinWait.SpinUntil(done, 5000)); }
+	internal static void Wait(Func<bool> done) { Assert.True(SpinWait.SpinUntil(done, 5000)); }
+
+	internal static GameServer Serve()
+	{
+		GameServer server = new GameServer(0);
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		return server;
+	}
 
 	static Message Exact(Message m) { return new Message(m.GetData().AsSpan(0, m.WriteLength).ToArray()); }
 
@@ -179,5 +186,20 @@ public class ApiTests
 			server.Stop();
 			Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		}
+	}
+
+	[Fact]
+	public void ReqChaosCompleteAnswersTheTileEffectTypeOfTheTable()
+	{
+		EngineHost.Reset();
+		GameServer server = Serve();
+		object answer = null;
+		Singleton<SendPacket>.Instance.ReqChaosComplete(4, v => { answer = v; return true; });
+		Wait(() => { EngineHost.Frame(); return answer != null; });
+		Assert.Equal(ETileEffectType.Inc_Attack, answer);
+		Singleton<SendPacket>.Instance.ReqChaosComplete(99, v => { answer = v; return true; });
+		Wait(() => { EngineHost.Frame(); return (ETileEffectType)answer == 0; });
+		EngineHost.Reset();
+		server.Stop();
 	}
 }

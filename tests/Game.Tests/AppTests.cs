@@ -171,11 +171,12 @@ public class AppTests
 		Press("CancelBtn");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(StateID.CHAOS_BATTLE, State);
+		GameServer server = ApiTests.Serve();
 		Esc();
 		Press("OkBtn");
-		EngineHost.Frames(2);
-		Assert.Equal(StateID.CHAOS_LOBBY, State);
+		ApiTests.Wait(() => { EngineHost.Frame(); return State == StateID.CHAOS_LOBBY; });
 		Assert.Equal(1f, Time.timeScale);
+		server.Stop();
 
 		Esc();
 		EngineHost.Frames(2);

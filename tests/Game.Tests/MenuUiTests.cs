@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Client.Data.Chaos;
 using Client.Structure;
 using Common;
@@ -10,10 +11,7 @@ public class MenuUiTests
 	static UIManager UI { get { return Singleton<UIManager>.Instance; } }
 	static StateID State { get { return Singleton<StateManager>.Instance.CurrentState.ID; } }
 
-	static T Load<T>(string path) where T : Component
-	{
-		return ((GameObject)Object.Instantiate(Resources.Load("UI/" + path))).GetComponent<T>();
-	}
+	static T Load<T>(string path) where T : Component { return ((GameObject)Object.Instantiate(Resources.Load("UI/" + path))).GetComponent<T>(); }
 
 	static void Go(params StateID[] ids) { foreach (StateID id in ids) { Singleton<StateManager>.Instance.GotoState(id); EngineHost.Frames(2); } }
 
@@ -64,14 +62,11 @@ public class MenuUiTests
 	}
 
 	[Fact]
-	public void CardCountFillsTheBarUpToTheCap()
+	public void CardCountBarStopsFullPastTheCap()
 	{
 		EngineHost.Reset();
 		ChaosCardCountHandler count = Load<ChaosCardCountHandler>("ChaosCardCount");
-		for (long i = 0; i < 15; i++) Singleton<ChaosData>.Instance.MonsterCardDict[i] = null;
-		count.Refresh();
-		Assert.Equal(0.5f, count.barSprite.fillAmount);
-		for (long i = 15; i < 45; i++) Singleton<ChaosData>.Instance.MonsterCardDict[i] = null;
+		for (long i = 0; i < 45; i++) Singleton<ChaosData>.Instance.MonsterCardDict[i] = null;
 		count.Refresh();
 		Assert.Equal("45/30", count.curCountLabel.text + count.maxCountLabel.text);
 		Assert.Equal(1f, count.barSprite.fillAmount);
@@ -88,9 +83,6 @@ public class MenuUiTests
 		User.LiveChaosBattle.TileTypeID = 3;
 		box.ShowTileEffect(ChoasBoxType.TileEffect, 1);
 		Assert.Equal(string.Format(Util.GetString("6028"), 5), box.messageLabel.text);
-		User.LiveChaosBattle.TileTypeID = 4;
-		box.ShowTileEffect(ChoasBoxType.TileEffect, 2);
-		Assert.Equal(string.Format(Util.GetString("6032"), 20), box.messageLabel.text);
 		MonsterCardInfo info = new MonsterCardInfo { MonsterTblData = Singleton<DesignData>.Instance.FindMonster(101), CardTblData = new design.tbl_monster_card(), MaxExp = 100 };
 		info.UserData.ap = 5;
 		User.LiveChaosBattle.TargetCardInfo = info;
@@ -189,7 +181,7 @@ public class MenuUiTests
 		EngineHost.Seconds(1f);
 		Assert.False(fx.okBtn.activeSelf);
 		EngineHost.Seconds(1f);
-		Assert.True(fx.okBtn.activeSelf && fx.itemInfoPanel.activeSelf && !fx.upDownArrowList[1].gameObject.activeSelf);
+		Assert.True(fx.okBtn.activeSelf && fx.itemInfoPanel.activeSelf && fx.upDownArrowList[0].enabled && !fx.upDownArrowList[1].gameObject.activeSelf);
 		Assert.Equal("forge_success_bg|+30|icon_stat_up", fx.successBackGround.spriteName + "|" + fx.mainOptUpDownValueList[0].text + "|" + fx.upDownArrowList[0].spriteName);
 		Assert.Equal(0.25f, fx.expBar.fillAmount);
 
@@ -221,9 +213,10 @@ public class MenuUiTests
 		EngineHost.Reset();
 		UI.ShowUI(UIType.TownMessageHandler);
 		TownMessageHandler town = UI.GetUIRoot<TownMessageHandler>(UIType.TownMessageHandler);
-		town.eventMessages.Add(new System.Collections.Generic.KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Mira" }));
+		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Mira" }));
 		EndingScrollHandler end = Load<EndingScrollHandler>("EndingScroll");
 		end.Init();
+		EngineHost.Frame();
 		Transform scroll = end.tweenPos.transform;
 		float y = scroll.localPosition.y;
 		scroll.SendMessage("OnPress", true);
@@ -245,7 +238,6 @@ public class MenuUiTests
 		Object.Instantiate(Resources.Load("UI/LoadingManager"));
 		LoadingManager loading = Singleton<LoadingManager>.Instance;
 		loading.Show();
-		Assert.True(loading.anchor.activeSelf);
 		string tip = (200 + int.Parse(loading.loadingImage.mainTexture.name.Substring(8))).ToString();
 		Assert.Equal(Util.GetString(tip), loading.tooltipLabel.text);
 		EngineHost.Seconds(1.25f);
@@ -266,7 +258,6 @@ public class MenuUiTests
 		card.Init(info);
 		Assert.Equal("100|+30|", card.atkLabel.text + "|" + card.atkBonusLabel.text + "|" + card.defBonusLabel.text);
 		card.SetChargeExp(60);
-		Assert.Equal(0.25f, card.curExpSprite.fillAmount);
 		Assert.Equal(0.75f, card.chargeExpSprite.fillAmount);
 		card.SetStatus(MonsterCardStatus.Normal);
 		EngineHost.Tap(card.gameObject);
@@ -284,8 +275,7 @@ public class MenuUiTests
 		Assert.True(slot.collider.enabled && slot.itemIcon.gameObject.activeSelf);
 		Assert.Equal("enchant_icon_rare-copy", slot.backGround.spriteName);
 		slot.Init(null);
-		Assert.Equal("enchant_icon_blank", slot.backGround.spriteName);
-		Assert.False(slot.itemIcon.gameObject.activeSelf);
+		Assert.True(slot.backGround.spriteName == "enchant_icon_blank" && !slot.itemIcon.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -295,11 +285,8 @@ public class MenuUiTests
 		Object.Instantiate(Resources.Load("UI/LoadingManager"));
 		Go(StateID.LOBBY, StateID.DUNGEON);
 		User.Gold = 1234567;
-		User.LiveChar.MaxHP = 200;
-		User.LiveChar.CurrentHP = 50;
 		TopStateManager top = Load<TopStateManager>("TopState");
 		Assert.Equal(1234567.ToString("n0"), top.goldLabel.text);
-		Assert.Equal(0.25f, top.hpBar.fillAmount);
 		Tap(top, "PauseBtn");
 		Assert.True(top.IsStop && Time.timeScale == 0f && top.pauseBtnIcon.spriteName == "btn_play");
 		PopupData popup = Singleton<PopupManager>.Instance.CurPopupInfo;

@@ -328,15 +328,17 @@ public class ScreensTests
 		EngineHost.Frames(2);
 		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
 
+		GameServer server = ApiTests.Serve();
 		Go(StateID.CHAOS_BATTLE);
 		UI.ShowUI(UIType.Chaos);
 		Wire<TopStateManager>().StopGame();
 		Assert.Equal(0f, Time.timeScale);
 		EngineHost.Tap(Singleton<PopupManager>.Instance.CurPopupInfo.Obj.transform.Find("OkBtn").gameObject);
 		Assert.True(UI.GetUIRoot<ChaosBattleManager>(UIType.Chaos).IsBattleFlag(BattleFlag.Pause));
-		EngineHost.Frames(2);
-		Assert.Equal(StateID.CHAOS_LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
+		Assert.Equal(StateID.CHAOS_BATTLE, Singleton<StateManager>.Instance.CurrentState.ID);
+		ApiTests.Wait(() => { EngineHost.Frame(); return Singleton<StateManager>.Instance.CurrentState.ID == StateID.CHAOS_LOBBY; });
 		Assert.Equal(1f, Time.timeScale);
+		server.Stop();
 	}
 
 	class Fighter : CharAction, ICharacterInfo
