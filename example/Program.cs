@@ -17,7 +17,6 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
 		var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		int failures = 0, n = 0;
 		string line;
