@@ -73,7 +73,7 @@ public static class Program
 				break;
 			case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(t[1], true)); EngineHost.Frame(); break;
 			case "touch": EngineHost.Touch(new Vector2(F(t[1]), F(t[2]))); EngineHost.Frame(); break;
-			case "click": EngineHost.Click(F(t[1]), F(t[2])); EngineHost.Frame(); break;
+			case "click": EngineHost.Click(F(t[1]), F(t[2]), t.Count > 3 ? (int)F(t[3]) : 0); EngineHost.Frame(); break;
 			case "tap": EngineHost.Tap(Obj(t[1])); break;
 			case "frames": EngineHost.Frames(int.Parse(t[1], Inv)); break;
 			case "seconds": EngineHost.Seconds(F(t[1])); break;

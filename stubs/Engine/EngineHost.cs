@@ -39,7 +39,7 @@ namespace UnityEngine
 		public static void Seconds(float s) => Frames(Math.Max(1, (int)Math.Ceiling(s / FrameTime - 1e-4)));
 		public static void PressKey(KeyCode k) => Input.s_pendingKeys.Add(k);
 		public static void Touch(Vector2 pos) => Input.s_pendingTouch = pos;
-		public static void Click(float x, float y) { GUI.s_pendingClick = new Vector2(x, y); Input.s_pendingClick = new Vector2(x, Screen.height - y); }
+		public static void Click(float x, float y, int button = 0) { Input.s_pendingButton = button; GUI.s_pendingClick = new Vector2(x, y); Input.s_pendingClick = new Vector2(x, Screen.height - y); }
 		public static void Tap(GameObject go) => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
 		public static void Frame()

@@ -12,6 +12,7 @@ namespace UnityEngine
 		static Vector2? s_touchAt;
 		static Touch[] s_touches = new Touch[0];
 		static bool s_mDown, s_mHeld, s_mUp;
+		internal static int s_pendingButton, s_button;
 		static Vector3 s_mouse;
 
 		internal static void BeginFrame()
@@ -28,7 +29,8 @@ namespace UnityEngine
 			s_touchAt = s_pendingTouch;
 			s_mUp = s_mHeld && !at.HasValue;
 			s_mDown = s_mHeld = at.HasValue;
-			if (at.HasValue) s_mouse = at.Value;
+			if (at.HasValue) { s_mouse = at.Value; s_button = s_pendingButton; }
+			s_pendingButton = 0;
 			s_pendingTouch = s_pendingClick = null;
 		}
 		internal static void Clear()
@@ -41,9 +43,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) => s_held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => s_down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => s_up.Contains(k);
-		public static bool GetMouseButton(int button) => button == 0 && s_mHeld;
-		public static bool GetMouseButtonDown(int button) => button == 0 && s_mDown;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_mUp;
+		public static bool GetMouseButton(int button) => button == s_button && s_mHeld;
+		public static bool GetMouseButtonDown(int button) => button == s_button && s_mDown;
+		public static bool GetMouseButtonUp(int button) => button == s_button && s_mUp;
 		public static Vector3 mousePosition => s_mouse;
 		public static int touchCount => s_touches.Length;
 		public static Touch[] touches => (Touch[])s_touches.Clone();

@@ -204,7 +204,7 @@ public class CharacterTests
 	{
 		EngineHost.Reset();
 		GameObject ogre = new GameObject("Ogre");
-		Animation anim = Clips(ogre, "StunLoop_01", "Skill_01");
+		Animation anim = Clips(ogre, "StunLoop_01", "Skill_01", "Skill_02");
 		Enemy enemy = ogre.AddComponent<Enemy>();
 		enemy.Spark = ogre.AddComponent<Light>();
 		EngineHost.Frame();
@@ -215,6 +215,10 @@ public class CharacterTests
 		Assert.Equal(10f, enemy.Spark.intensity);
 		EngineHost.Frame();
 		Assert.Equal(0f, enemy.Spark.intensity);
+		EngineHost.Click(10, 10, 1);
+		EngineHost.Frame();
+		Assert.True(anim.IsPlaying("Skill_02"));
+		Assert.Equal(10f, enemy.Spark.intensity);
 	}
 
 	[Fact]
