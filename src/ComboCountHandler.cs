@@ -49,7 +49,7 @@ public class ComboCountHandler : MonoBehaviour {
 		// current active state.
 		if (increaseDamage > 0) {
 			increaseDamageObj.SetActive(true);
-			increaseLabel.text = num.ToString() + "%";
+			increaseLabel.text = increaseDamage.ToString() + "%";
 
 			increaseScale.ResetToBeginning();
 			increaseScale.PlayForward();

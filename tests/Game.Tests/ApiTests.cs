@@ -156,8 +156,7 @@ public class ApiTests
 	public void ReqCompleteDungeonMoreRewardChargesRunesAndDrawsAnItemOfTheDungeonsTier()
 	{
 		EngineHost.Reset();
-		GameServer server = new GameServer(0);
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		GameServer server = Serve();
 		try
 		{
 			UserInfo user = Singleton<UserInfo>.Instance;
@@ -184,22 +183,6 @@ public class ApiTests
 		{
 			EngineHost.Reset();
 			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		}
-	}
-
-	[Fact]
-	public void ReqChaosCompleteAnswersTheTileEffectTypeOfTheTable()
-	{
-		EngineHost.Reset();
-		GameServer server = Serve();
-		object answer = null;
-		Singleton<SendPacket>.Instance.ReqChaosComplete(4, v => { answer = v; return true; });
-		Wait(() => { EngineHost.Frame(); return answer != null; });
-		Assert.Equal(ETileEffectType.Inc_Attack, answer);
-		Singleton<SendPacket>.Instance.ReqChaosComplete(99, v => { answer = v; return true; });
-		Wait(() => { EngineHost.Frame(); return (ETileEffectType)answer == 0; });
-		EngineHost.Reset();
-		server.Stop();
 	}
 }

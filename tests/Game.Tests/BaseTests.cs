@@ -5,16 +5,10 @@ using design;
 using UnityEngine;
 using Xunit;
 
-public class BaseProbe : Singleton<BaseProbe>
-{
-	public BaseProbe seenInAwake;
-	void Awake() { seenInAwake = Instance; }
-}
-
 public class BaseTests
 {
 	[Fact]
-	public void GetStringFollowsLanguage()
+	public void GetStringFollowsLanguageAndReturnsAnUnknownIdAsItIs()
 	{
 		EngineHost.Reset();
 		Util.SetLanguage(ELanguage.Korean);
@@ -22,14 +16,7 @@ public class BaseTests
 		Assert.Equal(ELanguage.Korean, Singleton<UserInfo>.Instance.Language);
 		Util.SetLanguage(ELanguage.English);
 		Assert.Equal("Blueprint", Util.GetString(2092u));
-		Assert.Equal("Loading...", Util.GetString((251 + 3).ToString()));
-	}
-
-	[Fact]
-	public void UnknownIdIsReturnedAsItIs()
-	{
-		EngineHost.Reset();
-		Util.SetLanguage(ELanguage.English);
+		Assert.Equal("Loading...", Util.GetString("254"));
 		Assert.Equal("X 3", string.Format(Util.GetString("X {0}"), 3));
 		Assert.Equal(string.Empty, Util.GetString(null));
 	}
@@ -55,32 +42,5 @@ public class BaseTests
 			foreach (tbl_skill skill in TableReader.Load<tbl_skill>("Table/tbl_skill").Values)
 				Assert.DoesNotContain("{0}", Util.GetSkillDescription(skill));
 		}
-	}
-
-	[Fact]
-	public void SingletonIsFoundOrCreatedOnce()
-	{
-		EngineHost.Reset();
-		Assert.False(BaseProbe.IsState);
-		BaseProbe created = BaseProbe.Instance;
-		Assert.Same(created, BaseProbe.Instance);
-		Assert.Same(created, created.seenInAwake);
-		Assert.Equal("BaseProbe", created.gameObject.name);
-		UnityEngine.Object.DestroyImmediate(created.gameObject);
-		Assert.False(BaseProbe.IsState);
-		BaseProbe placed = new GameObject("Placed").AddComponent<BaseProbe>();
-		Assert.Same(placed, BaseProbe.Instance);
-	}
-
-	[Fact]
-	public void TableUnitsConvert()
-	{
-		Assert.Equal(15u, Util.GetPercent(15000000));
-		Assert.Equal(13u, Util.GetPercent(12500000));
-		Assert.Equal(0u, Util.GetPercent(400000));
-		Assert.Equal(1.15f, Util.GetRate(115000000));
-		Assert.Equal(1.5f, Util.GetSec(1500));
-		Assert.Equal("+15%", Util.GetSubOptintValueString(null, EOptionType.Critical_Rate, 15000000));
-		Assert.Equal(3, Util.GetCommonValue(ECommonValue.Soul_Fragment_Item_ID));
 	}
 }

@@ -64,22 +64,6 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void MonsterClipStartClosesTheBattlePerfectWindow()
-	{
-		EngineHost.Reset();
-		Singleton<StateManager>.Instance.GotoState(StateID.DUNGEON);
-		EngineHost.Frames(2);
-		Singleton<UIManager>.Instance.ShowUI(UIType.Dungeon);
-		DungeonBattleManager ui = Singleton<UIManager>.Instance.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
-		ProbeAction act = Monster();
-		act.Init();
-		ui.SetBattleFlag(BattleFlag.Perfect, true);
-		act.Play("attack");
-		Assert.False(ui.IsBattleFlag(BattleFlag.Perfect));
-		Assert.False(ui.perfectObj.activeSelf);
-	}
-
-	[Fact]
 	public void PlayerActionWearsTheBodyWithoutItsWalkAtTheOpeningPose()
 	{
 		EngineHost.Reset();

@@ -10,12 +10,11 @@ public class DungeonTests
 		return go;
 	}
 
-	static DungeonTest Dungeon(bool loop)
+	static DungeonTest Dungeon()
 	{
 		GameObject cam = new GameObject("Cam");
 		DungeonTest dungeon = new GameObject("Dungeon").AddComponent<DungeonTest>();
 		dungeon.mapIndex = "01";
-		dungeon.isLoop = loop;
 		dungeon.camHandler = cam.AddComponent<CameraControlTemp>();
 		EngineHost.Frame();
 		return dungeon;
@@ -25,7 +24,7 @@ public class DungeonTests
 	public void StartWalksTheHeroPastBurstingChestsToTheBoss()
 	{
 		EngineHost.Reset();
-		DungeonTest dungeon = Dungeon(false);
+		DungeonTest dungeon = Dungeon();
 		HeroControl hero = dungeon.GetComponentInChildren<HeroControl>();
 		Transform monsters = dungeon.SctSectorInfo.transform.Find("Monster");
 		EngineHost.Click(50, 15);
@@ -47,7 +46,7 @@ public class DungeonTests
 	public void LoopWalkHidesTheBossAndStartsOverFromTheStartPoint()
 	{
 		EngineHost.Reset();
-		DungeonTest dungeon = Dungeon(false);
+		DungeonTest dungeon = Dungeon();
 		dungeon.isLoop = true;
 		HeroControl hero = dungeon.GetComponentInChildren<HeroControl>();
 		EngineHost.Click(50, 15);
@@ -78,7 +77,7 @@ public class DungeonTests
 		EngineHost.Reset();
 		Singleton<StateManager>.Instance.GotoState(StateID.LOBBY);
 		EngineHost.Frames(2);
-		DungeonTest dungeon = Dungeon(false);
+		DungeonTest dungeon = Dungeon();
 		EngineHost.Click(50, 15);
 		EngineHost.Seconds(3f);
 		Assert.True(dungeon.SctSectorInfo.transform.Find("Monster/Monster_1").gameObject.activeSelf);

@@ -44,6 +44,17 @@ public class EffectTests
 	}
 
 	[Fact]
+	public void FxManagerTakesItsEffectsFromTheBattleCamera()
+	{
+		EngineHost.Reset();
+		GameObject cam = new GameObject("Cam", typeof(MotionBlur), typeof(ScreenOverlay), typeof(BloomAndLensFlares));
+		Fx.Init(cam.AddComponent<BattleCameraController>());
+		Fx.EnableBlur(false);
+		Fx.EnableScreenOverlay(false);
+		Assert.False(cam.GetComponent<MotionBlur>().enabled || Fx.IsEnableScreenOverlay());
+	}
+
+	[Fact]
 	public void BloodSprayLoadsStoppedSpraysAndShowsBleedingAtAPoint()
 	{
 		EngineHost.Reset();

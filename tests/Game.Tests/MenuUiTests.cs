@@ -26,6 +26,11 @@ public class MenuUiTests
 		return item;
 	}
 
+	static MonsterCardInfo CardInfo(uint maxExp)
+	{
+		return new MonsterCardInfo { MonsterTblData = Singleton<DesignData>.Instance.FindMonster(101), CardTblData = new design.tbl_monster_card(), MaxExp = maxExp };
+	}
+
 	[Fact]
 	public void CardFlipShowsTheRewardAndTellsTheManager()
 	{
@@ -73,17 +78,39 @@ public class MenuUiTests
 	}
 
 	[Fact]
-	public void TileEffectsAndRewardCardsAreShownAndCleared()
+	public void MonsterCardShowsBonusesAndFlipsWithItsColliderOff()
+	{
+		EngineHost.Reset();
+		MonsterCardHandler card = Load<MonsterCardHandler>("ChaosMonsterCard");
+		MonsterCardInfo info = CardInfo(120);
+		info.BaseAttack = 100; info.Attack = 130; info.BaseDefense = info.Defense = 50;
+		info.UserData.exp = 30;
+		card.Init(info);
+		Assert.Equal("100|+30|", card.atkLabel.text + "|" + card.atkBonusLabel.text + "|" + card.defBonusLabel.text);
+		card.SetChargeExp(60);
+		Assert.Equal(0.75f, card.chargeExpSprite.fillAmount);
+		card.SetStatus(MonsterCardStatus.Normal);
+		EngineHost.Tap(card.gameObject);
+		Assert.False(card.boxCollider.enabled);
+		EngineHost.Seconds(0.5f);
+		Assert.True(card.backPanelObj.activeSelf && !card.fronePanelObj.activeSelf && card.boxCollider.enabled);
+	}
+
+	[Fact]
+	public void TileEffectsSitOnTheirMapTileAndRewardCardsAreShownAndCleared()
 	{
 		EngineHost.Reset();
 		UI.ShowUI(UIType.ChaosMapRoot);
 		UI.ShowUI(UIType.ChaosMonsterCard);
+		ChaosMapRootHandler map = UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot);
 		ChaosBoxOpenEffectHandler box = Load<ChaosBoxOpenEffectHandler>("ChaosBoxOpenEffect");
 		User.LiveChaosTileEffect.ClearTime = -5;
 		User.LiveChaosBattle.TileTypeID = 3;
-		box.ShowTileEffect(ChoasBoxType.TileEffect, 1);
+		box.ShowTileEffect(ChoasBoxType.TileEffect, 3);
 		Assert.Equal(string.Format(Util.GetString("6028"), 5), box.messageLabel.text);
-		MonsterCardInfo info = new MonsterCardInfo { MonsterTblData = Singleton<DesignData>.Instance.FindMonster(101), CardTblData = new design.tbl_monster_card(), MaxExp = 100 };
+		Assert.Same(map.scrollView.transform, box.objList[0].transform.parent);
+		Assert.Equal(map.mapHandler.tileList[2].transform.position, box.objList[0].transform.position);
+		MonsterCardInfo info = CardInfo(100);
 		info.UserData.ap = 5;
 		User.LiveChaosBattle.TargetCardInfo = info;
 		box.ShowTileEffect(ChoasBoxType.Monster, 3);
@@ -91,13 +118,15 @@ public class MenuUiTests
 		box.Clear();
 		EngineHost.Frame();
 		Assert.Equal(0, box.monsterCardObjRoot.childCount);
-		Assert.Equal(1, UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot).scrollView.transform.childCount);
+		Assert.Equal(1, map.scrollView.transform.childCount);
 	}
 
 	[Fact]
-	public void KillRewardPutsGoldAndItemSideBySideOrOneAlone()
+	public void KillRewardPutsGoldAndItemSideBySideOrOneAloneAndReturnsFromTheBattle()
 	{
 		EngineHost.Reset();
+		Go(StateID.LOBBY, StateID.CHAOS_BATTLE);
+		UI.ShowUI(UIType.Chaos);
 		ChaosRewardKillHandler kill = Load<ChaosRewardKillHandler>("ChaosRewardKill");
 		RewardInfo info = new RewardInfo { Gold = 50 };
 		info.ItemList.Add(new RewardItemInfoBase(EObjectType.ITEM, 101, 3));
@@ -109,6 +138,9 @@ public class MenuUiTests
 		kill.Init(info);
 		Assert.False(kill.goldAnchor.activeSelf);
 		Assert.Equal(Vector3.zero, kill.itemAnchor.transform.localPosition);
+		kill.OnReturn();
+		EngineHost.Frames(2);
+		Assert.Equal(StateID.LOBBY, State);
 	}
 
 	[Fact]
@@ -146,7 +178,7 @@ public class MenuUiTests
 	}
 
 	[Fact]
-	public void StatusPanelAddsTheOptionsOfEquippedItemsOnly()
+	public void StatusPanelAddsTheOptionsOfEquippedItemsOnlyAndFillsEquippedSkillSlots()
 	{
 		EngineHost.Reset();
 		User.BattleAbility.Attack = 100;
@@ -155,8 +187,26 @@ public class MenuUiTests
 		User.EquipItemList.Add(Item(101, 80, 15400000));
 		User.EquipItemList.Add(Item(101, 80, 15400000));
 		User.EquipItemList[0].IsEquiped = true;
+		User.EquipSkillList.AddRange(new[] { new UserSkillInfo(2), new UserSkillInfo(0) });
 		CharacterStatusPanelHandler panel = Load<CharacterStatusPanelHandler>("CharacterStatusPanel");
 		Assert.Equal("16%|660|12.3%", panel.criticalChance.text + "|" + panel.rageDamage.text + "|" + panel.reduceDamage.text);
+		List<StatusSkillInfoHandler> skills = panel.skillInfoList;
+		Assert.True(skills[0].infoRoot.activeSelf);
+		Assert.Equal("2|skill_guard", skills[0].skillLevel.text + "|" + skills[0].skillIcon.spriteName);
+		Assert.False(skills[1].infoRoot.activeSelf || skills[2].infoRoot.activeSelf);
+	}
+
+	static KeyValuePair<ContentsMessageType, CongratulationInfo> Message(string npc)
+	{
+		return new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = npc, Message = npc + " says" });
+	}
+
+	static TownMessageHandler Town(string npc)
+	{
+		UI.ShowUI(UIType.TownMessageHandler);
+		TownMessageHandler town = UI.GetUIRoot<TownMessageHandler>(UIType.TownMessageHandler);
+		town.eventMessages.Add(Message(npc));
+		return town;
 	}
 
 	static EffectHandler Effect()
@@ -196,6 +246,38 @@ public class MenuUiTests
 	}
 
 	[Fact]
+	public void ReinforceAndOptionChangeHandOffToTheirResultScreens()
+	{
+		EngineHost.Reset();
+		User.Gold = 500;
+		EquipItemInfo item = Item(101, 80, 15000000);
+		User.EquipItemList.Add(item);
+		EffectHandler fx = Effect();
+
+		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_REINFORCE);
+		User.Gold = 300;
+		fx.EndEffect(null, item);
+		EngineHost.Seconds(2f);
+		Assert.False(fx.gameObject.activeSelf);
+		ReinforceResultHandler result = UI.GetUIRoot<ReinforceResultHandler>(UIType.ItemReinforceResult);
+		Assert.Equal(item.ItemName, result.itemName.text);
+		Assert.Equal(0.25f, result.expBar.fillAmount);
+		Assert.Equal("300", UI.GetUIRoot<MainMenuHandler>(UIType.MainMenu).goldLabel.text);
+		EquipmentHandler eq = UI.GetUIRoot<EquipmentHandler>(UIType.Equipment);
+		Assert.True(eq.reinforcePanel.activeSelf);
+		Assert.Equal(item.ItemName, eq.reinforceItemName.text);
+		Assert.Equal(1, eq.invenTable.transform.childCount);
+
+		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_OPTIONCHANGE);
+		fx.EndEffect(item, Item(101, 80, 30000000, 5000000));
+		EngineHost.Seconds(2f);
+		ItemOptionChangeResultHandler opt = UI.GetUIRoot<ItemOptionChangeResultHandler>(UIType.ItemOptionChangeResult);
+		Assert.NotEqual(opt.prevOptList[0].text, opt.curOptList[0].text);
+		Assert.Equal(string.Empty, opt.prevOptList[1].text);
+		Assert.NotEqual(string.Empty, opt.curOptList[1].text);
+	}
+
+	[Fact]
 	public void SkillReinforceShowsTheSkillPanel()
 	{
 		EngineHost.Reset();
@@ -211,9 +293,7 @@ public class MenuUiTests
 	public void EndingScrollsTenTimesFasterWhilePressedAndCloseShowsTheNextMessage()
 	{
 		EngineHost.Reset();
-		UI.ShowUI(UIType.TownMessageHandler);
-		TownMessageHandler town = UI.GetUIRoot<TownMessageHandler>(UIType.TownMessageHandler);
-		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Mira" }));
+		TownMessageHandler town = Town("Mira");
 		EndingScrollHandler end = Load<EndingScrollHandler>("EndingScroll");
 		end.Init();
 		EngineHost.Frame();
@@ -229,6 +309,21 @@ public class MenuUiTests
 		Tap(end, "CloseBtn");
 		Assert.False(end.gameObject.activeSelf);
 		Assert.Equal("Mira", town.congratulation.npcName.text);
+	}
+
+	[Fact]
+	public void ClosingACongratulationShowsTheNextTownMessage()
+	{
+		EngineHost.Reset();
+		TownMessageHandler town = Town("Mira");
+		town.CheckEventMessage();
+		town.eventMessages.Add(Message("Rolf"));
+		Assert.Equal("Mira says", town.congratulation.dialogue.text);
+		EngineHost.Tap(town.congratulation.okBtn);
+		Assert.True(town.congratulation.gameObject.activeSelf);
+		Assert.Equal("Rolf", town.congratulation.npcName.text);
+		EngineHost.Tap(town.congratulation.okBtn);
+		Assert.False(town.congratulation.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -249,24 +344,6 @@ public class MenuUiTests
 	}
 
 	[Fact]
-	public void MonsterCardShowsBonusesAndFlipsWithItsColliderOff()
-	{
-		EngineHost.Reset();
-		MonsterCardHandler card = Load<MonsterCardHandler>("ChaosMonsterCard");
-		MonsterCardInfo info = new MonsterCardInfo { MonsterTblData = Singleton<DesignData>.Instance.FindMonster(101), CardTblData = new design.tbl_monster_card(), MaxExp = 120, BaseAttack = 100, Attack = 130, BaseDefense = 50, Defense = 50 };
-		info.UserData.exp = 30;
-		card.Init(info);
-		Assert.Equal("100|+30|", card.atkLabel.text + "|" + card.atkBonusLabel.text + "|" + card.defBonusLabel.text);
-		card.SetChargeExp(60);
-		Assert.Equal(0.75f, card.chargeExpSprite.fillAmount);
-		card.SetStatus(MonsterCardStatus.Normal);
-		EngineHost.Tap(card.gameObject);
-		Assert.False(card.boxCollider.enabled);
-		EngineHost.Seconds(0.5f);
-		Assert.True(card.backPanelObj.activeSelf && !card.fronePanelObj.activeSelf && card.boxCollider.enabled);
-	}
-
-	[Fact]
 	public void OfferingSlotShowsTheItemOnItsGradeBackground()
 	{
 		EngineHost.Reset();
@@ -279,7 +356,7 @@ public class MenuUiTests
 	}
 
 	[Fact]
-	public void TopStatePausesAndGoesBackToTownOutsideChaos()
+	public void TopStatePausesAndGoesBackToTownOutsideChaosAndCompletesTheChaosBattle()
 	{
 		EngineHost.Reset();
 		Object.Instantiate(Resources.Load("UI/LoadingManager"));
@@ -295,6 +372,19 @@ public class MenuUiTests
 		EngineHost.Frames(2);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(StateID.LOBBY, State);
+
+		GameServer server = ApiTests.Serve();
+		Go(StateID.CHAOS_BATTLE);
+		UI.ShowUI(UIType.Chaos);
+		top = Load<TopStateManager>("TopState");
+		Tap(top, "PauseBtn");
+		Assert.Equal(0f, Time.timeScale);
+		Tap(Singleton<PopupManager>.Instance.CurPopupInfo.Obj.transform, "OkBtn");
+		Assert.True(UI.GetUIRoot<ChaosBattleManager>(UIType.Chaos).IsBattleFlag(BattleFlag.Pause));
+		Assert.Equal(StateID.CHAOS_BATTLE, State);
+		ApiTests.Wait(() => { EngineHost.Frame(); return State == StateID.CHAOS_LOBBY; });
+		Assert.Equal(1f, Time.timeScale);
+		server.Stop();
 	}
 
 	[Fact]

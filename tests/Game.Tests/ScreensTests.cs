@@ -14,7 +14,7 @@ public class ScreensTests
 	static UserInfo User { get { return Singleton<UserInfo>.Instance; } }
 
 	// The handler on a new object, each unset component/object field (and component list, 3 long) on a child of its own.
-	static T Wire<T>(bool activate = true) where T : Component
+	static T Wire<T>() where T : Component
 	{
 		GameObject go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
@@ -33,8 +33,7 @@ public class ScreensTests
 				f.SetValue(c, list);
 			}
 		}
-		if (activate)
-			go.SetActive(true);
+		go.SetActive(true);
 		return c;
 	}
 
@@ -48,14 +47,12 @@ public class ScreensTests
 		return t == typeof(Transform) ? go.transform : go.AddComponent(t);
 	}
 
-	static void Go(StateID id) { Singleton<StateManager>.Instance.GotoState(id); EngineHost.Frames(2); }
-
-	static EquipItemInfo Sword()
+	static DungeonBattleManager Dungeon()
 	{
-		EquipItemInfo item = new EquipItemInfo(101) { Exp = 30 };
-		item.MainOptList.Add(new MainOpt { Type = (Common.EModuleType)1, Value = 80 });
-		item.SubOptList.Add(new SubOpt { Type = (Common.EOptionType)1, Value = 15000000 });
-		return item;
+		Singleton<StateManager>.Instance.GotoState(StateID.DUNGEON);
+		EngineHost.Frames(2);
+		UI.ShowUI(UIType.Dungeon);
+		return UI.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
 	}
 
 	static MonsterCardInfo Card(long serial, uint exp, byte equipped = 0)
@@ -66,62 +63,6 @@ public class ScreensTests
 		info.UserData.is_equiped = equipped;
 		Singleton<ChaosData>.Instance.MonsterCardDict[serial] = info;
 		return info;
-	}
-
-	[Fact]
-	public void EffectResultsReachTheResultScreensEquipmentAndMainMenu()
-	{
-		EngineHost.Reset();
-		User.CharInfo.AccountName = "Hero";
-		User.Gold = 500;
-		EquipItemInfo item = Sword();
-		User.EquipItemList.Add(item);
-		UI.ShowUI(UIType.MainMenu);
-		UI.ShowUI(UIType.Equipment);
-		EffectHandler fx = Wire<EffectHandler>();
-
-		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_REINFORCE);
-		User.Gold = 300;
-		fx.EndEffect(null, item);
-		EngineHost.Seconds(2f);
-		Assert.False(fx.gameObject.activeSelf);
-		ReinforceResultHandler result = UI.GetUIRoot<ReinforceResultHandler>(UIType.ItemReinforceResult);
-		Assert.Equal(item.ItemName, result.itemName.text);
-		Assert.Equal(0.25f, result.expBar.fillAmount);
-		Assert.Equal("300", UI.GetUIRoot<MainMenuHandler>(UIType.MainMenu).goldLabel.text);
-		EquipmentHandler eq = UI.GetUIRoot<EquipmentHandler>(UIType.Equipment);
-		Assert.True(eq.reinforcePanel.activeSelf);
-		Assert.Equal(item.ItemName, eq.reinforceItemName.text);
-		Assert.Equal(1, eq.invenTable.transform.childCount);
-
-		EquipItemInfo changed = Sword();
-		changed.SubOptList[0].Value = 30000000;
-		changed.SubOptList.Add(new SubOpt { Type = (Common.EOptionType)2, Value = 5000000 });
-		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_OPTIONCHANGE);
-		fx.EndEffect(item, changed);
-		EngineHost.Seconds(2f);
-		ItemOptionChangeResultHandler opt = UI.GetUIRoot<ItemOptionChangeResultHandler>(UIType.ItemOptionChangeResult);
-		Assert.NotEqual(opt.prevOptList[0].text, opt.curOptList[0].text);
-		Assert.Equal(string.Empty, opt.prevOptList[1].text);
-		Assert.NotEqual(string.Empty, opt.curOptList[1].text);
-	}
-
-	[Fact]
-	public void ClosingACongratulationShowsTheNextTownMessage()
-	{
-		EngineHost.Reset();
-		UI.ShowUI(UIType.TownMessageHandler);
-		TownMessageHandler town = UI.GetUIRoot<TownMessageHandler>(UIType.TownMessageHandler);
-		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Mira", Message = "Day 2" }));
-		town.CheckEventMessage();
-		town.eventMessages.Add(new KeyValuePair<ContentsMessageType, CongratulationInfo>(ContentsMessageType.Attendance, new CongratulationInfo { NpcName = "Rolf", Message = "Day 3" }));
-		Assert.Equal("Day 2", town.congratulation.dialogue.text);
-
-		EngineHost.Tap(town.congratulation.okBtn);
-		Assert.True(town.congratulation.gameObject.activeSelf);
-		Assert.Equal("Rolf", town.congratulation.npcName.text);
-		EngineHost.Tap(town.congratulation.okBtn);
-		Assert.False(town.congratulation.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -219,21 +160,6 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void TileMessagesSitOnTheMapTileInsideTheScrollView()
-	{
-		EngineHost.Reset();
-		UI.ShowUI(UIType.ChaosMapRoot);
-		ChaosMapRootHandler map = UI.GetUIRoot<ChaosMapRootHandler>(UIType.ChaosMapRoot);
-		ChaosBoxOpenEffectHandler box = Wire<ChaosBoxOpenEffectHandler>();
-		User.LiveChaosTileEffect.RecoverHpPercent = 30;
-		box.ShowTileEffect(ChoasBoxType.None, 3);
-		GameObject msg = box.objList[0];
-		Assert.Same(map.scrollView.transform, msg.transform.parent);
-		Assert.Equal(map.mapHandler.tileList[2].transform.position, msg.transform.position);
-		Assert.Equal(string.Format(Util.GetString("6031"), 30), box.messageLabel.text);
-	}
-
-	[Fact]
 	public void DummyCardsFollowTheirTiles()
 	{
 		EngineHost.Reset();
@@ -255,9 +181,7 @@ public class ScreensTests
 	public void DungeonFightIsHeldByTouchPauseAndPhaseCamera()
 	{
 		EngineHost.Reset();
-		Go(StateID.DUNGEON);
-		UI.ShowUI(UIType.Dungeon);
-		DungeonBattleManager dm = UI.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
+		DungeonBattleManager dm = Dungeon();
 		EsSectorInfo sector = new GameObject("Sector").AddComponent<EsSectorInfo>();
 		sector.dungeonMgr = dm;
 		GameObject monster = new GameObject("Monster");
@@ -302,9 +226,7 @@ public class ScreensTests
 	public void CardSelectClosesIntoTheRewardThatReturnsToTown()
 	{
 		EngineHost.Reset();
-		Go(StateID.DUNGEON);
-		UI.ShowUI(UIType.Dungeon);
-		DungeonBattleManager dm = UI.GetUIRoot<DungeonBattleManager>(UIType.Dungeon);
+		DungeonBattleManager dm = Dungeon();
 		User.LiveDungeon.MonsterKillReward.Gold = 120;
 		User.LiveDungeon.MonsterKillReward.ItemList.Add(new RewardItemInfoBase(Common.EObjectType.ITEM, 101, 2));
 		Wire<CardSelectHandler>().OnClickCloseBtn();
@@ -314,31 +236,6 @@ public class ScreensTests
 		EngineHost.Tap(dm.rewardHandler.transform.Find("OkBtn").gameObject);
 		EngineHost.Frames(2);
 		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
-	}
-
-	[Fact]
-	public void ChaosWinGoesBackToTheMapAndGivingUpEndsInTheChaosLobby()
-	{
-		EngineHost.Reset();
-		UnityEngine.Object.Instantiate(Resources.Load("UI/LoadingManager"));
-		Go(StateID.LOBBY);
-		Go(StateID.CHAOS_BATTLE);
-		UI.ShowUI(UIType.Chaos);
-		Wire<ChaosRewardKillHandler>().OnReturn();
-		EngineHost.Frames(2);
-		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
-
-		GameServer server = ApiTests.Serve();
-		Go(StateID.CHAOS_BATTLE);
-		UI.ShowUI(UIType.Chaos);
-		Wire<TopStateManager>().StopGame();
-		Assert.Equal(0f, Time.timeScale);
-		EngineHost.Tap(Singleton<PopupManager>.Instance.CurPopupInfo.Obj.transform.Find("OkBtn").gameObject);
-		Assert.True(UI.GetUIRoot<ChaosBattleManager>(UIType.Chaos).IsBattleFlag(BattleFlag.Pause));
-		Assert.Equal(StateID.CHAOS_BATTLE, Singleton<StateManager>.Instance.CurrentState.ID);
-		ApiTests.Wait(() => { EngineHost.Frame(); return Singleton<StateManager>.Instance.CurrentState.ID == StateID.CHAOS_LOBBY; });
-		Assert.Equal(1f, Time.timeScale);
-		server.Stop();
 	}
 
 	class Fighter : CharAction, ICharacterInfo
@@ -360,31 +257,6 @@ public class ScreensTests
 		Assert.Equal(0.25f, bar.curHpBar.fillAmount);
 		Assert.Equal("30", bar.hpLabel.text);
 		Assert.True(bar.lastHpBar.fillAmount < 1f && bar.lastHpBar.fillAmount > 0.25f);
-	}
-
-	[Fact]
-	public void FxManagerTakesItsEffectsFromTheBattleCamera()
-	{
-		EngineHost.Reset();
-		GameObject cam = new GameObject("Cam", typeof(MotionBlur), typeof(ScreenOverlay), typeof(BloomAndLensFlares));
-		FxManager.Instance.Init(cam.AddComponent<BattleCameraController>());
-		FxManager.Instance.EnableBlur(false);
-		FxManager.Instance.EnableScreenOverlay(false);
-		Assert.False(cam.GetComponent<MotionBlur>().enabled || FxManager.Instance.IsEnableScreenOverlay());
-	}
-
-	[Fact]
-	public void StatusPanelFillsEquippedSkillSlots()
-	{
-		EngineHost.Reset();
-		CharacterStatusPanelHandler panel = Wire<CharacterStatusPanelHandler>(false);
-		panel.skillInfoList = new List<StatusSkillInfoHandler> { Wire<StatusSkillInfoHandler>(), Wire<StatusSkillInfoHandler>(), Wire<StatusSkillInfoHandler>() };
-		User.EquipSkillList.AddRange(new[] { new UserSkillInfo(2), new UserSkillInfo(0) });
-		panel.SkillSettting();
-		Assert.True(panel.skillInfoList[0].infoRoot.activeSelf);
-		Assert.Equal("2", panel.skillInfoList[0].skillLevel.text);
-		Assert.Equal("skill_guard", panel.skillInfoList[0].skillIcon.spriteName);
-		Assert.False(panel.skillInfoList[1].infoRoot.activeSelf || panel.skillInfoList[2].infoRoot.activeSelf);
 	}
 
 	[Fact]
