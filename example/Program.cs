@@ -58,15 +58,8 @@ public static class Program
 				var (target, member) = Member(t[1], t[2]);
 				Print(Invoke(target.GetType(), target, member, t.Skip(3).ToList(), target as MonoBehaviour));
 				break;
-			case "static":
-				var g = t[1].Split('<', '>');
-				var dot = g[0].Split('.');
-				int k = dot.Length - 1;
-				while (k > 1 && EngineHost.FindType(string.Join(".", dot[..k])) == null) k--;
-				object obj = null; var type = Type(string.Join(".", dot[..k]));
-				foreach (var m in dot[k..^1]) { obj = Get(type, obj, m); type = obj.GetType(); }
-				Print(Invoke(type, obj, dot[^1], t.Skip(2).ToList(), obj as MonoBehaviour, g.Length > 1 ? Type(g[1]) : null));
-				break;
+			case "static": Print(Static(t.Skip(1).ToList())); break;
+			case "let": Vars[t[1]] = Static(t.Skip(2).ToList()); break;
 			case "set":
 				var (owner, name) = Member(t[1], t[2]);
 				Set(owner, name, t[3]);
@@ -81,6 +74,17 @@ public static class Program
 			case "echo": Console.WriteLine(string.Join(" ", t.Skip(1))); break;
 			default: throw new Exception("unknown command " + t[0]);
 		}
+	}
+
+	static object Static(List<string> t)
+	{
+		var g = t[0].Split('<', '>');
+		var dot = g[0].Split('.');
+		int k = dot.Length - 1;
+		while (k > 1 && EngineHost.FindType(string.Join(".", dot[..k])) == null) k--;
+		object obj = null; var type = Type(string.Join(".", dot[..k]));
+		foreach (var m in dot[k..^1]) { obj = Get(type, obj, m); type = obj.GetType(); }
+		return Invoke(type, obj, dot[^1], t.Skip(1).ToList(), obj as MonoBehaviour, g.Length > 1 ? Type(g[1]) : null);
 	}
 
 	static List<string> Split(string line)
