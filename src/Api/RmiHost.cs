@@ -32,8 +32,10 @@ namespace Api
 			lock (__mPending)
 			{
 				if (__mConnecting || __mClient.IsConnect()) { return true; }
-				__mConnecting = __mClient.Connect(pHost, pPort);
-				return __mConnecting;
+				// The connect may finish (OnConnect) before Connect returns: mark it pending first.
+				__mConnecting = true;
+				if (!__mClient.Connect(pHost, pPort)) { __mConnecting = false; return false; }
+				return true;
 			}
 		}
 
