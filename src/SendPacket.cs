@@ -43,28 +43,29 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 	// Draws one more card of the dungeon's reward: the server charges the rune cost and draws an item of the dungeon's tier.
 	public void ReqCompleteDungeonMoreReward(uint dungeonIndex, Func<object, bool> callback)
 	{
-		RmiHost aHost = Host;
-		Message aMessage = aHost.Alloc();
-		long aSerial = SerialNo.NewSerialValue();
-		aMessage.Write((ushort)EPacketId.ReqCompleteDungeonMoreReward);
-		aMessage.Write(aSerial);
+		Message aMessage = Request(EPacketId.ReqCompleteDungeonMoreReward, callback);
 		aMessage.Write(dungeonIndex);
 		aMessage.Write(Singleton<UserInfo>.Instance.Rune);
-		__mCallbacks[aSerial] = callback;
-		aHost.Send(null, aMessage);
+		Host.Send(null, aMessage);
 	}
 
 	// Ends the chaos run given up on the tile being fought on: the server acknowledges the tile with its effect type from the tables.
 	public void ReqChaosComplete(uint tileTypeId, Func<object, bool> callback)
 	{
-		RmiHost aHost = Host;
-		Message aMessage = aHost.Alloc();
-		long aSerial = SerialNo.NewSerialValue();
-		aMessage.Write((ushort)EPacketId.ReqChaosComplete);
-		aMessage.Write(aSerial);
+		Message aMessage = Request(EPacketId.ReqChaosComplete, callback);
 		aMessage.Write(tileTypeId);
+		Host.Send(null, aMessage);
+	}
+
+	// A request starts with its id and a new serial, under which the reply finds the callback.
+	Message Request(EPacketId id, Func<object, bool> callback)
+	{
+		Message aMessage = Host.Alloc();
+		long aSerial = SerialNo.NewSerialValue();
+		aMessage.Write((ushort)id);
+		aMessage.Write(aSerial);
 		__mCallbacks[aSerial] = callback;
-		aHost.Send(null, aMessage);
+		return aMessage;
 	}
 
 	// A reply starts with its id and the serial of its request (which picks the callback).
