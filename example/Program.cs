@@ -53,14 +53,15 @@ public static class Program
 				if (parts.Length > 1) made.transform.SetParent(Obj(string.Join("/", parts[..^1])).transform, false);
 				if (t.Count > 2) foreach (var c in t[2].Split(',')) made.AddComponent(Type(c));
 				break;
-			case "new-object": Vars[t[1]] = Activator.CreateInstance(Type(t[2]), true); break;
-			case "call":
-				var (target, member) = Member(t[1], t[2]);
-				Print(Invoke(target.GetType(), target, member, t.Skip(3).ToList(), target as MonoBehaviour));
+			case "new-object":
+				var ty = Type(t[2]);
+				Vars[t[1]] = t.Count == 3 ? Activator.CreateInstance(ty, true) : Create(ty, t.Skip(3).ToList());
 				break;
+			case "call": Print(Call(t.Skip(1).ToList())); break;
 			case "static": Print(Static(t.Skip(1).ToList())); break;
-			case "let": Vars[t[1]] = Static(t.Skip(2).ToList()); break;
+			case "let": Vars[t[1]] = t[2][0] == '$' || !t[2].Contains('.') ? Call(t.Skip(2).ToList()) : Static(t.Skip(2).ToList()); break;
 			case "set":
+				if (IsVar(t[1])) { SetVar(Vars[t[1].Substring(1)], t[2], t[3]); break; }
 				var (owner, name) = Member(t[1], t[2]);
 				Set(owner, name, t[3]);
 				break;
@@ -74,6 +75,12 @@ public static class Program
 			case "echo": Console.WriteLine(string.Join(" ", t.Skip(1))); break;
 			default: throw new Exception("unknown command " + t[0]);
 		}
+	}
+
+	static object Call(List<string> t)
+	{
+		var (target, member) = Member(t[0], t[1]);
+		return Invoke(target.GetType(), target, member, t.Skip(2).ToList(), target as MonoBehaviour);
 	}
 
 	static object Static(List<string> t)
@@ -114,19 +121,46 @@ public static class Program
 
 	static float F(string s) => float.Parse(s, Inv);
 
-	static GameObject Obj(string path) => EngineHost.Find(path) ?? throw new Exception("no object " + path);
+	static bool IsVar(string path) => path[0] == '$' && !(Vars[path.Substring(1)] is GameObject || Vars[path.Substring(1)] is Component);
 
-	static Type Type(string name) => EngineHost.FindType(name) ?? System.Type.GetType(name) ?? throw new Exception("no type " + name);
+	static GameObject Obj(string path) => path[0] == '$' ? Vars[path.Substring(1)] as GameObject ?? ((Component)Vars[path.Substring(1)]).gameObject
+		: EngineHost.Find(path) ?? throw new Exception("no object " + path);
+
+	static Type Type(string name) => name.IndexOf('<') is int i && i > 0 ? Type(name[..i] + "`" + (name.Count(c => c == ',') + 1)).MakeGenericType(name[(i + 1)..^1].Split(',').Select(Type).ToArray())
+		: EngineHost.FindType(name) ?? System.Type.GetType(name) ?? throw new Exception("no type " + name);
 
 	static (object, string) Member(string path, string compDotMember)
 	{
 		int i = compDotMember.LastIndexOf('.');
 		if (i < 0) throw new Exception("expected <Component>.<member>, got " + compDotMember);
-		if (path[0] == '$') return (Vars[path.Substring(1)], compDotMember.Substring(i + 1));
+		if (IsVar(path))
+		{
+			object v = Vars[path.Substring(1)];
+			var ms = VarPath(v, compDotMember);
+			foreach (var m in ms[..^1]) v = Get(v.GetType(), v, m);
+			return (v, ms[^1]);
+		}
 		var go = Obj(path);
 		var cname = compDotMember.Substring(0, i);
 		object target = cname == "GameObject" ? go : (object)go.GetComponent(Type(cname)) ?? throw new Exception(path + " has no " + cname);
 		return (target, compDotMember.Substring(i + 1));
+	}
+
+	// `$var Type.A.B.c`: the members after the var's type name (or only the last one); structs on the way are written back by set.
+	static string[] VarPath(object v, string s)
+	{
+		var d = s.Split('.');
+		int k = Array.FindLastIndex(d, x => x == v.GetType().Name.Split('`')[0]);
+		return k >= 0 && k < d.Length - 1 ? d[(k + 1)..] : d[^1..];
+	}
+
+	static void SetVar(object v, string s, string value)
+	{
+		var ms = VarPath(v, s);
+		var chain = new List<object> { v };
+		foreach (var m in ms[..^1]) chain.Add(Get(chain[^1].GetType(), chain[^1], m));
+		Set(chain[^1], ms[^1], value);
+		for (int j = chain.Count - 1; j > 0 && chain[j].GetType().IsValueType; j--) Set(chain[j - 1], ms[j - 1], null, chain[j]);
 	}
 
 	static object Get(Type type, object obj, string name)
@@ -143,28 +177,39 @@ public static class Program
 		var methods = type.GetMethods(flags).Where(m => m.Name == name && m.IsGenericMethodDefinition == (targ != null)).Select(m => targ != null ? m.MakeGenericMethod(targ) : m).ToList();
 		if (methods.Count == 0 && args.Count == 0) return Get(type, target, name) ?? "null";
 		if (methods.Count == 0) throw new Exception(type.Name + " has no method " + name);
-		object[] values = null;
-		Exception err = null;
-		var m = methods.Where(x => x.GetParameters().Length == args.Count || x.GetParameters().Length > args.Count && x.GetParameters().Skip(args.Count).All(p => p.IsOptional))
-			.OrderBy(x => (x.GetParameters().Length - args.Count) * 100 + x.GetParameters().Sum(p => p.ParameterType == typeof(string) || p.ParameterType == typeof(object) ? 2 : p.ParameterType.IsEnum ? 1 : 0))
-			.FirstOrDefault(x =>
-			{
-				try { values = x.GetParameters().Select((p, k) => k < args.Count ? Parse(args[k], p.ParameterType) : p.DefaultValue).ToArray(); return true; }
-				catch (Exception e) { err = e; return false; }
-			}) ?? throw err ?? new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
+		var m = (MethodInfo)Pick(methods, args, out var values) ?? throw new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
 		var r = m.Invoke(target, values);
 		if (r is IEnumerator e && runner != null) { runner.StartCoroutine(e); return null; }
 		return m.ReturnType == typeof(void) ? null : r ?? "null";
 	}
 
-	static void Set(object target, string name, string value)
+	static object Create(Type type, List<string> args) =>
+		((ConstructorInfo)Pick(type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), args, out var values) ?? throw new Exception(type.Name + " has no constructor for " + args.Count + " arguments")).Invoke(values);
+
+	static MethodBase Pick(IEnumerable<MethodBase> methods, List<string> args, out object[] values)
+	{
+		object[] vals = null;
+		Exception err = null;
+		var m = methods.Where(x => x.GetParameters().Length == args.Count || x.GetParameters().Length > args.Count && x.GetParameters().Skip(args.Count).All(p => p.IsOptional))
+			.OrderBy(x => (x.GetParameters().Length - args.Count) * 100 + x.GetParameters().Sum(p => p.ParameterType == typeof(string) || p.ParameterType == typeof(object) ? 2 : p.ParameterType.IsEnum ? 1 : 0))
+			.FirstOrDefault(x =>
+			{
+				try { vals = x.GetParameters().Select((p, k) => k < args.Count ? Parse(args[k], p.ParameterType) : p.DefaultValue).ToArray(); return true; }
+				catch (Exception e) { err = e; return false; }
+			});
+		if (m == null && err != null) throw err;
+		values = vals;
+		return m;
+	}
+
+	static void Set(object target, string name, string value, object raw = null)
 	{
 		for (var t = target.GetType(); t != null; t = t.BaseType)
 		{
 			var p = t.GetProperty(name, Any | BindingFlags.DeclaredOnly);
-			if (p != null && p.CanWrite) { p.SetValue(target, Parse(value, p.PropertyType)); return; }
+			if (p != null && p.CanWrite) { p.SetValue(target, raw ?? Parse(value, p.PropertyType)); return; }
 			var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, Parse(value, f.FieldType)); return; }
+			if (f != null) { f.SetValue(target, raw ?? Parse(value, f.FieldType)); return; }
 		}
 		throw new Exception(target.GetType().Name + " has no " + name);
 	}
@@ -172,12 +217,20 @@ public static class Program
 	static object Parse(string s, Type type)
 	{
 		if (type.IsByRef) type = type.GetElementType();
-		if (s.StartsWith("$") && Vars.TryGetValue(s.Substring(1), out var v)) return v;
+		if (s.StartsWith("$") && Vars.TryGetValue(s.Substring(1), out var v))
+			return v == null || type.IsInstanceOfType(v) ? v : throw new Exception(s + " is no " + type.Name);
 		if (s == "null" && !type.IsValueType) return null;
 		if (s == "log" && typeof(Delegate).IsAssignableFrom(type)) return Log(type);
 		if (type == typeof(DateTime)) return DateTime.Parse(s, Inv);
 		if (type == typeof(string) || type == typeof(object)) return s;
 		if (type.IsEnum) return Enum.Parse(type, s, true);
+		if (type.IsArray)
+		{
+			var items = s.Split(',');
+			var arr = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int j = 0; j < items.Length; j++) arr.SetValue(Parse(items[j], type.GetElementType()), j);
+			return arr;
+		}
 		if (type == typeof(bool)) return bool.Parse(s);
 		if (type.IsPrimitive || type == typeof(decimal)) return Convert.ChangeType(s, type, Inv);
 		var n = s.Split(',').Select(x => float.TryParse(x, NumberStyles.Float, Inv, out var v) ? v : 0).ToArray();

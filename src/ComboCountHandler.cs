@@ -35,7 +35,7 @@ public class ComboCountHandler : MonoBehaviour {
 		diableTween.ResetToBeginning();
 		diableTween.PlayForward();
 
-		if (num >= 0)
+		if (num >= 10)
 			sizeUpTween.to = tenComboScale;
 		else
 			sizeUpTween.to = normalComboScale;

@@ -29,7 +29,7 @@ public class ComboLabel : MonoBehaviour
 		diableTween.ResetToBeginning();
 		diableTween.PlayForward();
 		
-		if (num >= 0)
+		if (num >= 10)
 		{
 			sizeUpTween.to = tenComboScale;
 		}

@@ -261,4 +261,68 @@ public class BattleUiTests
 		Assert.False(tip.IsVisible());
 		Assert.Equal("Dodge!", box.transform.Find("Message").GetComponent<UILabel>().text);
 	}
+
+	[Fact]
+	public void ComboLabelAndBonusGrowInShrinkAfter2sAndZeroHidesThemAtFrameEnd()
+	{
+		EngineHost.Reset();
+		ComboLabel label = Load<ComboLabel>("ComboLabel");
+		ComboIncreaseEft eft = Load<ComboIncreaseEft>("ComboIncreaseEft");
+		label.SetNum(12);
+		eft.SetNum(15);
+		EngineHost.Seconds(1.1f);
+		Assert.Equal("12|15%|0", label.count.text + "|" + eft.numLabel.text + "|" + eft.numLabel.alpha);
+		Assert.Equal(new Vector3(1.5f, 1.5f, 1f), label.count.transform.localScale);
+		Assert.Equal(new Vector3(0f, 40f, 0f), eft.tweenObject.transform.localPosition);
+		EngineHost.Seconds(1.3f);
+		Assert.Equal(new Vector3(0f, 0f, 1f), label.transform.localScale);
+		label.SetNum(13);
+		Assert.Equal(Vector3.one, label.transform.localScale);
+		label.SetNum(0);
+		eft.SetNum(0);
+		Assert.True(label.gameObject.activeSelf && eft.gameObject.activeSelf);
+		EngineHost.Frame();
+		Assert.False(label.gameObject.activeSelf || eft.gameObject.activeSelf);
+		label.SetNum(3);
+		EngineHost.Seconds(1.1f);
+		Assert.Equal(Vector3.one, label.count.transform.localScale);
+	}
+
+	[Fact]
+	public void HealShowsPlusTheAmountRisesFadesAndReplaysFromTheStart()
+	{
+		EngineHost.Reset();
+		HealFX fx = Load<HealFX>("HealFX");
+		UILabel label = fx.GetComponent<UILabel>();
+		fx.Play(40);
+		EngineHost.Seconds(1.1f);
+		Assert.Equal("+40|50|0", label.text + "|" + fx.transform.localPosition.y + "|" + label.alpha);
+		fx.Play(7);
+		EngineHost.Frames(14);
+		Assert.Equal("+7", label.text);
+		Assert.Equal(25f, fx.transform.localPosition.y, 2);
+		Assert.Equal(0.5f, label.alpha, 2);
+	}
+
+	[Fact]
+	public void RageBackFadesInThenItsMessagePlaysItBackOverOneSecond()
+	{
+		EngineHost.Reset();
+		RageEffect rage = Load<RageEffect>("RageEffect");
+		EngineHost.Seconds(1.2f);
+		Assert.InRange(rage.BackAlpha.value, 0.05f, 0.3f);
+		Assert.True(rage.BackAlpha.enabled);
+		EngineHost.Seconds(0.2f);
+		Assert.Equal(0f, rage.BackAlpha.value);
+		Assert.False(rage.BackAlpha.enabled);
+	}
+
+	[Fact]
+	public void LabelSetTextShowsItsTextAsset()
+	{
+		EngineHost.Reset();
+		LabelSetText set = Load<LabelSetText>("LabelSetText");
+		EngineHost.Frame();
+		Assert.Equal("Swipe to dodge, tap to attack.", set.GetComponent<UILabel>().text);
+	}
 }
