@@ -1,6 +1,9 @@
 using UnityEngine;
 
-public class TestPlayerAction : CharAction {
+public class TestPlayerAction : CharAction, ICharacterInfo {
+	public override bool IsPlayer { get { return true; } }
+	public int GetHP () { return Singleton<UserInfo>.Instance.LiveChar.CurrentHP; }
+	public float GetHPRate () { return (float)Singleton<UserInfo>.Instance.LiveChar.CurrentHP / (float)Singleton<UserInfo>.Instance.LiveChar.MaxHP; }
 	// Use this for initialization
 	void Start () {
 		EffectSound = GetComponentInChildren<EffectSoundChange>();

@@ -266,7 +266,7 @@ public class MenuUiTests
 		EquipmentHandler eq = UI.GetUIRoot<EquipmentHandler>(UIType.Equipment);
 		Assert.True(eq.reinforcePanel.activeSelf);
 		Assert.Equal(item.ItemName, eq.reinforceItemName.text);
-		Assert.Equal(1, eq.invenTable.transform.childCount);
+		Assert.Equal(1, eq.scrollRoot.transform.childCount);
 
 		fx.StartEffect(EffectHandler.EFFECTTYPE.ITEM_OPTIONCHANGE);
 		fx.EndEffect(item, Item(101, 80, 30000000, 5000000));

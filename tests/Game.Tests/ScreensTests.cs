@@ -124,39 +124,26 @@ public class ScreensTests
 		Assert.False(UI.GetUIRoot(UIType.ChaosEnchant).activeSelf);
 	}
 
-	class Pages : ScrollViewBase
-	{
-		public List<string> asked = new List<string>();
-		public override void OnItemChange(UIListItem item, object index) { item.target.GetComponent<UILabel>().text = index.ToString(); }
-		public override void OnHeadEnd(int prevPage) { asked.Add("head" + prevPage); }
-		public override void OnTailEnd(int nextPage) { asked.Add("tail" + nextPage); }
-	}
-
 	[Fact]
-	public void ScrollListDrawsRowsAndAsksForPagesAtItsEnds()
+	public void InventoryListDrawsItemRowsAndAsksForPagesAtItsEnds()
 	{
 		EngineHost.Reset();
-		GameObject go = new GameObject("List");
-		Pages pages = go.AddComponent<Pages>();
-		pages.scrollRoot = go.AddComponent<UIDraggablePanel2>();
-		List<object> data = Enumerable.Range(1, 6).Cast<object>().ToList();
-		pages.InitScroll(data, Resources.Load<GameObject>("UI/InvenItem"));
-		Assert.Equal(4, go.transform.childCount);
+		for (int i = 0; i < 7; i++)
+			User.EquipItemList.Add(new EquipItemInfo(i == 6 ? 102u : 101u));
+		UI.ShowUI(UIType.Equipment);
+		EquipmentHandler list = UI.GetUIRoot<EquipmentHandler>(UIType.Equipment);
+		Transform rows = list.scrollRoot.transform;
+		Assert.Equal(4, rows.childCount);
 
-		pages.scrollRoot.Scroll(2);
-		pages.scrollRoot.Scroll(1);
-		Assert.Equal(new[] { "tail1" }, pages.asked);
-		Assert.Equal("6", go.transform.GetChild(3).GetComponent<UILabel>().text);
-		data.Add(7);
-		pages.RefreshCurrentList();
-		pages.scrollRoot.Scroll(1);
-		pages.RefreshCurrentList();
-		pages.scrollRoot.Scroll(-5);
-		Assert.Equal(new[] { "tail1", "tail2" }, pages.asked);
-		pages.lastHeadPage = 0;
-		pages.scrollRoot.Scroll(-1);
-		Assert.Equal("head-1", pages.asked[2]);
-		Assert.Equal("1", go.transform.GetChild(0).GetComponent<UILabel>().text);
+		list.scrollRoot.Scroll(1);
+		Assert.Equal(1, list.pageInfo.ReceivePage);
+		list.scrollRoot.Scroll(2);
+		Assert.Equal(User.EquipItemList[6].ItemName, rows.GetChild(3).GetComponent<UILabel>().text);
+		Assert.Equal(1, list.pageInfo.LastTailPage);
+		list.lastHeadPage = 0;
+		list.scrollRoot.Scroll(-5);
+		Assert.Equal(0, list.pageInfo.LastHeadPage);
+		Assert.Equal(User.EquipItemList[0].ItemName, rows.GetChild(0).GetComponent<UILabel>().text);
 	}
 
 	[Fact]
@@ -238,21 +225,15 @@ public class ScreensTests
 		Assert.Equal(StateID.LOBBY, Singleton<StateManager>.Instance.CurrentState.ID);
 	}
 
-	class Fighter : CharAction, ICharacterInfo
-	{
-		public int hp = 30;
-		public override bool IsPlayer { get { return true; } }
-		public int GetHP() { return hp; }
-		public float GetHPRate() { return hp / 120f; }
-	}
-
 	[Fact]
 	public void StatusBarReadsHpFromTheCharacterInfo()
 	{
 		EngineHost.Reset();
 		BattleStatusBarHandler bar = Wire<BattleStatusBarHandler>();
 		bar.lastHpBar.fillAmount = 1f;
-		bar.Init(new GameObject("Fighter").AddComponent<Fighter>());
+		User.LiveChar.CurrentHP = 30;
+		User.LiveChar.MaxHP = 120;
+		bar.Init(new GameObject("Player").AddComponent<TestPlayerAction>());
 		EngineHost.Frame();
 		Assert.Equal(0.25f, bar.curHpBar.fillAmount);
 		Assert.Equal("30", bar.hpLabel.text);
