@@ -50,6 +50,9 @@ namespace UnityEngine
 			foreach (var mb in list) if (Live(mb) && !mb.m_started) { mb.m_started = true; Call(mb, "Start"); }
 			if (Time.deltaTime > 0) foreach (var mb in list) if (Live(mb)) Call(mb, "FixedUpdate");
 			Physics.Step();
+			// A mouse press over a collider seen by the main camera sends it OnMouseDown.
+			if (Input.GetMouseButtonDown(0) && Camera.main is Camera cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit))
+				hit.collider.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 			foreach (var mb in list) if (Live(mb)) Call(mb, "Update");
 			foreach (var inv in s_invokes.ToList())
 			{

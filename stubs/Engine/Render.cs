@@ -11,6 +11,11 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public int cullingMask = -1;
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), w = h * Screen.width / Screen.height;
+			return new Ray(transform.position, transform.rotation * new Vector3((p.x / Screen.width * 2 - 1) * w, (p.y / Screen.height * 2 - 1) * h, 1));
+		}
 	}
 
 	public class Renderer : Component

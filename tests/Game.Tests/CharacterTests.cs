@@ -154,10 +154,20 @@ public class CharacterTests
 	{
 		EngineHost.Reset();
 		GameObject target = Load("Monster/Mon_100/100", "Target");
-		Button button = new GameObject("Btn").AddComponent<Button>();
+		GameObject cam = new GameObject("Cam");
+		cam.AddComponent<Camera>();
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 0f, -20f);
+		GameObject btn = new GameObject("Btn");
+		btn.AddComponent<BoxCollider>();
+		Button button = btn.AddComponent<Button>();
 		button.objectToAnimate = target.transform;
 		button.effectToPlay = Load("Effects/BLOOD", "Slash").transform;
-		button.SendMessage("OnMouseDown");
+		EngineHost.Click(100, 100);
+		EngineHost.Frame();
+		Assert.False(target.animation.IsPlaying("attack"));
+		EngineHost.Click(Screen.width / 2, Screen.height / 2);
+		EngineHost.Frame();
 		Assert.True(target.animation.IsPlaying("attack"));
 		EngineHost.Seconds(0.5f);
 		GameObject fx = GameObject.Find("Slash(Clone)");
