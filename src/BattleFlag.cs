@@ -2,7 +2,6 @@
 [System.Flags]
 public enum BattleFlag
 {
-	None = 0,
 	Time = 1,
 	Pause = 2,
 	Perfect = 4,

@@ -66,7 +66,7 @@ public class EquipmentHandler : ScrollViewBase
 		reinforcePanel.SetActive(true);
 		reinforceItemName.text = item.ItemName;
 		reinforceTier.text = item.TblData.tier.ToString();
-		reinforceExpBar.fillAmount = item.TblData.enchant_exp_max == 0 ? 1f : (float)item.Exp / item.TblData.enchant_exp_max;
+		reinforceExpBar.fillAmount = item.ExpRate;
 		InitInvenItemList();
 	}
 

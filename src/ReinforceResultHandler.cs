@@ -15,7 +15,7 @@ public class ReinforceResultHandler : MonoBehaviour
 	{
 		itemName.text = item.ItemName;
 		tierLabel.text = item.TblData.tier.ToString();
-		expBar.fillAmount = item.TblData.enchant_exp_max == 0 ? 1f : (float)item.Exp / item.TblData.enchant_exp_max;
+		expBar.fillAmount = item.ExpRate;
 		for (int i = 0; i < mainOptList.Count; i++)
 		{
 			if (i >= item.MainOptList.Count)

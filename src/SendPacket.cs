@@ -5,12 +5,10 @@ using UnityEngine;
 using Api;
 using Client.Structure;
 
-public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
+public class SendPacket : Singleton<SendPacket>, IRmiRecv
 {
 	private RmiHost __mHost;
 	private readonly Dictionary<long, Func<object, bool>> __mCallbacks = new Dictionary<long, Func<object, bool>>();
-
-	public IRmiHost Core { get; set; }
 
 	// The host, connecting (or reconnecting) when not connected; requests sent meanwhile wait for the connect.
 	private RmiHost Host
@@ -19,8 +17,7 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 		{
 			if (__mHost == null)
 			{
-				__mHost = new RmiHost(ECryptoType.Xor, RmiHost.DefaultKey);
-				__mHost.AttachSend(this);
+				__mHost = new RmiHost();
 				__mHost.AttachRecv(this);
 			}
 			string aPort = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
@@ -76,7 +73,7 @@ public class SendPacket : Singleton<SendPacket>, IRmiSend, IRmiRecv
 		pMessage.Read(out aId);
 		pMessage.Read(out aSerial);
 		Func<object, bool> aCallback;
-		if (__mCallbacks.TryGetValue(aSerial, out aCallback)) { __mCallbacks.Remove(aSerial); }
+		__mCallbacks.Remove(aSerial, out aCallback);
 		switch ((EPacketId)aId)
 		{
 		case EPacketId.ResCompleteDungeonMoreReward:

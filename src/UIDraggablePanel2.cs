@@ -7,8 +7,6 @@ public class UIDraggablePanel2 : MonoBehaviour
 {
 	public int visibleCount = 4;
 	public float itemHeight = 100f;
-	public GameObject headLoading;
-	public GameObject tailLoading;
 
 	public GameObject TemplatePrefab { get; set; }
 
@@ -34,7 +32,6 @@ public class UIDraggablePanel2 : MonoBehaviour
 	public void RefreshCurrentList()
 	{
 		loading = false;
-		SetLoading(false, false);
 		Redraw();
 	}
 
@@ -78,12 +75,12 @@ public class UIDraggablePanel2 : MonoBehaviour
 
 	public void EnableHeadLoading()
 	{
-		SetLoading(true, false);
+		loading = true;
 	}
 
 	public void EnableTailLoading()
 	{
-		SetLoading(false, true);
+		loading = true;
 	}
 
 	public void RemoveItem(UIListItem item)
@@ -97,15 +94,5 @@ public class UIDraggablePanel2 : MonoBehaviour
 		foreach (UIListItem item in items)
 			NGUITools.Destroy(item.target);
 		items.Clear();
-	}
-
-	void SetLoading(bool head, bool tail)
-	{
-		if (head || tail)
-			loading = true;
-		if (headLoading != null)
-			headLoading.SetActive(head);
-		if (tailLoading != null)
-			tailLoading.SetActive(tail);
 	}
 }

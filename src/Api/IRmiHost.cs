@@ -1,14 +1,7 @@
-// The RMI host: senders and receivers attach to it; it allocates, frees and sends messages.
+// The RMI host a sender is attached to.
 namespace Api
 {
 	public interface IRmiHost
 	{
-		void AttachSend(IRmiSend pSend);
-		void AttachRecv(IRmiRecv pRecv);
-		void DetachSend(IRmiSend pSend);
-		void DetachRecv(IRmiRecv pRecv);
-		Message Alloc();
-		void Free(Message pMessage);
-		void Send(IRmiContext pContext, Message pMessage);
 	}
 }

@@ -6,19 +6,15 @@ namespace Api
 {
 	public class RmiHost : RmiHostImpl, ITcpClinetEvetSink
 	{
-		public const string DefaultKey = "rmi-host-key";
+		private const string KEY = "rmi-host-key";
 
-		private readonly ECryptoType __mCryptoType;
-		private readonly string __mKey;
 		private readonly TcpClient __mClient;
 		private readonly List<Message> __mPending = new List<Message>();
 		private readonly ConcurrentQueue<KeyValuePair<IRmiContext, Message>> __mRecvQueue = new ConcurrentQueue<KeyValuePair<IRmiContext, Message>>();
 		private bool __mConnecting;
 
-		public RmiHost(ECryptoType pCryptoType, string pKey)
+		public RmiHost()
 		{
-			__mCryptoType = pCryptoType;
-			__mKey = pKey;
 			__mClient = new TcpClient(this);
 		}
 
@@ -27,15 +23,14 @@ namespace Api
 			get { return __mClient; }
 		}
 
-		public bool Connect(string pHost, int pPort)
+		public void Connect(string pHost, int pPort)
 		{
 			lock (__mPending)
 			{
-				if (__mConnecting || __mClient.IsConnect()) { return true; }
+				if (__mConnecting || __mClient.IsConnect()) { return; }
 				// The connect may finish (OnConnect) before Connect returns: mark it pending first.
 				__mConnecting = true;
-				if (!__mClient.Connect(pHost, pPort)) { __mConnecting = false; return false; }
-				return true;
+				__mClient.Connect(pHost, pPort);
 			}
 		}
 
@@ -52,7 +47,7 @@ namespace Api
 		public override void Send(IRmiContext pContext, Message pMessage)
 		{
 			Message aPacked;
-			Packing(__mCryptoType, __mKey, pMessage, out aPacked);
+			Packing(ECryptoType.Xor, KEY, pMessage, out aPacked);
 			TcpCore aConnection = (pContext as TcpCore) ?? __mClient;
 			lock (__mPending)
 			{
@@ -64,14 +59,13 @@ namespace Api
 		public void Receive(IRmiContext pContext, Message pPacked)
 		{
 			Message aMessage;
-			try { UnPacking(__mKey, pPacked, out aMessage); }
+			try { UnPacking(KEY, pPacked, out aMessage); }
 			catch (System.Exception) { return; }
 			__mRecvQueue.Enqueue(new KeyValuePair<IRmiContext, Message>(pContext, aMessage));
 		}
 
-		public int Poll()
+		public void Poll()
 		{
-			int aCount = 0;
 			KeyValuePair<IRmiContext, Message> aItem;
 			while (__mRecvQueue.TryDequeue(out aItem))
 			{
@@ -81,9 +75,7 @@ namespace Api
 					if (aRecv.Process(aItem.Key, aItem.Value)) { break; }
 				}
 				Free(aItem.Value);
-				aCount++;
 			}
-			return aCount;
 		}
 
 		public void OnConnect(bool pSuccess)
@@ -91,10 +83,7 @@ namespace Api
 			lock (__mPending)
 			{
 				__mConnecting = false;
-				foreach (Message aPacked in __mPending)
-				{
-					if (pSuccess) { __mClient.Send(aPacked); }
-				}
+				if (pSuccess) { __mPending.ForEach(aPacked => __mClient.Send(aPacked)); }
 				__mPending.Clear();
 			}
 		}

@@ -2,6 +2,6 @@ namespace Common
 {
     public enum EMonsterCardGradeType
     {
-        Normal = 1, Rare, Epic
+        Normal = 1
     }
 }

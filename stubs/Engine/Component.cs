@@ -11,7 +11,6 @@ namespace UnityEngine
 		public Transform transform => m_go?.transform;
 		public override string name { get => m_go?.name; set { if (m_go != null) m_go.name = value; } }
 		public string tag { get => m_go.tag; set => m_go.tag = value; }
-		public bool CompareTag(string t) => m_go.tag == t;
 		internal virtual void Cloned() { }
 		internal virtual void Tick() { }
 		internal virtual void Enable() { }
@@ -19,26 +18,19 @@ namespace UnityEngine
 		public Component GetComponent(Type t) => m_go.GetComponent(t);
 		public T GetComponent<T>() => m_go.GetComponent<T>();
 		public Component GetComponent(string type) => m_go.GetComponent(type);
-		public Component[] GetComponents(Type t) => m_go.GetComponents(t);
-		public T[] GetComponents<T>() => m_go.GetComponents<T>();
-		public Component GetComponentInChildren(Type t) => m_go.GetComponentInChildren(t);
 		public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => m_go.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_go.GetComponentsInChildren(t, includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
 
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_go.SendMessage(method, value, options);
 		public void SendMessage(string method, SendMessageOptions options) => m_go.SendMessage(method, null, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_go.BroadcastMessage(method, value, options);
-		public void BroadcastMessage(string method, SendMessageOptions options) => m_go.BroadcastMessage(method, null, options);
 
 		public Animation animation => m_go.animation;
 		public AudioSource audio => m_go.audio;
 		public Collider collider => m_go.collider;
 		public Camera camera => m_go.camera;
 		public Renderer renderer => m_go.renderer;
-		public Rigidbody rigidbody => m_go.rigidbody;
 	}
 
 	public class Behaviour : Component
@@ -60,28 +52,17 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_awoken, m_started;
-		public bool useGUILayout = true;
-		public static void print(object message) => Debug.Log(message);
 
-		public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			var m = EngineHost.FindMethod(GetType(), methodName, value != null);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return EngineHost.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+			return EngineHost.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-		public void StopCoroutine(IEnumerator routine) => EngineHost.StopRoutines(this, c => c.m_root == routine);
-		public void StopCoroutine(Coroutine routine) => EngineHost.StopRoutines(this, c => c == routine);
-		public void StopCoroutine(string methodName) => EngineHost.StopRoutines(this, c => c.m_method == methodName);
-		public void StopAllCoroutines() => EngineHost.StopRoutines(this, c => true);
 
-		public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => EngineHost.s_invokes.RemoveAll(i => i.owner == this);
+		public void Invoke(string methodName, float time) => EngineHost.s_invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, at = Time.time + Math.Max(0, time) });
 		public void CancelInvoke(string methodName) => EngineHost.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking() => EngineHost.s_invokes.Exists(i => i.owner == this);
-		public bool IsInvoking(string methodName) => EngineHost.s_invokes.Exists(i => i.owner == this && i.method == methodName);
 	}
 }

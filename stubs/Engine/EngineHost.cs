@@ -31,14 +31,14 @@ namespace UnityEngine
 			foreach (var go in s_objects) go.m_destroyed = true;
 			s_objects.Clear(); s_routines.Clear(); s_invokes.Clear(); s_destroys.Clear();
 			s_pendingLevel = null; s_pendingOp = null; LoadedLevel = ""; QuitRequested = false; Application.s_levels.Clear();
-			Time.Reset(); Input.Clear(); GUI.s_click = GUI.s_pendingClick = null; Screen.width = 1280; Screen.height = 720; AudioListener.volume = 1; AudioListener.pause = false;
+			Time.Reset(); Input.Clear(); GUI.s_click = GUI.s_pendingClick = null; Screen.width = 1280; Screen.height = 720; AudioListener.volume = 1;
 			Physics.s_contacts.Clear(); PlayerPrefs.s_data = null; Resources.s_cache.Clear(); Logs.Clear(); JavaCalls.Clear(); JavaAnswers.Clear();
 		}
 
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		public static void Seconds(float s) => Frames(Math.Max(1, (int)Math.Ceiling(s / FrameTime - 1e-4)));
 		public static void PressKey(KeyCode k) => Input.s_pendingKeys.Add(k);
-		public static void Touch(Vector2 pos) => Input.s_pendingTouch = pos;
+		public static void Touch(Vector2 pos) => Input.s_pendingClick = pos;
 		public static void Click(float x, float y, int button = 0) { Input.s_pendingButton = button; GUI.s_pendingClick = new Vector2(x, y); Input.s_pendingClick = new Vector2(x, Screen.height - y); }
 		public static void Tap(GameObject go) => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
@@ -57,9 +57,8 @@ namespace UnityEngine
 			foreach (var inv in s_invokes.ToList())
 			{
 				if (!s_invokes.Contains(inv) || Time.time < inv.at) continue;
-				if (!inv.owner) { s_invokes.Remove(inv); continue; }
-				if (inv.rate < 0) s_invokes.Remove(inv); else inv.at += Math.Max(inv.rate, 1e-4f);
-				if (!Call(inv.owner, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
+				s_invokes.Remove(inv);
+				if (inv.owner && !Call(inv.owner, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
 			}
 			RunRoutines(false);
 			foreach (var go in s_objects.ToList()) if (go.activeInHierarchy) foreach (var c in go.m_comps.ToList()) c.Tick();
@@ -160,7 +159,7 @@ namespace UnityEngine
 			else
 			{
 				foreach (var c in go.m_comps.ToList())
-					if (c is MonoBehaviour mb && mb.m_awoken && mb.m_enabled) { Call(mb, "OnDisable"); StopRoutines(mb, r => true); }
+					if (c is MonoBehaviour mb && mb.m_awoken && mb.m_enabled) { Call(mb, "OnDisable"); StopRoutines(mb); }
 				foreach (var ch in go.transform.m_children.ToList()) if (ch.gameObject.m_active) Activation(ch.gameObject, false);
 			}
 		}
@@ -206,7 +205,7 @@ namespace UnityEngine
 		static void Forget(Component c)
 		{
 			if (!(c is MonoBehaviour mb)) return;
-			StopRoutines(mb, r => true);
+			StopRoutines(mb);
 			s_invokes.RemoveAll(i => i.owner == mb);
 		}
 
@@ -249,7 +248,7 @@ namespace UnityEngine
 			try
 			{
 				var r = m.Invoke(c, args);
-				if (r is IEnumerator e && c is MonoBehaviour mb) StartRoutine(mb, e, method);
+				if (r is IEnumerator e && c is MonoBehaviour mb) StartRoutine(mb, e);
 			}
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
 			return true;
@@ -276,7 +275,7 @@ namespace UnityEngine
 			}).FirstOrDefault(t => t.FullName == name || t.Name == name && t.IsPublic);
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine, string method)
+		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (mb.m_go == null || !mb.m_go.activeInHierarchy)
@@ -284,15 +283,15 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { m_owner = mb, m_root = routine, m_method = method };
+			var c = new Coroutine { m_owner = mb };
 			c.m_stack.Push(routine);
 			Step(c);
 			if (!c.m_done) s_routines.Add(c);
 			return c;
 		}
-		internal static void StopRoutines(MonoBehaviour mb, Func<Coroutine, bool> which)
+		static void StopRoutines(MonoBehaviour mb)
 		{
-			foreach (var c in s_routines.ToList()) if (c.m_owner == mb && which(c)) { c.m_done = true; s_routines.Remove(c); }
+			foreach (var c in s_routines.ToList()) if (c.m_owner == mb) { c.m_done = true; s_routines.Remove(c); }
 		}
 		static void RunRoutines(bool endOfFrame)
 		{
@@ -309,7 +308,7 @@ namespace UnityEngine
 			switch (c.m_wait)
 			{
 				case WaitForEndOfFrame _: return endOfFrame;
-				case WaitForSeconds w: return !endOfFrame && Time.time >= c.m_until;
+				case WaitForSeconds _: return !endOfFrame && Time.time >= c.m_until;
 				case Coroutine co: return co.m_done;
 				case WWW w: return w.isDone;
 				case AsyncOperation op: return op.isDone;
@@ -333,30 +332,23 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
-			=> s_invokes.Add(new Invocation { owner = mb, method = method, at = Time.time + Math.Max(0, time), rate = rate });
-		internal sealed class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
+		internal sealed class Invocation { public MonoBehaviour owner; public string method; public float at; }
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_owner;
-		internal IEnumerator m_root;
-		internal string m_method;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal object m_wait;
 		internal float m_until;
 		internal bool m_done;
 	}
-	public sealed class WaitForSeconds : YieldInstruction { internal float m_seconds; public WaitForSeconds(float seconds) { m_seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction
+	public sealed class WaitForSeconds { internal float m_seconds; public WaitForSeconds(float seconds) { m_seconds = seconds; } }
+	public sealed class WaitForEndOfFrame { }
+	public class AsyncOperation
 	{
 		internal bool m_done;
 		public bool isDone => m_done;
-		public float progress => m_done ? 1f : 0f;
 	}
 
 	public static class Time
@@ -365,9 +357,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static float smoothDeltaTime => deltaTime;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		internal static void Advance(float frame)
@@ -380,7 +370,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		static void Write(string kind, object message)
 		{
 			var s = kind + message;
@@ -388,13 +377,9 @@ namespace UnityEngine
 			if (Environment.GetEnvironmentVariable("GAME_LOG") != "0") Console.WriteLine(s);
 		}
 		public static void Log(object message) => Write("", message);
-		public static void Log(object message, Object context) => Write("", message);
 		public static void LogWarning(object message) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogError(object message, Object context) => Write("Error: ", message);
 		public static void LogException(Exception e) => Write("Exception: ", e);
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 }

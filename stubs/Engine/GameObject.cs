@@ -28,7 +28,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -42,8 +41,7 @@ namespace UnityEngine
 		internal Component AddBare(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(t, true);
 			Attach(c);
 			return c;
@@ -55,16 +53,13 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string className) => AddComponent(EngineHost.FindType(className));
 
 		public Component GetComponent(Type t) => m_comps.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.m_destroyed);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(string type) => m_comps.FirstOrDefault(c => c.GetType().Name == type && !c.m_destroyed);
 		public Component[] GetComponents(Type t) => m_comps.Where(c => t.IsInstanceOfType(c) && !c.m_destroyed).ToArray();
-		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
-		public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t, false).FirstOrDefault();
 		public Component GetComponentInChildren(Type t, bool includeInactive) => GetComponentsInChildren(t, includeInactive).FirstOrDefault();
-		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
+		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
 		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
 		{
@@ -87,13 +82,6 @@ namespace UnityEngine
 			if (!EngineHost.Send(this, method, value) && options == SendMessageOptions.RequireReceiver && activeInHierarchy)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
-		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (var go in m_transform.Walk().Select(t => t.gameObject).ToList()) any |= EngineHost.Send(go, method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver && activeInHierarchy) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -110,15 +98,12 @@ namespace UnityEngine
 			}
 			return EngineHost.s_objects.FirstOrDefault(g => g.name == name && !g.m_destroyed && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.s_objects.Where(g => g.tag == tag && !g.m_destroyed && g.activeInHierarchy).ToArray();
+		public static GameObject FindGameObjectWithTag(string tag) => EngineHost.s_objects.FirstOrDefault(g => g.tag == tag && !g.m_destroyed && g.activeInHierarchy);
 
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Input fed by the host for the next frame (keys, mouse, touches).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,58 +6,36 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> s_pendingKeys = new HashSet<KeyCode>();
-		internal static Vector2? s_pendingTouch, s_pendingClick;
-		static HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
-		static Vector2? s_touchAt;
-		static Touch[] s_touches = new Touch[0];
-		static bool s_mDown, s_mHeld, s_mUp;
+		internal static Vector2? s_pendingClick;
+		static HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>();
+		static bool s_mDown, s_mHeld;
 		internal static int s_pendingButton, s_button;
 		static Vector3 s_mouse;
 
 		internal static void BeginFrame()
 		{
-			s_up = s_held;
 			s_down = new HashSet<KeyCode>(s_pendingKeys);
 			s_held = new HashSet<KeyCode>(s_pendingKeys);
-			s_up.ExceptWith(s_held);
 			s_pendingKeys.Clear();
-			var at = s_pendingTouch ?? s_pendingClick;
-			if (s_pendingTouch.HasValue) s_touches = new[] { new Touch { position = at.Value, phase = TouchPhase.Began } };
-			else if (s_touchAt.HasValue) s_touches = new[] { new Touch { position = s_touchAt.Value, phase = TouchPhase.Ended } };
-			else s_touches = new Touch[0];
-			s_touchAt = s_pendingTouch;
-			s_mUp = s_mHeld && !at.HasValue;
+			var at = s_pendingClick;
 			s_mDown = s_mHeld = at.HasValue;
 			if (at.HasValue) { s_mouse = at.Value; s_button = s_pendingButton; }
 			s_pendingButton = 0;
-			s_pendingTouch = s_pendingClick = null;
+			s_pendingClick = null;
 		}
 		internal static void Clear()
 		{
-			s_pendingKeys.Clear(); s_pendingTouch = s_pendingClick = null; s_touchAt = null;
-			s_down.Clear(); s_held.Clear(); s_up.Clear(); s_touches = new Touch[0];
-			s_mDown = s_mHeld = s_mUp = false; s_mouse = Vector3.zero;
+			s_pendingKeys.Clear(); s_pendingClick = null;
+			s_down.Clear(); s_held.Clear();
+			s_mDown = s_mHeld = false; s_mouse = Vector3.zero;
 		}
 
 		public static bool GetKey(KeyCode k) => s_held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => s_down.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => s_up.Contains(k);
 		public static bool GetMouseButton(int button) => button == s_button && s_mHeld;
 		public static bool GetMouseButtonDown(int button) => button == s_button && s_mDown;
-		public static bool GetMouseButtonUp(int button) => button == s_button && s_mUp;
 		public static Vector3 mousePosition => s_mouse;
-		public static int touchCount => s_touches.Length;
-		public static Touch[] touches => (Touch[])s_touches.Clone();
-		public static Touch GetTouch(int index) => s_touches[index];
 	}
-
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
-	}
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum KeyCode
 	{

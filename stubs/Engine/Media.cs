@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public class AudioClip : Object
@@ -20,19 +19,18 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+		public bool loop, playOnAwake = true;
 		bool m_playing;
 		float m_oneShot;
 		public bool isPlaying => m_playing || m_oneShot > 0;
 		public void Play() { if (clip != null) { m_playing = true; time = 0; } }
 		public void Stop() { m_playing = false; m_oneShot = 0; time = 0; }
-		public void Pause() => m_playing = false;
 		public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) m_oneShot = System.Math.Max(m_oneShot, c.length); }
 		internal override void Enable() { if (playOnAwake && enabled) Play(); }
 		internal override void Tick()
 		{
-			if (AudioListener.pause && !ignoreListenerPause || !enabled) return;
+			if (!enabled) return;
 			float dt = Time.unscaledDeltaTime * pitch;
 			if (m_oneShot > 0) m_oneShot -= dt;
 			if (!m_playing || clip == null) return;
@@ -43,12 +41,10 @@ namespace UnityEngine
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public float frameRate { get; set; } = 30;
 		public WrapMode wrapMode { get; set; }
 	}
 
@@ -60,19 +56,15 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
-		public float weight { get; set; }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length => clip?.length ?? 0f;
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
-		public float normalizedSpeed { get => length > 0 ? speed / length : 0; set => speed = value * length; }
 		internal WrapMode Mode => wrapMode != WrapMode.Default ? wrapMode : m_owner.wrapMode != WrapMode.Default ? m_owner.wrapMode : clip?.wrapMode ?? WrapMode.Once;
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
 		public WrapMode wrapMode;
 		List<AnimationState> m_states = new List<AnimationState>();
 		List<string> m_queue = new List<string>();
@@ -93,47 +85,38 @@ namespace UnityEngine
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 
 		public bool Play() => clip != null && Play(m_states.FirstOrDefault(s => s.clip == clip)?.name ?? clip.name);
-		public bool Play(PlayMode mode) => Play();
-		public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
-		public bool Play(string name, PlayMode mode)
+		public bool Play(string name)
 		{
 			var st = this[name];
 			if (st == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
-			foreach (var s in m_states) if (s != st && (mode == PlayMode.StopAll || s.layer == st.layer)) Stop(s);
+			foreach (var s in m_states) if (s != st && s.layer == st.layer) Stop(s);
 			if (!st.enabled) st.time = 0;
-			st.enabled = true; st.weight = 1;
+			st.enabled = true;
 			return true;
 		}
 		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);
-		public void CrossFade(string name, float fadeLength, PlayMode mode) => Play(name, mode);
-		public void Blend(string name) => Blend(name, 1f, 0.3f);
-		public void Blend(string name, float targetWeight) => Blend(name, targetWeight, 0.3f);
-		public void Blend(string name, float targetWeight, float fadeLength)
+		public void Blend(string name, float targetWeight = 1f)
 		{
 			var st = this[name];
 			if (st == null) return;
 			if (!st.enabled) st.time = 0;
-			st.enabled = true; st.weight = targetWeight;
+			st.enabled = true;
 		}
-		public AnimationState PlayQueued(string name) => PlayQueued(name, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
-		public AnimationState PlayQueued(string name, QueueMode queue) => PlayQueued(name, queue, PlayMode.StopSameLayer);
-		public AnimationState PlayQueued(string name, QueueMode queue, PlayMode mode)
+		public AnimationState PlayQueued(string name) => PlayQueued(name, QueueMode.CompleteOthers);
+		public AnimationState PlayQueued(string name, QueueMode queue)
 		{
 			if (this[name] == null) return null;
-			if (queue == QueueMode.PlayNow || !isPlaying) Play(name, mode);
+			if (queue == QueueMode.PlayNow || !isPlaying) Play(name);
 			else m_queue.Add(name);
 			return this[name];
 		}
-		public AnimationState CrossFadeQueued(string name) => PlayQueued(name);
-		public AnimationState CrossFadeQueued(string name, float fadeLength) => PlayQueued(name);
 		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue) => PlayQueued(name, queue);
-		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue, PlayMode mode) => PlayQueued(name, queue, mode);
 		public void Stop() { foreach (var s in m_states) Stop(s); m_queue.Clear(); }
 		public void Stop(string name) { if (this[name] is AnimationState s) Stop(s); }
-		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; s.weight = 0; }
+		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; }
 
-		internal override void Enable() { if (playAutomatically && enabled && !isPlaying) Play(); }
+		internal override void Enable() { if (enabled && !isPlaying) Play(); }
 		internal override void Cloned()
 		{
 			m_states = m_states.Select(s => new AnimationState { m_owner = this, name = s.name, clip = s.clip, speed = s.speed, wrapMode = s.wrapMode, layer = s.layer }).ToList();

@@ -43,16 +43,13 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 	}
 
 	public class Collider : Component
@@ -74,7 +71,7 @@ namespace UnityEngine
 		{
 			hit = default;
 			if (!bounds.IntersectRay(ray, out var d) || d > maxDistance) return false;
-			hit = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this, normal = -ray.direction };
+			hit = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this };
 			return true;
 		}
 		internal bool Live => enabled && !m_destroyed && gameObject.activeInHierarchy && gameObject.m_inScene;
@@ -87,7 +84,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1, IgnoreRaycastLayer = 1 << 2;
+		const int DefaultRaycastLayers = ~(1 << 2);
 		internal static readonly HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
 		static IEnumerable<Collider> All() => Object.FindObjectsOfType<Collider>().Where(c => c.Live);
 
@@ -99,14 +96,10 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out var h, maxDistance) && (!any || h.distance < hit.distance)) { hit = h; any = true; }
 			return any;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 			=> Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-			=> Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers)
 			=> Raycast(new Ray(start, end - start), out hit, (end - start).magnitude, layerMask);
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Linecast(start, end, out _, layerMask);
 
 		internal static void Step()
 		{

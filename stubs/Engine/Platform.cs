@@ -18,14 +18,9 @@ namespace UnityEngine
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(m_class + "." + member);
 			return default;
 		}
-		public void Call(string methodName, params object[] args) => Answer<object>(methodName, args);
-		public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
 		public void CallStatic(string methodName, params object[] args) => Answer<object>(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
-		public T Get<T>(string fieldName) => Answer<T>(fieldName, null);
 		public T GetStatic<T>(string fieldName) => Answer<T>(fieldName, null);
-		public void Set<T>(string fieldName, T val) => EngineHost.JavaAnswers[m_class + "." + fieldName] = val;
-		public void SetStatic<T>(string fieldName, T val) => Set(fieldName, val);
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }

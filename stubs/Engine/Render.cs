@@ -7,10 +7,9 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public int cullingMask = -1;
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), w = h * Screen.width / Screen.height;
@@ -23,7 +22,6 @@ namespace UnityEngine
 		Material[] m_mats = { new Material((Shader)null) };
 		public bool enabled = true;
 		public Material material { get => m_mats.FirstOrDefault(); set => m_mats = new[] { value }; }
-		public Material sharedMaterial { get => material; set => material = value; }
 		public Material[] materials { get => m_mats; set => m_mats = value ?? new Material[0]; }
 		public Material[] sharedMaterials { get => m_mats; set => materials = value; }
 		internal override void Cloned() => m_mats = m_mats.Select(m => m == null ? null : (Material)Object.Instantiate(m)).ToArray();
@@ -39,16 +37,9 @@ namespace UnityEngine
 	{
 		readonly System.Collections.Generic.Dictionary<string, object> m_props = new System.Collections.Generic.Dictionary<string, object>();
 		public Shader shader;
-		public int renderQueue = 2000;
 		public Material(Shader shader) { this.shader = shader; }
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 		public void SetFloat(string name, float v) => m_props[name] = v;
 		public float GetFloat(string name) => m_props.TryGetValue(name, out var v) && v is float f ? f : 0;
-		public void SetColor(string name, Color v) => m_props[name] = v;
-		public Color GetColor(string name) => m_props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
-		public void SetTexture(string name, Texture v) => m_props[name] = v;
-		public Texture GetTexture(string name) => m_props.TryGetValue(name, out var v) ? v as Texture : null;
 	}
 
 	public class Texture : Object
@@ -71,14 +62,9 @@ namespace UnityEngine
 			width = height = 8;
 			return false;
 		}
-		public void Apply() { }
 	}
 
-	public class RenderTexture : Texture
-	{
-		public int depth;
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-	}
+	public class RenderTexture : Texture { }
 
 	public class TextAsset : Object
 	{
@@ -100,26 +86,24 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class ParticleSystem : Component
 	{
-		public float duration = 5f, startLifetime = 5f, startDelay, playbackSpeed = 1f, time;
+		public float duration = 5f, startLifetime = 5f, time;
 		public bool loop = true, playOnAwake = true;
 		bool m_playing;
 		public bool isPlaying => m_playing;
 		public void Play() => Play(true);
 		public void Play(bool withChildren) { foreach (var p in Family(withChildren)) { if (!p.m_playing) p.time = 0; p.m_playing = true; } }
-		public void Stop() => Stop(true);
-		public void Stop(bool withChildren) { foreach (var p in Family(withChildren)) p.m_playing = false; }
+		public void Stop() { foreach (var p in Family(true)) p.m_playing = false; }
 		ParticleSystem[] Family(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 		internal override void Enable() { if (playOnAwake) Play(false); }
 		internal override void Tick()
 		{
 			if (!isPlaying) return;
-			time += Time.deltaTime * playbackSpeed;
-			if (!loop && time >= startDelay + duration + startLifetime) m_playing = false;
+			time += Time.deltaTime;
+			if (!loop && time >= duration + startLifetime) m_playing = false;
 		}
 	}
 
@@ -136,7 +120,6 @@ namespace UnityEngine
 	public sealed class LightmapData
 	{
 		public Texture2D lightmapFar { get; set; }
-		public Texture2D lightmapNear { get; set; }
 	}
 	public static class LightmapSettings
 	{

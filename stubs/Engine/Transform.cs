@@ -29,8 +29,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale);
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -46,16 +44,7 @@ namespace UnityEngine
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-		public void Translate(Vector3 t) => Translate(t, Space.Self);
-		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(t) : t;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-		public void Rotate(Vector3 euler, Space relativeTo)
-		{
-			var q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) m_rot = m_rot * q; else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
+		public void Translate(Vector3 t) => position += TransformDirection(t);
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -86,7 +75,6 @@ namespace UnityEngine
 			if (p != null && p.gameObject.m_inScene && !gameObject.m_inScene) EngineHost.Enter(gameObject);
 			else if (gameObject.m_inScene && was != gameObject.activeInHierarchy) EngineHost.Activation(gameObject, !was);
 		}
-		public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null, true); }
 		public Transform Find(string name)
 		{
 			var t = this;

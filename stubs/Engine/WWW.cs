@@ -61,7 +61,6 @@ namespace UnityEngine
 
 		bool Finished() { if (Time.frameCount <= m_frame) return false; m_task.Wait(); return true; }
 		public bool isDone => Finished();
-		public float progress => isDone ? 1f : 0f;
 		public string error => Finished() ? m_error : null;
 		public byte[] bytes => Finished() ? m_bytes : new byte[0];
 		public string text => Finished() ? Encoding.UTF8.GetString(m_bytes) : "";
@@ -74,7 +73,6 @@ namespace UnityEngine
 	{
 		readonly List<string> m_fields = new List<string>();
 		public void AddField(string fieldName, string value) => m_fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? ""));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", m_fields));
 		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
 	}

@@ -1,21 +1,26 @@
 // Stand-in for the game server: on 127.0.0.1 (port from GAME_SERVER_PORT, default 9100) answers each SendPacket request with its reply, computed from the request.
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Api;
+using Client.Data.Table;
+using design;
 
-public class GameServer : IRmiSend, IRmiRecv
+public class GameServer : IRmiRecv
 {
-	public enum EResult { Ok = 0, NotEnoughRune = 1, NoReward = 2 }
+	enum EResult { Ok = 0, NotEnoughRune = 1, NoReward = 2 }
 
 	private readonly TcpListener __mListener;
-	private readonly RmiHost __mHost = new RmiHost(ECryptoType.Xor, RmiHost.DefaultKey);
+	private readonly RmiHost __mHost = new RmiHost();
 	private readonly List<ServerConnection> __mConnections = new List<ServerConnection>();
-
-	public IRmiHost Core { get; set; }
+	// The design tables, read once here (the handlers run on the connections' threads).
+	private readonly Dictionary<uint, tbl_dungeon> __mDungeons = TableReader.Load<tbl_dungeon>("Table/tbl_dungeon");
+	private readonly Dictionary<uint, tbl_item> __mItems = TableReader.Load<tbl_item>("Table/tbl_item");
+	private readonly Dictionary<uint, tbl_chaos_map_tile_random> __mTiles = TableReader.Load<tbl_chaos_map_tile_random>("Table/tbl_chaos_map_tile_random");
+	private readonly int __mMoreRewardCost = Util.GetCommonValue(Common.ECommonValue.Dungeon_More_Reward_Rune_Count);
 
 	public int Port
 	{
@@ -24,7 +29,6 @@ public class GameServer : IRmiSend, IRmiRecv
 
 	public GameServer(int pPort)
 	{
-		__mHost.AttachSend(this);
 		__mHost.AttachRecv(this);
 		__mListener = new TcpListener(IPAddress.Loopback, pPort);
 		__mListener.Start();
@@ -91,24 +95,24 @@ public class GameServer : IRmiSend, IRmiRecv
 		pRequest.Read(out aDungeonId);
 		pRequest.Read(out aRune);
 
-		Dictionary<string, string> aDungeon = __ReadTable("tbl_dungeon").Find(r => r["dungeon_id"] == aDungeonId.ToString());
-		List<Dictionary<string, string>> aItems = aDungeon == null ? new List<Dictionary<string, string>>() : __ReadTable("tbl_item").FindAll(r => r["tier"] == aDungeon["tier"]);
-		int aCost = int.Parse(__ReadTable("tbl_common_value").Find(r => r["_name"] == "Dungeon_More_Reward_Rune_Count")["value"]);
-		EResult aResult = aItems.Count == 0 ? EResult.NoReward : aRune < aCost ? EResult.NotEnoughRune : EResult.Ok;
+		tbl_dungeon aDungeon;
+		__mDungeons.TryGetValue(aDungeonId, out aDungeon);
+		List<tbl_item> aItems = __mItems.Values.Where(i => aDungeon != null && i.tier == aDungeon.tier).ToList();
+		EResult aResult = aItems.Count == 0 ? EResult.NoReward : aRune < __mMoreRewardCost ? EResult.NotEnoughRune : EResult.Ok;
 
-		Message aReply = Core.Alloc();
+		Message aReply = __mHost.Alloc();
 		aReply.Write((ushort)EPacketId.ResCompleteDungeonMoreReward);
 		aReply.Write(pSerial);
 		aReply.Write((int)aResult);
 		aReply.Write(aDungeonId);
-		aReply.Write(aResult == EResult.Ok ? aRune - aCost : aRune);
+		aReply.Write(aResult == EResult.Ok ? aRune - __mMoreRewardCost : aRune);
 		if (aResult == EResult.Ok)
 		{
 			aReply.Write(1);
-			aReply.Write(uint.Parse(aItems[Random.Shared.Next(aItems.Count)]["id"]));
+			aReply.Write(aItems[Random.Shared.Next(aItems.Count)].id);
 			aReply.Write(1u);
 		}
-		Core.Send(pContext, aReply);
+		__mHost.Send(pContext, aReply);
 	}
 
 	// Request: tile type id. Reply: tile type id, its tile_effect_type in tbl_chaos_map_tile_random (0 when not a random-effect tile).
@@ -116,32 +120,14 @@ public class GameServer : IRmiSend, IRmiRecv
 	{
 		uint aTileTypeId;
 		pRequest.Read(out aTileTypeId);
-		Dictionary<string, string> aTile = __ReadTable("tbl_chaos_map_tile_random").Find(r => r["id"] == aTileTypeId.ToString());
+		tbl_chaos_map_tile_random aTile;
+		__mTiles.TryGetValue(aTileTypeId, out aTile);
 
-		Message aReply = Core.Alloc();
+		Message aReply = __mHost.Alloc();
 		aReply.Write((ushort)EPacketId.ResChaosComplete);
 		aReply.Write(pSerial);
 		aReply.Write(aTileTypeId);
-		aReply.Write(aTile == null ? (byte)0 : byte.Parse(aTile["tile_effect_type"]));
-		Core.Send(pContext, aReply);
-	}
-
-	// A design table of the client's resources (GAME_RESOURCES, default <output>/Resources): tab-separated, first line the column names.
-	private static List<Dictionary<string, string>> __ReadTable(string pName)
-	{
-		string aFolder = Environment.GetEnvironmentVariable("GAME_RESOURCES");
-		if (string.IsNullOrEmpty(aFolder)) { aFolder = Path.Combine(AppContext.BaseDirectory, "Resources"); }
-		string[] aLines = File.ReadAllLines(Path.Combine(aFolder, "Table", pName + ".txt"));
-		string[] aColumns = aLines[0].Split('\t');
-		List<Dictionary<string, string>> aRows = new List<Dictionary<string, string>>();
-		for (int i = 1; i < aLines.Length; i++)
-		{
-			string[] aCells = aLines[i].Split('\t');
-			if (aCells.Length < aColumns.Length) { continue; }
-			Dictionary<string, string> aRow = new Dictionary<string, string>();
-			for (int c = 0; c < aColumns.Length; c++) { aRow[aColumns[c]] = aCells[c].Trim(); }
-			aRows.Add(aRow);
-		}
-		return aRows;
+		aReply.Write(aTile == null ? (byte)0 : aTile.tile_effect_type);
+		__mHost.Send(pContext, aReply);
 	}
 }

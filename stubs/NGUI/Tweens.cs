@@ -7,7 +7,7 @@ public class TweenScale : UITweener
 	public Vector3 to = Vector3.one;
 
 	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-	protected override void OnUpdate(float f, bool isFinished) { value = from * (1f - f) + to * f; }
+	protected override void OnUpdate(float f) { value = from * (1f - f) + to * f; }
 }
 
 public class TweenAlpha : UITweener
@@ -18,21 +18,16 @@ public class TweenAlpha : UITweener
 
 	UIRect rect { get { if (mRect == null) { mRect = GetComponent<UIRect>(); if (mRect == null) mRect = GetComponentInChildren<UIRect>(); } return mRect; } }
 	public float value { get { return rect != null ? rect.alpha : 1f; } set { if (rect != null) rect.alpha = value; } }
-	protected override void OnUpdate(float f, bool isFinished) { value = Mathf.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { value = Mathf.Lerp(from, to, f); }
 }
 
 public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	public bool worldSpace = false;
 
-	public Vector3 value
-	{
-		get { return worldSpace ? transform.position : transform.localPosition; }
-		set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
-	}
-	protected override void OnUpdate(float f, bool isFinished) { value = from * (1f - f) + to * f; }
+	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+	protected override void OnUpdate(float f) { value = from * (1f - f) + to * f; }
 }
 
 public class TweenRotation : UITweener
@@ -41,7 +36,7 @@ public class TweenRotation : UITweener
 	public Vector3 to;
 
 	public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
-	protected override void OnUpdate(float f, bool isFinished)
+	protected override void OnUpdate(float f)
 	{
 		value = Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, f), Mathf.Lerp(from.y, to.y, f), Mathf.Lerp(from.z, to.z, f)));
 	}
@@ -58,7 +53,7 @@ public class TweenColor : UITweener
 		get { if (mWidget == null) mWidget = GetComponent<UIWidget>(); return mWidget != null ? mWidget.color : Color.white; }
 		set { if (mWidget == null) mWidget = GetComponent<UIWidget>(); if (mWidget != null) mWidget.color = value; }
 	}
-	protected override void OnUpdate(float f, bool isFinished) { value = Color.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { value = Color.Lerp(from, to, f); }
 }
 
 public class TweenFillAmount : UITweener
@@ -72,7 +67,7 @@ public class TweenFillAmount : UITweener
 		get { if (mSprite == null) mSprite = GetComponent<UISprite>(); return mSprite != null ? mSprite.fillAmount : 0f; }
 		set { if (mSprite == null) mSprite = GetComponent<UISprite>(); if (mSprite != null) mSprite.fillAmount = value; }
 	}
-	protected override void OnUpdate(float f, bool isFinished) { value = Mathf.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { value = Mathf.Lerp(from, to, f); }
 }
 
 public class TweenTransform : UITweener
@@ -80,7 +75,7 @@ public class TweenTransform : UITweener
 	public Transform from;
 	public Transform to;
 
-	protected override void OnUpdate(float f, bool isFinished)
+	protected override void OnUpdate(float f)
 	{
 		if (to == null) return;
 		if (from == null)
@@ -102,5 +97,5 @@ public class TweenLetterBox : UITweener
 	public float to = 1f;
 	public float value;
 
-	protected override void OnUpdate(float f, bool isFinished) { value = Mathf.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { value = Mathf.Lerp(from, to, f); }
 }

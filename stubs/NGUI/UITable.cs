@@ -4,23 +4,7 @@ using UnityEngine;
 
 public class UITable : MonoBehaviour
 {
-	public enum Direction { Down, Up }
-
 	public int columns = 0;
-	public Direction direction = Direction.Down;
-	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
-
-	public List<Transform> GetChildList()
-	{
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < transform.childCount; ++i)
-		{
-			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		return list;
-	}
 
 	static Vector2 SizeOf(Transform t)
 	{
@@ -30,11 +14,12 @@ public class UITable : MonoBehaviour
 		return new Vector2(w.width * t.localScale.x, w.height * t.localScale.y);
 	}
 
-	// Each cell is as wide as its column's widest child and as tall as its row's tallest one;
-	// columns == 0 puts every child in one row.
+	// The active children, top down: each cell is as wide as its column's widest child and as tall as
+	// its row's tallest one; columns == 0 puts every child in one row.
 	public void Reposition()
 	{
-		List<Transform> children = GetChildList();
+		List<Transform> children = new List<Transform>();
+		foreach (Transform t in transform) if (t.gameObject.activeSelf) children.Add(t);
 		int cols = columns > 0 ? columns : Mathf.Max(1, children.Count);
 		int rows = (children.Count + cols - 1) / cols;
 		float[] colW = new float[cols];
@@ -53,13 +38,12 @@ public class UITable : MonoBehaviour
 			{
 				Transform t = children[r * cols + c];
 				Vector3 pos = t.localPosition;
-				pos.x = x + padding.x + colW[c] * 0.5f;
-				float cy = y + padding.y + rowH[r] * 0.5f;
-				pos.y = direction == Direction.Down ? -cy : cy;
+				pos.x = x + colW[c] * 0.5f;
+				pos.y = -(y + rowH[r] * 0.5f);
 				t.localPosition = pos;
-				x += colW[c] + padding.x * 2f;
+				x += colW[c];
 			}
-			y += rowH[r] + padding.y * 2f;
+			y += rowH[r];
 		}
 	}
 }

@@ -4,17 +4,13 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
-	public static UITweener current;
+	static UITweener current;
 
-	public Method method = Method.Linear;
 	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -25,7 +21,7 @@ public abstract class UITweener : MonoBehaviour
 	float mAmountPerDelta = 1000f;
 	float mFactor;
 
-	public float amountPerDelta
+	float amountPerDelta
 	{
 		get
 		{
@@ -38,23 +34,16 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
-	protected virtual void Start() { Update(); }
+	void Start() { Update(); }
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+		float time = Time.unscaledTime;
 		if (!mStarted) { mStarted = true; mStartTime = time + delay; }
 		if (time < mStartTime) return;
 
-		mFactor += amountPerDelta * delta;
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
+		mFactor += amountPerDelta * Time.unscaledDeltaTime;
+		if (style == Style.PingPong)
 		{
 			if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
 			else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
@@ -63,7 +52,7 @@ public abstract class UITweener : MonoBehaviour
 		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
 		{
 			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
+			OnUpdate(mFactor);
 			enabled = false;
 			if (current != this)
 			{
@@ -72,44 +61,18 @@ public abstract class UITweener : MonoBehaviour
 				List<EventDelegate> list = onFinished;
 				onFinished = new List<EventDelegate>();
 				EventDelegate.Execute(list);
-				foreach (EventDelegate d in list) if (d != null && !d.oneShot && !onFinished.Contains(d)) onFinished.Add(d);
+				foreach (EventDelegate d in list) if (d != null && !onFinished.Contains(d)) onFinished.Add(d);
 				if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 					eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 				current = before;
 			}
 		}
-		else Sample(mFactor, false);
+		else OnUpdate(Mathf.Clamp01(mFactor));
 	}
 
 	void OnDisable() { mStarted = false; }
 
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-
-	public void Sample(float factor, bool isFinished)
-	{
-		float val = Mathf.Clamp01(factor);
-		switch (method)
-		{
-			case Method.EaseIn: val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val)); break;
-			case Method.EaseOut: val = Mathf.Sin(0.5f * Mathf.PI * val); break;
-			case Method.EaseInOut: val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI); break;
-			case Method.BounceIn: val = Bounce(val); break;
-			case Method.BounceOut: val = 1f - Bounce(1f - val); break;
-		}
-		OnUpdate(val, isFinished);
-	}
-
-	static float Bounce(float val)
-	{
-		if (val < 0.363636f) return 7.5685f * val * val;
-		if (val < 0.727272f) { val -= 0.545454f; return 7.5625f * val * val + 0.75f; }
-		if (val < 0.90909f) { val -= 0.818181f; return 7.5625f * val * val + 0.9375f; }
-		val -= 0.9545454f;
-		return 7.5625f * val * val + 0.984375f;
-	}
 
 	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
@@ -127,8 +90,8 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mStarted = false;
 		mFactor = amountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
+		OnUpdate(mFactor);
 	}
 
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected abstract void OnUpdate(float factor);
 }

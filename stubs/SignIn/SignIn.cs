@@ -16,8 +16,7 @@ public static class SignIn
 
 	public static int Main(string[] args)
 	{
-		string p = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("SIGNIN_PORT");
-		int port = string.IsNullOrEmpty(p) ? 8091 : int.Parse(p);
+		int port = args.Length > 0 ? int.Parse(args[0]) : 8091;
 		Start(port);
 		Console.WriteLine("SignIn listening on http://127.0.0.1:" + port + "/");
 		Thread.Sleep(Timeout.Infinite);

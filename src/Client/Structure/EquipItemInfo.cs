@@ -11,6 +11,7 @@ namespace Client.Structure
 
         public EquipItemInfo(uint itemId) : base(itemId) { }
 
+        public float ExpRate { get { design.tbl_item t = TblData; return t.enchant_exp_max == 0 ? 1f : (float)Exp / t.enchant_exp_max; } }
         public Common.EItemType ItemType { get { design.tbl_item t = TblData; return t != null ? (Common.EItemType)t.item_type : 0; } }
     }
 }
