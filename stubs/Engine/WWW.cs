@@ -40,8 +40,10 @@ namespace UnityEngine
 
 		static string Rewrite(string url)
 		{
+			// Unset, it points at the sign-in stand-in's default port on this machine.
 			var b = Environment.GetEnvironmentVariable("GAME_WWW_BASE");
-			if (string.IsNullOrEmpty(b) || !Uri.TryCreate(url, UriKind.Absolute, out var u)) return url;
+			if (string.IsNullOrEmpty(b)) b = "http://127.0.0.1:8091";
+			if (!Uri.TryCreate(url, UriKind.Absolute, out var u)) return url;
 			return b.TrimEnd('/') + u.PathAndQuery;
 		}
 
