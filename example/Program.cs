@@ -179,6 +179,7 @@ public static class Program
 		if (methods.Count == 0) throw new Exception(type.Name + " has no method " + name);
 		var m = (MethodInfo)Pick(methods, args, out var values) ?? throw new Exception(type.Name + "." + name + " takes no " + args.Count + " arguments");
 		var r = m.Invoke(target, values);
+		foreach (var p in m.GetParameters().Where(p => p.IsOut)) { Console.Write("out " + p.Name + " "); Print(values[p.Position]); }
 		if (r is IEnumerator e && runner != null) { runner.StartCoroutine(e); return null; }
 		return m.ReturnType == typeof(void) ? null : r ?? "null";
 	}

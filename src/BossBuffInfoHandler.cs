@@ -75,11 +75,12 @@ public class BossBuffInfoHandler : MonoBehaviour {
             string buffEftStr = Util.GetString("2149");
 
             // Shows only the bonus over 1.0 as a percent. For example, a rate of 1.15 gives 15.
-            // The int cast truncates, so 15.9 shows as 15.
+            // The float subtraction lands just under a whole number (14.99998 for 1.15), so it is rounded
+            // to hundredths before the int cast truncates; 15.9 still shows as 15.
             float rateResult = Util.GetRate(bossBuffExp.value) - 1.0f;
             float eftPercentValue = rateResult * 100;
 
-            this.eftLabel.text = string.Format(buffEftStr, (int)eftPercentValue);
+            this.eftLabel.text = string.Format(buffEftStr, (int)System.Math.Round(eftPercentValue, 2));
         }
 
 

@@ -446,7 +446,7 @@ namespace Api
 				return false; 
 			}
 			pOutValue = new char[aCount];
-			Array.ConstrainedCopy(__mArray, pOffset, pOutValue, 0, aCount);
+			Buffer.BlockCopy(__mArray, pOffset, pOutValue, 0, 2*aCount);
 
 			return true;
 		}
@@ -459,7 +459,7 @@ namespace Api
 				return false; 
 			}
 			pOutValue = new char[pCount];
-			Array.ConstrainedCopy(__mArray, pOffset, pOutValue, 0, pCount);
+			Buffer.BlockCopy(__mArray, pOffset, pOutValue, 0, 2*pCount);
 
 			return true;
 		}
@@ -706,7 +706,7 @@ namespace Api
 				return false; 
 			}
 			pOutValue = new char[aCount];
-			Array.ConstrainedCopy(__mArray, __mReadOffset, pOutValue, 0, aCount);
+			Buffer.BlockCopy(__mArray, __mReadOffset, pOutValue, 0, 2*aCount);
 			__mReadOffset += 2*aCount;
 
 			return true;
@@ -727,7 +727,7 @@ namespace Api
 				return false; 
 			}
 			pOutValue = new char[pCount];
-			Array.ConstrainedCopy(__mArray, __mReadOffset, pOutValue, 0, pCount);
+			Buffer.BlockCopy(__mArray, __mReadOffset, pOutValue, 0, 2*pCount);
 			__mReadOffset += 2*pCount;
 
 			return true;
@@ -1014,9 +1014,9 @@ namespace Api
 			}
 			Write(aCount);
 			
-	        if (!__CanWrite(aCount)) { return; }
-	        Array.Copy(pValue, 0, __mArray, WriteOffset, aCount);
-	        WriteOffset += aCount;	
+	        if (!__CanWrite(2*aCount)) { return; }
+	        Buffer.BlockCopy(pValue, 0, __mArray, WriteOffset, 2*aCount);
+	        WriteOffset += 2*aCount;	
 		}
 		
 		public void Write(char[] pValue, int pCount)
@@ -1035,7 +1035,7 @@ namespace Api
 			Write(aCount);
 			
 	        if (!__CanWrite(aCount)) { return; }
-	        Array.Copy(pValue, pOffset, __mArray, WriteOffset, aCount);
+	        Buffer.BlockCopy(pValue, 2*pOffset, __mArray, WriteOffset, aCount);
 	        WriteOffset += aCount;
 	    }
 		

@@ -40,21 +40,24 @@ public class ApiTests
 		m.Write(true); m.Write('Z'); m.Write((byte)200); m.Write((sbyte)-5); m.Write(1.5); m.Write(2.25f);
 		m.Write(-7); m.Write(7u); m.Write(-8L); m.Write(8UL); m.Write((short)-9); m.Write((ushort)9);
 		m.Write(new byte[] { 1, 2 }); m.Write(new byte[] { 3, 4, 5 }, 1, 2); m.Write("héllo"); m.Write(""); m.Write(when);
+		int charsAt = m.WriteLength;
+		m.Write(new[] { 'h', 'é' });
 
 		Message r = Exact(m);
 		Assert.True(r.Peek(1, out char c) && c == 'Z');
 		Assert.True(r.Peek(5, out double d) && d == 1.5);
 		Assert.True(r.Peek(17, out int i) && i == -7);
 		Assert.True(r.Peek(45, out byte[] pb) && pb.Length == 2 && pb[1] == 2);
+		Assert.True(r.Peek(charsAt, out char[] pc) && new string(pc) == "hé");
 
 		r.Read(out bool b); r.Read(out char c2); r.Read(out byte u8); r.Read(out sbyte s8); r.Read(out double d2); r.Read(out float f);
 		r.Read(out int i32); r.Read(out uint u32); r.Read(out long i64); r.Read(out ulong u64); r.Read(out short i16); r.Read(out ushort u16);
-		r.Read(out byte[] bytes); r.Read(out byte[] part); r.Read(out string s); r.Read(out string empty); r.Read(out long ticks);
+		r.Read(out byte[] bytes); r.Read(out byte[] part); r.Read(out string s); r.Read(out string empty); r.Read(out long ticks); r.Read(out char[] chars);
 		Assert.Equal((true, 'Z', (byte)200, (sbyte)-5, 1.5, 2.25f), (b, c2, u8, s8, d2, f));
 		Assert.Equal((-7, 7u, -8L, 8UL, (short)-9, (ushort)9), (i32, u32, i64, u64, i16, u16));
 		Assert.Equal(new byte[] { 1, 2 }, bytes);
 		Assert.Equal(new byte[] { 4, 5 }, part);
-		Assert.Equal(("héllo", "", when), (s, empty, new DateTime(ticks)));
+		Assert.Equal(("héllo", "", when, "hé"), (s, empty, new DateTime(ticks), new string(chars)));
 
 		Assert.False(r.IsRead);
 		Assert.False(r.Read(out int past));

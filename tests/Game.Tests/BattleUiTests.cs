@@ -34,13 +34,13 @@ public class BattleUiTests
 		BossBuffInfoHandler info = Load<BossBuffInfoHandler>("BossBuffInfo");
 		User.LiveChar.Dungeon = Data.FindDungeon(11);
 		User.CharInfo.Tier = 1;
-		User.CharInfo.CurBossBuff.Level = 2;
-		User.CharInfo.CurBossBuff.Exp = 300;
+		User.CharInfo.CurBossBuff.Level = 3;
+		User.CharInfo.CurBossBuff.Exp = 500;
 		info.Init();
 		Assert.Equal(Util.GetString("10105"), info.bossName.text);
-		Assert.Equal("200|Lv.2|" + string.Format(Util.GetString("2149"), 10), info.expMax.text + "|" + info.level.text + "|" + info.eftLabel.text);
+		Assert.Equal("400|Lv.3|" + string.Format(Util.GetString("2149"), 15), info.expMax.text + "|" + info.level.text + "|" + info.eftLabel.text);
 		Assert.Equal(1f, info.expBar.fillAmount);
-		Assert.Equal(600f, info.expLocator.transform.localPosition.x);
+		Assert.Equal(500f, info.expLocator.transform.localPosition.x);
 	}
 
 	[Fact]
