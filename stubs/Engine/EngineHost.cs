@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static readonly List<Coroutine> s_routines = new List<Coroutine>();
 		internal static readonly List<Invocation> s_invokes = new List<Invocation>();
+		internal static readonly List<(string obj, string method, string message)> s_replies = new List<(string, string, string)>();
 		static readonly List<(Object obj, float at)> s_destroys = new List<(Object, float)>();
 		internal static string s_pendingLevel;
 		internal static AsyncOperation s_pendingOp;
@@ -29,7 +30,7 @@ namespace UnityEngine
 		{
 			for (int i = 0; i < 5 && Roots().Any(); i++) foreach (var go in Roots().ToList()) DestroyNow(go);
 			foreach (var go in s_objects) go.m_destroyed = true;
-			s_objects.Clear(); s_routines.Clear(); s_invokes.Clear(); s_destroys.Clear();
+			s_objects.Clear(); s_routines.Clear(); s_invokes.Clear(); s_replies.Clear(); s_destroys.Clear();
 			s_pendingLevel = null; s_pendingOp = null; LoadedLevel = ""; QuitRequested = false; Application.s_levels.Clear();
 			Time.Reset(); Input.Clear(); GUI.s_click = GUI.s_pendingClick = null; Screen.width = 1280; Screen.height = 720; AudioListener.volume = 1;
 			Physics.s_contacts.Clear(); PlayerPrefs.s_data = null; Resources.s_cache.Clear(); Logs.Clear(); JavaCalls.Clear(); JavaAnswers.Clear();
@@ -46,6 +47,7 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			Input.BeginFrame();
+			foreach (var r in s_replies.ToList()) { s_replies.Remove(r); GameObject.Find(r.obj)?.SendMessage(r.method, r.message, SendMessageOptions.DontRequireReceiver); }
 			var list = Behaviours();
 			foreach (var mb in list) if (Live(mb) && !mb.m_started) { mb.m_started = true; Call(mb, "Start"); }
 			if (Time.deltaTime > 0) foreach (var mb in list) if (Live(mb)) Call(mb, "FixedUpdate");

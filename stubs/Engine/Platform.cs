@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): AndroidJavaClass/Object answering from values the host sets, and Social with a local user.
+// Stand-in for the Unity engine (UnityEngine): AndroidJavaClass/Object answering from values the host sets or the device's
+// side keeps (setters, Register replies), and Social with a local user.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +15,23 @@ namespace UnityEngine
 		T Answer<T>(string member, object[] args)
 		{
 			EngineHost.JavaCalls.Add(m_class + "." + member + "(" + Args(args) + ")");
+			Device(member, args);
 			if (EngineHost.JavaAnswers.TryGetValue(m_class + "." + member, out var v)) return (T)v;
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(m_class + "." + member);
 			return default;
+		}
+		// What the device's side does by itself: a setter's value is what its getter answers; a Register call that hands
+		// an object and a method name is answered there on the next frame (as UnitySendMessage does) with an id made from
+		// its arguments, or with the answer the host set for that call, and Get<Name>ID answers that id afterwards.
+		void Device(string member, object[] args)
+		{
+			if (member.StartsWith("Set") && args?.Length == 1) EngineHost.JavaAnswers[m_class + ".Get" + member.Substring(3)] = args[0];
+			if (!member.StartsWith("Register") || args == null || args.Length < 3) return;
+			string name = member.Substring("Register".Length);
+			string reply = EngineHost.JavaAnswers.TryGetValue(m_class + "." + member, out var set) ? (string)set
+				: name.ToLowerInvariant() + "-" + ((uint)Args(args).Aggregate(17, (h, c) => h * 31 + c)).ToString("x8");
+			if (reply != "FALSE") EngineHost.JavaAnswers[m_class + ".Get" + name + "ID"] = reply;
+			EngineHost.s_replies.Add((args[^2].ToString(), args[^1].ToString(), reply));
 		}
 		public void CallStatic(string methodName, params object[] args) => Answer<object>(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName, args);

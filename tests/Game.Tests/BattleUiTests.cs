@@ -92,19 +92,20 @@ public class BattleUiTests
 		Assert.True(select.cardList.TrueForAll(c => c.boxCol.enabled));
 		EngineHost.Tap(select.cardList[1].gameObject);
 		EngineHost.Seconds(0.6f);
-		select.OnBlinkFinish();
-		Assert.True(select.btnsObj.activeSelf);
+		Assert.True(select.blinkBackground.gameObject.activeSelf && !select.btnsObj.activeSelf);
+		EngineHost.Seconds(0.6f);
+		Assert.True(select.btnsObj.activeSelf && !select.blinkBackground.gameObject.activeSelf);
 		Tap(select, "UI/Btns/MoreBtn");
 		Assert.Equal(Util.GetString("3306"), Singleton<PopupManager>.Instance.CurPopupInfo.Msg);
 		select.OnResCompleteDungeonMoreReward(null);
 		Assert.True(select.cardList[0].boxCol.enabled && select.cardList[2].boxCol.enabled && !select.btnsObj.activeSelf);
 		EngineHost.Tap(select.cardList[0].gameObject);
-		EngineHost.Seconds(0.6f);
-		select.OnBlinkFinish();
+		EngineHost.Seconds(1.2f);
 		select.OnResCompleteDungeonMoreReward(null);
 		EngineHost.Seconds(0.6f);
 		Assert.True(select.cardList[2].isOpened);
-		select.OnBlinkFinish();
+		EngineHost.Seconds(0.6f);
+		Assert.True(select.gameObject.activeSelf);
 		EngineHost.Seconds(2.1f);
 		Assert.False(select.gameObject.activeSelf);
 	}
@@ -230,6 +231,12 @@ public class BattleUiTests
 		Assert.Equal("[ffffff]120[-]|40|", crit.Find("Label").GetComponent<UILabel>().text + "|" + crit.Find("Label").GetComponent<UILabel>().fontSize + "|" + miss.Find("Label").GetComponent<UILabel>().text);
 		Assert.True(crit.Find("Sprite").gameObject.activeSelf && !miss.Find("Sprite").gameObject.activeSelf);
 		Assert.InRange(crit.position.x, -100f, 100f);
+		EngineHost.Seconds(0.25f);
+		Assert.InRange(crit.localScale.x, 1.05f, 1.2f);
+		EngineHost.Seconds(0.1f);
+		Assert.True(crit.GetComponent<UIPanel>().alpha == 1f && miss.GetComponent<UIPanel>().alpha < 1f);
+		EngineHost.Seconds(0.15f);
+		Assert.True(crit.localScale.x == 1f && crit.GetComponent<UIPanel>().alpha < 1f);
 		battle.Reset();
 		EngineHost.Frame();
 		Assert.Equal(3, battle.transform.childCount);

@@ -11,7 +11,6 @@ using Xunit;
 
 public class NativePluginTests
 {
-	const string Java = "com.kuunggames.custom.NativePlugin.";
 	readonly List<string> got = new List<string>();
 	void Got(bool ok, string msg = "") { got.Add(ok + ":" + msg); }
 
@@ -32,19 +31,19 @@ public class NativePluginTests
 	public void InitRegistersPushAndLanguageGoesToThePlugin()
 	{
 		NativePlugin np = Begin();
-		Assert.Contains(Java + "Init(com.unity3d.player.UnityPlayer.currentActivity)", EngineHost.JavaCalls);
-		Assert.Contains(Java + "RegisterPush(YOUR_GCM_SENDER_ID,NativePlugin,OnRegisterPush)", EngineHost.JavaCalls);
+		const string register = "RegisterPush(YOUR_GCM_SENDER_ID,NativePlugin,OnRegisterPush)";
+		string plugin = EngineHost.JavaCalls.Single(c => c.EndsWith("." + register))[..^register.Length];
+		Assert.Contains(plugin + "Init(com.unity3d.player.UnityPlayer.currentActivity)", EngineHost.JavaCalls);
 		Assert.IsType<GPGSocial>(Social.Active);
 		Assert.NotNull(Kochava.Attribution);
-		np.gameObject.SendMessage("OnRegisterPush", "reg-7");
-		np.gameObject.SendMessage("OnRegisterPush", "FALSE");
-		Assert.Contains("OnRegisterPush regID = reg-7", EngineHost.Logs);
+		Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("OnRegisterPush"));
+		EngineHost.Frame();
+		Assert.Contains("OnRegisterPush regID = " + np.GetPushId(), EngineHost.Logs);
+		EngineHost.JavaAnswers[plugin + "RegisterPush"] = "FALSE";
+		np.RegisterPush();
+		EngineHost.Frame();
 		Assert.Contains("OnRegisterPush - Error!!!", EngineHost.Logs);
-		EngineHost.JavaAnswers[Java + "GetPushID"] = "reg-7";
-		Assert.Equal("reg-7", np.GetPushId());
 		np.SetLanguage(ELanguage.English);
-		Assert.Contains(Java + "SetLanguage(1)", EngineHost.JavaCalls);
-		EngineHost.JavaAnswers[Java + "GetLanguage"] = 1;
 		Assert.Equal(ELanguage.English, np.GetLanguage());
 	}
 
