@@ -46,6 +46,7 @@ namespace UnityEngine
 	{
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
+		internal readonly List<(string function, float time)> m_events = new List<(string, float)>();
 	}
 
 	public class AnimationState
@@ -128,8 +129,14 @@ namespace UnityEngine
 			foreach (var s in m_states.ToList())
 			{
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += Time.deltaTime * s.speed;
 				var mode = s.Mode;
+				// The clip's events go to this object as the playing time passes them, once per pass of a looping clip.
+				bool loop = mode == WrapMode.Loop && s.length > 0;
+				foreach (var e in s.clip?.m_events ?? new List<(string, float)>())
+					for (float t = e.time + (loop ? s.length * Mathf.Floor(from / s.length) : 0); t <= s.time; t = loop ? t + s.length : float.PositiveInfinity)
+						if (t > from) gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
 				if ((mode == WrapMode.Once || mode == WrapMode.Default) && (s.speed >= 0 ? s.time >= s.length : s.time <= 0)) Stop(s);
 			}
 			if (m_queue.Count > 0 && !isPlaying) { var n = m_queue[0]; m_queue.RemoveAt(0); Play(n); }

@@ -76,9 +76,16 @@ public class SoundTests
 	{
 		EngineHost.Reset();
 		GameObject hero = Hero();
-		hero.SendMessage("footSound");
-		Assert.True(hero.audio.isPlaying);
-		EngineHost.Seconds(1.1f);
+		EngineHost.Seconds(0.3f);
 		Assert.False(hero.audio.isPlaying);
+		hero.animation.Play("Run_Forward");
+		EngineHost.Seconds(0.25f);
+		Assert.True(hero.audio.isPlaying);
+		EngineHost.Seconds(1.5f);
+		Assert.False(hero.audio.isPlaying);
+		hero.animation["Run_Forward"].wrapMode = WrapMode.Loop;
+		hero.animation.Play("Run_Forward");
+		EngineHost.Seconds(2f);
+		Assert.True(hero.audio.isPlaying);
 	}
 }
