@@ -122,6 +122,11 @@ public class CharacterTests
 		Assert.True(tools.transform.Find("100(Clone)").GetComponent<Animation>().IsPlaying("Mon_Die_01"));
 		EngineHost.Seconds(1.1f);
 		Assert.Equal(new Vector3(0, 4, 20), cam.transform.position);
+		EngineHost.Click(300, 25); EngineHost.Frame();
+		EngineHost.Click(50, 155); EngineHost.Frame();
+		Assert.NotNull(tools.transform.Find("102(Clone)"));
+		EngineHost.Click(200, 215); EngineHost.Frame();
+		Assert.Equal(3, tools.transform.Find("99999(Clone)").GetComponent<Animation>().GetClipCount());
 	}
 
 	[Fact]
