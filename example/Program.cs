@@ -26,7 +26,12 @@ public static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
-			try { Run(Split(line)); }
+			int thrown = EngineHost.Exceptions;
+			try
+			{
+				Run(Split(line));
+				if (EngineHost.Exceptions > thrown) throw new Exception("raised in a frame, a coroutine or a message: " + EngineHost.Logs.Last(l => l.StartsWith("Exception: ")).Split('\n')[0].Substring(11));
+			}
 			catch (Exception e)
 			{
 				while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;

@@ -115,6 +115,12 @@ public class MenuUiTests
 		User.LiveChaosBattle.TargetCardInfo = info;
 		box.ShowTileEffect(ChoasBoxType.Monster, 3);
 		Assert.Equal("5", box.monsterCardObjRoot.GetComponentInChildren<MonsterCardHandler>().apLabel.text);
+		UI.ShowUI(UIType.BoxOpenResult);
+		UI.HideUI(UIType.BoxOpenResult);
+		User.LiveChaosBattle.TileItemInfo = new ItemInfo(101);
+		box.ShowTileEffect(ChoasBoxType.Item, 3);
+		BoxOpenResultHandler result = UI.GetUIRoot<BoxOpenResultHandler>(UIType.BoxOpenResult);
+		Assert.True(result.gameObject.activeSelf && result.textLabel.text == User.LiveChaosBattle.TileItemInfo.ItemName);
 		box.Clear();
 		EngineHost.Frame();
 		Assert.Equal(0, box.monsterCardObjRoot.childCount);
