@@ -26,11 +26,11 @@ public static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
-			int thrown = EngineHost.Exceptions;
+			var thrown = EngineHost.LastException;
 			try
 			{
 				Run(Split(line));
-				if (EngineHost.Exceptions > thrown) throw new Exception("raised in a frame, a coroutine or a message: " + EngineHost.Logs.Last(l => l.StartsWith("Exception: ")).Split('\n')[0].Substring(11));
+				if (EngineHost.LastException != thrown) throw new Exception("raised in a frame, a coroutine or a message: " + EngineHost.LastException.GetType() + ": " + EngineHost.LastException.Message);
 			}
 			catch (Exception e)
 			{

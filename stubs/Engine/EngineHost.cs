@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static readonly List<string> Logs = new List<string>();
 		public static string LoadedLevel { get; internal set; } = "";
 		public static bool QuitRequested;
-		public static int Exceptions;
+		public static Exception LastException;
 		public static readonly Dictionary<string, object> JavaAnswers = new Dictionary<string, object>();
 		public static readonly List<string> JavaCalls = new List<string>();
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -382,7 +382,7 @@ namespace UnityEngine
 		public static void Log(object message) => Write("", message);
 		public static void LogWarning(object message) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogException(Exception e) { EngineHost.Exceptions++; Write("Exception: ", e); }
+		public static void LogException(Exception e) { EngineHost.LastException = e; Write("Exception: ", e); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 }

@@ -134,9 +134,10 @@ namespace UnityEngine
 				var mode = s.Mode;
 				// The clip's events go to this object as the playing time passes them, once per pass of a looping clip.
 				bool loop = mode == WrapMode.Loop && s.length > 0;
-				foreach (var e in s.clip?.m_events ?? new List<(string, float)>())
-					for (float t = e.time + (loop ? s.length * Mathf.Floor(from / s.length) : 0); t <= s.time; t = loop ? t + s.length : float.PositiveInfinity)
-						if (t > from) gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
+				if (s.clip != null)
+					foreach (var e in s.clip.m_events)
+						for (float t = e.time + (loop ? s.length * Mathf.Floor(from / s.length) : 0); t <= s.time; t = loop ? t + s.length : float.PositiveInfinity)
+							if (t > from) gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
 				if ((mode == WrapMode.Once || mode == WrapMode.Default) && (s.speed >= 0 ? s.time >= s.length : s.time <= 0)) Stop(s);
 			}
 			if (m_queue.Count > 0 && !isPlaying) { var n = m_queue[0]; m_queue.RemoveAt(0); Play(n); }
