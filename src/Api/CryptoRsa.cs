@@ -14,11 +14,11 @@ namespace Api
 			return aRsa;
 		}
 
-		public static byte[] Encrypt(byte[] pData, string pKey)
+		public static byte[] Encrypt(byte[] pData, int pOffset, int pCount, string pKey)
 		{
 			using (RSA aRsa = __Create(pKey))
 			{
-				return __Blocks(pData, aRsa.KeySize / 8 - 42, aBlock => aRsa.Encrypt(aBlock, RSAEncryptionPadding.OaepSHA1));
+				return __Blocks(pData, pOffset, pCount, aRsa.KeySize / 8 - 42, aBlock => aRsa.Encrypt(aBlock, RSAEncryptionPadding.OaepSHA1));
 			}
 		}
 
@@ -26,17 +26,17 @@ namespace Api
 		{
 			using (RSA aRsa = __Create(pKey))
 			{
-				return __Blocks(pData, aRsa.KeySize / 8, aBlock => aRsa.Decrypt(aBlock, RSAEncryptionPadding.OaepSHA1));
+				return __Blocks(pData, 0, pData.Length, aRsa.KeySize / 8, aBlock => aRsa.Decrypt(aBlock, RSAEncryptionPadding.OaepSHA1));
 			}
 		}
 
-		private static byte[] __Blocks(byte[] pData, int pBlock, Func<byte[], byte[]> pApply)
+		private static byte[] __Blocks(byte[] pData, int pOffset, int pCount, int pBlock, Func<byte[], byte[]> pApply)
 		{
 			MemoryStream aOut = new MemoryStream();
-			for (int i = 0; i < pData.Length; i += pBlock)
+			for (int i = 0; i < pCount; i += pBlock)
 			{
-				byte[] aBlock = new byte[Math.Min(pBlock, pData.Length - i)];
-				Array.Copy(pData, i, aBlock, 0, aBlock.Length);
+				byte[] aBlock = new byte[Math.Min(pBlock, pCount - i)];
+				Array.Copy(pData, pOffset + i, aBlock, 0, aBlock.Length);
 				byte[] aDone = pApply(aBlock);
 				aOut.Write(aDone, 0, aDone.Length);
 			}

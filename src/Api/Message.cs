@@ -79,7 +79,7 @@ namespace Api
 			get 
 			{
 				if (__mArray == null) { return false; }
-				if (__mArray.Length < ReadOffset+1) { return false; }
+				if (WriteLength < ReadOffset+1) { return false; }
 				return true;
 			}
 		}
@@ -274,7 +274,7 @@ namespace Api
 				return false;
 			}
 			
-			if (pOffset < 0 || AllocCount - pOffset < pCount)
+			if (pOffset < 0 || WriteLength - pOffset < pCount)
 			{
 				return false;
 			}
@@ -300,7 +300,7 @@ namespace Api
 				return false;
 			}
 
-			if (AllocCount - ReadOffset < pCount)
+			if (WriteLength - ReadOffset < pCount)
 			{
 				return false;
 			}
@@ -411,6 +411,7 @@ namespace Api
 			pOffset += 4;
 
 			pOutValue = new byte[0];
+			if (aCount == 0) { return true; }
 			if (!__CanPeek(pOffset, 1*aCount)) 
 			{ 
 				return false; 
@@ -441,6 +442,7 @@ namespace Api
 			pOffset += 4;
 
 			pOutValue = new char[0];
+			if (aCount == 0) { return true; }
 			if (!__CanPeek(pOffset, 2*aCount)) 
 			{ 
 				return false; 
@@ -1032,7 +1034,7 @@ namespace Api
 			}
 			
             int aCount = 2 * count;
-			Write(aCount);
+			Write(count);
 			
 	        if (!__CanWrite(aCount)) { return; }
 	        Buffer.BlockCopy(pValue, 2*pOffset, __mArray, WriteOffset, aCount);

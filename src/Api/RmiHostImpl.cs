@@ -148,7 +148,7 @@ namespace Api
                     pEncrypt = CryptoAes.Encrypt(pMessage.GetData(), 0, pMessage.WriteLength, pKey, pKey);
                 break;
             case ECryptoType.Res:
-                    pEncrypt = CryptoRsa.Encrypt(pMessage.GetData(), pKey);
+                    pEncrypt = CryptoRsa.Encrypt(pMessage.GetData(), 0, pMessage.WriteLength, pKey);
                 break;
             }
 

@@ -42,6 +42,9 @@ public class ApiTests
 		m.Write(new byte[] { 1, 2 }); m.Write(new byte[] { 3, 4, 5 }, 1, 2); m.Write("héllo"); m.Write(""); m.Write(when);
 		int charsAt = m.WriteLength;
 		m.Write(new[] { 'h', 'é' });
+		m.Write(new[] { 'x', 'o', 'k' }, 1, 2);
+		int emptyAt = m.WriteLength;
+		m.Write(new byte[0]);
 
 		Message r = Exact(m);
 		Assert.True(r.Peek(1, out char c) && c == 'Z');
@@ -49,15 +52,17 @@ public class ApiTests
 		Assert.True(r.Peek(17, out int i) && i == -7);
 		Assert.True(r.Peek(45, out byte[] pb) && pb.Length == 2 && pb[1] == 2);
 		Assert.True(r.Peek(charsAt, out char[] pc) && new string(pc) == "hé");
+		Assert.True(r.Peek(emptyAt, out byte[] none) && none.Length == 0);
 
 		r.Read(out bool b); r.Read(out char c2); r.Read(out byte u8); r.Read(out sbyte s8); r.Read(out double d2); r.Read(out float f);
 		r.Read(out int i32); r.Read(out uint u32); r.Read(out long i64); r.Read(out ulong u64); r.Read(out short i16); r.Read(out ushort u16);
-		r.Read(out byte[] bytes); r.Read(out byte[] part); r.Read(out string s); r.Read(out string empty); r.Read(out long ticks); r.Read(out char[] chars);
+		r.Read(out byte[] bytes); r.Read(out byte[] part); r.Read(out string s); r.Read(out string empty); r.Read(out long ticks); r.Read(out char[] chars); r.Read(out char[] ok); r.Read(out byte[] _);
 		Assert.Equal((true, 'Z', (byte)200, (sbyte)-5, 1.5, 2.25f), (b, c2, u8, s8, d2, f));
 		Assert.Equal((-7, 7u, -8L, 8UL, (short)-9, (ushort)9), (i32, u32, i64, u64, i16, u16));
 		Assert.Equal(new byte[] { 1, 2 }, bytes);
 		Assert.Equal(new byte[] { 4, 5 }, part);
 		Assert.Equal(("héllo", "", when, "hé"), (s, empty, new DateTime(ticks), new string(chars)));
+		Assert.Equal("ok", new string(ok));
 
 		Assert.False(r.IsRead);
 		Assert.False(r.Read(out int past));
@@ -76,14 +81,15 @@ public class ApiTests
 				Message m = new Message();
 				for (int n = 0; n < count; n++) m.Write(n % 5);
 				m.Write("tail");
-				Assert.Equal(count > 3, RmiHostImpl.PacketCompress(m, out _));
+				Assert.Equal(count > 3, RmiHostImpl.PacketCompress(m, out Message zipped));
 
 				RmiHostImpl.Packing(type, key, m, out Message packed);
 				Assert.Equal((byte)type, packed.GetData()[0]);
 				RmiHostImpl.UnPacking(key, Exact(packed), out Message back);
 
 				Assert.Equal(m.GetData().AsSpan(0, m.WriteLength).ToArray(), back.GetData());
-				Assert.Equal(type != ECryptoType.None, RmiHostImpl.PacketDecrypt(key, Exact(packed), out _));
+				Assert.Equal(type != ECryptoType.None, RmiHostImpl.PacketDecrypt(key, Exact(packed), out Message plain));
+				Assert.Equal(zipped.WriteLength, plain.WriteLength);
 			}
 		}
 	}
