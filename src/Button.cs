@@ -19,7 +19,7 @@ public class Button : MonoBehaviour {
 		yield return new WaitForSeconds(0.4f);
 		float distance = -10f;
 		// Point 10 units behind along forward, then shifted up 1.2 and 1.5 along world -X.
-		Vector3 effectPos = objectToAnimate.TransformPoint(objectToAnimate.forward * distance);
+		Vector3 effectPos = objectToAnimate.position + objectToAnimate.forward * distance;
 		effectPos.y = effectPos.y + 1.2f;
 		effectPos.x = effectPos.x - 1.5f;
 		Transform effect = Instantiate(effectToPlay,effectPos,Quaternion.identity) as Transform;

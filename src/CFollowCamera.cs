@@ -29,8 +29,8 @@ public class CFollowCamera : MonoBehaviour {
     public float heroDistance = 5f;
 
     ///최대 최소 거리
-    public float minDistance = 50;
-    public float maxDistance = 10;
+    public float minDistance = 10;
+    public float maxDistance = 50;
 
     //마우스 속도 변수
     public float xSpeed = 200;
@@ -66,7 +66,7 @@ public class CFollowCamera : MonoBehaviour {
     {
         // Restores the field defaults and turns both the model and the camera to face world -Z.
         heroHeight = 20;
-        minDistance = 50;
+        minDistance = 10;
         heroObj.transform.forward = -Vector3.forward;
         cam.transform.eulerAngles = new Vector3(cam.transform.eulerAngles.x, 180, cam.transform.eulerAngles.z);
     }

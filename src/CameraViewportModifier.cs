@@ -11,10 +11,9 @@ public class CameraViewportModifier : MonoBehaviour
 	void Awake()
 	{		
 		// Update the Camera viewport to compensate for letterboxing / pillarboxing.
-		// In this case, we are using a pillarbox to preserve the original intended aspect ratio.
-		Resolution res = Screen.currentResolution;
+		// A pillarbox on wider screens preserves the original intended aspect ratio.
 
-		float windowAspect = (float) res.width / res.height;
+		float windowAspect = (float) Screen.width / Screen.height;
 		// On a 2560x1080 screen, 1.778 / 2.370 = 0.75 of the width, leaving 0.125 bars on each
 		// side.
 		float viewportScale = GameViewAspect / windowAspect;
@@ -22,5 +21,8 @@ public class CameraViewportModifier : MonoBehaviour
 		float viewportY = (1f - viewportScale) / 2f;
 		
 		camera.rect = new Rect(viewportY, 0f, viewportScale, 1f);
+		// A screen narrower than 16:9 is letterboxed instead: 4:3 keeps 0.75 of the height.
+		if (viewportScale > 1f)
+			camera.rect = new Rect(0f, (1f - 1f / viewportScale) / 2f, 1f, 1f / viewportScale);
 	}
 }

@@ -56,7 +56,8 @@ public class CharacterAnimTools : MonoBehaviour
 	{
 		// Every play starts from the fixed camera pose, so a previous kill-camera move does not
 		// carry over.
-		OnFinishCam();
+		if(mainCam != null)
+			OnFinishCam();
 		if(currentAnim != null)
 		{
 			currentAnimKey = key;
@@ -102,6 +103,8 @@ public class CharacterAnimTools : MonoBehaviour
 			currentCharacter.transform.localEulerAngles = Vector3.zero;
 			currentCharacter.transform.localScale = Vector3.one;
 		}
+		else
+			return;
 		
 		currentAnim = currentCharacter.GetComponentInChildren<Animation>();
 		

@@ -42,5 +42,6 @@ public class EncountEffect : MonoBehaviour {
 		motionBlur.enabled = false;		
 		vortexEffect.angle = 0;
 		transform.localPosition = LastPosition;
+		audioSource.Stop();
 	}
 }

@@ -25,13 +25,13 @@ public class EsSectorInfo : MonoBehaviour
     /// </summary>
     public GameObject StartPoint()
     {
-        GameObject temp = (this.transform.FindChild("StartPoint").gameObject);
+        Transform temp = this.transform.FindChild("StartPoint");
         if(temp == null)
         {
             Util.LogError("StartPoint가 없다");
         }
 
-        return temp;
+        return temp == null ? null : temp.gameObject;
     }
     
     public List<Transform> GetWayPoint()
@@ -91,12 +91,13 @@ public class EsSectorInfo : MonoBehaviour
         Transform monsterInfo = this.transform.FindChild("Monster");
         // box_count monsters become battle triggers and the next child is the boss. With 3,
         // Monster_1 to Monster_3 fight and Monster_4 is the boss, so at least box_count + 1
-        // children are needed or an error is logged.
+        // children are needed or an error is logged and Init stops.
         int nCount = (int)dTable.box_count;
 
         if (nCount >= monsterInfo.childCount)
         {
             Util.LogError("if (count >= monster.childCount)");
+            return;
         }
 
         // Declared outside the loop so its final value, box_count, gives the boss index.

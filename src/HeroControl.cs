@@ -80,6 +80,7 @@ public class HeroControl : MonoBehaviour {
 
             SectorInfo.InitWayPoint();
             WayPointList = SectorInfo.GetWayPoint();
+            prevPos = nextPos;
             nextPos = SectorInfo.StartPoint().transform;
             rot = GetNextTargetRot();
             moveDist = Vector3.Distance(prevPos.position, nextPos.position);
@@ -87,11 +88,12 @@ public class HeroControl : MonoBehaviour {
             return;
         }
 
+        // Without loop mode an empty list ends the walk: the last leg's heading is kept.
+        if(WayPointList.Count == 0)
+            return;
 
         prevPos = nextPos;
 
-        // Without loop mode an empty list keeps nextPos, so prevPos and nextPos become the same
-        // point.
         if(WayPointList.Count != 0)
         {
             nextPos = WayPointList[0];

@@ -13,7 +13,8 @@ public class heroCamera : MonoBehaviour
 
 	void Start () 
 	{
-		target = transform;	
+		if (target == null)
+			target = transform;	
 	}
 	
 	void LateUpdate() 

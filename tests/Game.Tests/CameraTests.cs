@@ -18,14 +18,14 @@ public class CameraTests
 		follow.heroObj = hero;
 		follow.cam = follow.gameObject.AddComponent<Camera>();
 		EngineHost.Seconds(5f);
-		Assert.InRange(follow.transform.position.z, -50f, -48f);
+		Assert.InRange(follow.transform.position.z, -10f, -9.9f);
 		Assert.Equal(20f / 1.2f, follow.transform.position.y, 2);
 
 		BoxCollider wall = Add<BoxCollider>("Wall");
-		wall.transform.position = new Vector3(0, 18, -20);
+		wall.transform.position = new Vector3(0, 18, -5);
 		wall.size = new Vector3(10, 10, 1);
 		EngineHost.Seconds(3f);
-		Assert.InRange(follow.transform.position.z, -20f, -19f);
+		Assert.InRange(follow.transform.position.z, -5f, -4f);
 	}
 
 	[Fact]
@@ -52,26 +52,17 @@ public class CameraTests
 	}
 
 	[Fact]
-	public void MarbleCameraEasesToTheSpotAboveAndBehindItsTarget()
+	public void MarbleAndHeroCamerasEaseToTheSpotAboveAndBehindTheirTarget()
 	{
 		EngineHost.Reset();
 		MarbleCamera cam = Add<MarbleCamera>("Cam");
 		cam.target = new GameObject("Ball").transform;
 		cam.target.position = new Vector3(4, 0, 0);
+		heroCamera hero = Add<heroCamera>("HeroCam");
+		hero.target = cam.target;
 		EngineHost.Seconds(4f);
 		Assert.True(Vector3.Distance(new Vector3(4, 10, -5), cam.transform.position) < 0.01f);
-	}
-
-	[Fact]
-	public void HeroCameraTakesItselfAsTargetAndKeepsClimbing()
-	{
-		EngineHost.Reset();
-		heroCamera cam = Add<heroCamera>("Cam");
-		cam.target = new GameObject("Hero").transform;
-		EngineHost.Seconds(1f);
-		Assert.Equal(cam.transform, cam.target);
-		Assert.Equal(20f, cam.transform.position.y, 2);
-		Assert.Equal(-10f, cam.transform.position.z, 2);
+		Assert.True(Vector3.Distance(new Vector3(4, 10, -5), hero.transform.position) < 0.01f);
 	}
 
 	[Fact]

@@ -159,6 +159,7 @@ public class CharacterTests
 	{
 		EngineHost.Reset();
 		GameObject target = Load("Monster/Mon_100/100", "Target");
+		target.transform.localScale = Vector3.one * 2;
 		GameObject cam = new GameObject("Cam");
 		cam.AddComponent<Camera>();
 		cam.tag = "MainCamera";

@@ -72,15 +72,18 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void CollideEventsWaitForTheDungeonState()
+	public void CollideEventsWaitForTheDungeonStateAndTheWalkEndsOnItsLastHeading()
 	{
 		EngineHost.Reset();
 		Singleton<StateManager>.Instance.GotoState(StateID.LOBBY);
 		EngineHost.Frames(2);
 		DungeonTest dungeon = Dungeon();
+		dungeon.SctSectorInfo.transform.Find("Monster/Monster_3").position = new Vector3(40, 0, 20);
 		EngineHost.Click(50, 15);
 		EngineHost.Seconds(3f);
 		Assert.True(dungeon.SctSectorInfo.transform.Find("Monster/Monster_1").gameObject.activeSelf);
+		EngineHost.Seconds(5f);
+		Assert.Equal(90f, dungeon.GetComponentInChildren<HeroControl>().transform.eulerAngles.y, 1);
 	}
 
 	[Fact]
