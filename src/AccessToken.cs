@@ -123,6 +123,7 @@ public class AccessToken : MonoBehaviour
 		}
 		
 		Util.Log (www.text);
+		isLoading = false;
 		yield return 0;
 	}
 }

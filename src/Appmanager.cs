@@ -131,8 +131,9 @@ public class Appmanager : Singleton<Appmanager>
 	}
 	public void GoTownPopup() {
 		IsExitPopup = false;
-		// In a chaos battle the popup opens only if the chaos UI exists. In test mode confirming
-		// returns to the previous state; otherwise it sends the chaos completion.
+		// In a chaos battle the popup opens only if the chaos UI exists; without it time resumes at
+		// once. In test mode confirming returns to the previous state; otherwise it sends the chaos
+		// completion.
 		if(Singleton<StateManager>.Instance.CurrentState.ID == StateID.CHAOS_BATTLE) {
 			if( Singleton<UIManager>.Instance.ExistUI(UIType.Chaos) ) {
 				if( Singleton<UserInfo>.Instance.LiveChaosMap.IsTestMode )
@@ -140,6 +141,8 @@ public class Appmanager : Singleton<Appmanager>
 				else
 					Singleton<PopupManager>.Instance.OpenPopup( Util.GetString("6210"), Client.Enum.PopupType.TwoBtn, new VoidDelegate(Singleton<UIManager>.Instance.GetUIRoot<ChaosBattleManager>(UIType.Chaos).OnSendChaosComplete), new VoidDelegate(EndBox) );
 			}
+			else
+				Time.timeScale = 1;
 		}
 		else
 			Singleton<PopupManager>.Instance.OpenPopup( Util.GetString("3309"), Client.Enum.PopupType.TwoBtn, new VoidDelegate(GoTown), new VoidDelegate(EndBox) );

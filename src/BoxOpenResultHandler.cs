@@ -15,6 +15,7 @@ public class BoxOpenResultHandler : MonoBehaviour {
     public void Show(EBoxType type, tbl_item itemData)
     {
         this.gameObject.SetActive(true);
+        this.iconTexture.gameObject.SetActive(true);
 
         Util.SetUITexture(this.iconTexture, itemData.id);
         Util.SetIconSize(this.iconTexture, 150);
@@ -34,8 +35,7 @@ public class BoxOpenResultHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// A null item hides the icon. The typed Show never reactivates the icon, so after this call it
-    /// stays hidden until an item is passed here again.
+    /// A null item hides the icon until an item is shown again.
     /// </summary>
     public void Show(string msg, tbl_item itemData = null)
     {

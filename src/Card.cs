@@ -27,6 +27,7 @@ public class Card : MonoBehaviour {
     {
         itemInfo = info;
 
+        CardBack.gameObject.SetActive(true);
         IconTexture.gameObject.SetActive(false);
         Hilight.gameObject.SetActive(false);
         Title.gameObject.SetActive(false);

@@ -111,7 +111,7 @@ public class CardPreviewUI : MonoBehaviour {
 							cardHandler.backGround.gameObject.SetActive(true);
 							// While edge-on, the front is hidden and the back shown. The card then
 							// turns back to zero rotation.
-							cardHandler.transform.localRotation = new Quaternion(0.0f, -90.0f, 0.0f, 0.0f);
+							cardHandler.transform.localRotation = Quaternion.Euler(0.0f, -90.0f, 0.0f);
 							cardHandler.tweenRot.ResetToBeginning();        
 							cardHandler.tweenRot.to = new Vector3(0.0f, 0.0f, 0.0f);
 							cardHandler.tweenRot.PlayForward();

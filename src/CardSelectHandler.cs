@@ -56,6 +56,7 @@ public class CardSelectHandler : MonoBehaviour {
 
 
 
+        this.cardPreviewUI.gameObject.SetActive(true);
         this.cardPreviewUI.Init();
         this.cardPreviewUI.OnFinishCallBack = OnPreviewFinish;
 

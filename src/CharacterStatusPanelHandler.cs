@@ -118,16 +118,16 @@ public class CharacterStatusPanelHandler : MonoBehaviour
         hp.text                 = info.MaxHP.ToString();
         attack.text             = info.Attack.ToString();
         deffense.text           = info.Defense.ToString();
-        rageCharge.text         = string.Format("{0:F1}", tempNuclealDamagePercent + "%");
-        criticalDamage.text     = string.Format("{0:F1}", tempCriDamagePercent + "%");
-        criticalChance.text     = string.Format("{0:F1}", tempCriPercent + "%");
-        blockDamage.text        = string.Format("{0:F1}", tempBlockPercent + "%");
+        rageCharge.text         = string.Format("{0:F1}%", tempNuclealDamagePercent);
+        criticalDamage.text     = string.Format("{0:F1}%", tempCriDamagePercent);
+        criticalChance.text     = string.Format("{0:F1}%", tempCriPercent);
+        blockDamage.text        = string.Format("{0:F1}%", tempBlockPercent);
         attackSpeed.text        = string.Format("{0:0.00}", info.AttackSpeed);
         vamp.text               = info.Vamper.ToString();
-        pierce.text             = string.Format("{0:F1}", tempPenetraionPercent + "%");
-        coolTimeRecovery.text   = string.Format("{0:F1}", tempCooltimePercent + "%");
+        pierce.text             = string.Format("{0:F1}%", tempPenetraionPercent);
+        coolTimeRecovery.text   = string.Format("{0:F1}%", tempCooltimePercent);
         heal.text               = info.Heal.ToString();
-        reduceDamage.text       = string.Format("{0:F1}", tempReduceDamagePercent + "%");
+        reduceDamage.text       = string.Format("{0:F1}%", tempReduceDamagePercent);
 
         // Rage damage is attack times 1.1, truncated, times (2 × attack speed + 3). E.g. Attack
         // 100 gives 110, and speed 1.5 gives 110 × 3 + 330 = 660.

@@ -289,10 +289,13 @@ public class MonsterCardHandler : cUIScrollListBase
         tween.ResetToBeginning();
         tween.PlayForward();
 
-        TweenAlpha tweenCard = alphaWidget.gameObject.AddComponent<TweenAlpha>();
+        TweenAlpha tweenCard = alphaWidget.gameObject.GetComponent<TweenAlpha>();
+        if (tweenCard == null)
+            tweenCard = alphaWidget.gameObject.AddComponent<TweenAlpha>();
         tweenCard.to = 0.0f;
         tweenCard.from = 1.0f;
         tweenCard.duration = 1.0f;
+        tweenCard.ResetToBeginning();
         tweenCard.PlayForward();
 
         yield return new WaitForSeconds(tween.duration);

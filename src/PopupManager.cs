@@ -51,9 +51,9 @@ public class PopupManager : Singleton<PopupManager>
     {        
         Util.Log("PopupCheck");
         // If no popup is showing, build the next one. If the current popup's object exists but is
-        // inactive, show it again instead of building a new one. In every other case, including a
-        // destroyed object (Unity compares it equal to null), the current entry is let go and the
-        // next queued popup is built.
+        // inactive, show it again instead of building a new one. If it is shown, the queued popups
+        // wait for ClosePopup. If it has no object, or a destroyed one (Unity compares it equal to
+        // null), the current entry is let go and the next queued popup is built.
         if (null == CurPopupInfo)
         {
             MakePopupObject();
@@ -66,7 +66,7 @@ public class PopupManager : Singleton<PopupManager>
             CurPopupInfo.Obj.SetActive(true);
             Singleton<InputManager>.Instance.Refresh();
         }
-        else
+        else if (null == CurPopupInfo.Obj)
         {
             CurPopupInfo = null;
             MakePopupObject();

@@ -47,8 +47,8 @@ public class TextParser
 
         string[] strHeader = null;
         // Lines up to and including the first whose first field is "~" are header, and that line's
-        // fields name the columns. If there is none, ReadLine runs out, the error is logged and no
-        // rows follow.
+        // fields name the columns. If there is none, ReadLine runs out, the error is logged and
+        // false is returned.
         while(true)
         {
             try
@@ -59,7 +59,7 @@ public class TextParser
             catch (System.Exception)
             {
                 Util.LogError("Table Error- " + szFullName);
-                break;
+                return false;
             }
         }
 
@@ -86,9 +86,9 @@ public class TextParser
                 if (isolationField != null)
                     isolate = isolationCheck(isolationField, uiRealColumn);
 
-                // Empty cells are dropped too, so later values shift left and row items no longer
-                // line up with header columns.
-                if (val == string.Empty || isolate) 
+                // An empty first cell (the "~" column) is dropped too. Other empty cells are kept
+                // as empty values, so row items line up with the kept header columns.
+                if ((val == string.Empty && uiRealColumn == 0) || isolate) 
                 {
                     isolate = false;
                     uiRealColumn++;
@@ -98,8 +98,8 @@ public class TextParser
                 st.LszRowItem.Add(val.Trim(new char[] { '"' }).Replace("\\n", "\n"));
                 uiRealColumn++;
             }
-            // Rows with no kept values are not stored.
-            if(st.LszRowItem.Count != 0)
+            // Rows whose kept values are all empty are not stored.
+            if(st.LszRowItem.Exists(v => v != string.Empty))
                 m_LstItemData.Add(st);
         }
 

@@ -154,6 +154,7 @@ public class AppTests
 		Go(StateID.CHAOS_BATTLE);
 		Esc();
 		Assert.Null(Popups.CurPopupInfo);
+		Assert.Equal(1f, Time.timeScale);
 		UI.ShowUI(UIType.Chaos);
 		Singleton<UserInfo>.Instance.LiveChaosMap.IsTestMode = true;
 		Esc();
@@ -186,12 +187,14 @@ public class AppTests
 	}
 
 	[Fact]
-	public void OpenPopupQueuesBehindAHiddenPopupAndEachTypeClosesThroughItsButton()
+	public void OpenPopupQueuesBehindAShownOrHiddenPopupAndEachTypeClosesThroughItsButton()
 	{
 		Begin(false);
 		Popups.OpenPopup("first", PopupType.TwoBtn, Ok, Cancel);
-		Popups.CurPopupInfo.Obj.SetActive(false);
 		Popups.OpenPopup("second", PopupType.OneBtn, Ok, Cancel);
+		Assert.Single(Object.FindObjectsOfType<PopupHandler>());
+		Popups.CurPopupInfo.Obj.SetActive(false);
+		Popups.PopupCheck();
 		Assert.Equal("first", Shown.message.text);
 		Assert.True(Popups.CurPopupInfo.Obj.activeSelf);
 		Press("CancelBtn");

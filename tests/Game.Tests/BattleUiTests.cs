@@ -68,7 +68,9 @@ public class BattleUiTests
 		EngineHost.Reset();
 		Singleton<UIManager>.Instance.ShowUI(UIType.BoxOpenResult);
 		BoxOpenResultHandler box = Singleton<UIManager>.Instance.GetUIRoot<BoxOpenResultHandler>(UIType.BoxOpenResult);
+		box.Show("empty");
 		box.Show(EBoxType.Item, Data.FindItem(101));
+		Assert.True(box.iconTexture.gameObject.activeSelf);
 		Assert.Equal(Util.GetString("20101"), box.textLabel.text);
 		Assert.Equal("Icon_Sword|150", box.iconTexture.mainTexture.name + "|" + box.iconTexture.width);
 		box.Show(EBoxType.Gold, Data.FindItem(101));
@@ -76,7 +78,7 @@ public class BattleUiTests
 	}
 
 	[Fact]
-	public void CardSelectDealsAfterThePreviewAndClosesOnceThreeCardsAreOpen()
+	public void CardSelectDealsAfterThePreviewAndClosesOnceThreeCardsAreOpenAndDealsFaceDownAgain()
 	{
 		EngineHost.Reset();
 		Object.Instantiate(Resources.Load("UI/LoadingManager"));
@@ -108,6 +110,10 @@ public class BattleUiTests
 		Assert.True(select.gameObject.activeSelf);
 		EngineHost.Seconds(2.1f);
 		Assert.False(select.gameObject.activeSelf);
+		select.gameObject.SetActive(true);
+		select.Init();
+		EngineHost.Seconds(3.6f);
+		Assert.True(select.cardsRootObj.activeSelf && select.cardList[0].CardBack.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -90,14 +90,14 @@ public class DataTests
 			Assert.True(System.Enum.IsDefined(typeof(ETileEffectType), (int)tile.tile_effect_type));
 	}
 
-	// TextParser drops empty cells, so a short row would shift its values into the wrong columns.
+	// An empty cell keeps its column in TextParser, so the values after it stay in theirs.
 	[Fact]
 	public void BadRowsAreLeftOutAndFirstOfRepeatedKeyKept()
 	{
 		EngineHost.Reset();
 		string dir = Path.Combine(Path.GetTempPath(), "datatests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(dir, "Fault"));
-		File.WriteAllText(Path.Combine(dir, "Fault", "rows.txt"), "~\tid\tname\tlevel\ticon\n\t1\t11\t1\ta\n\t1\t12\t1\tb\n\t2\t13\t1\t\n\t3\t14\tx\tc\n\t4\t15\t1\td\t9\n\t5\t16\t1\te\n");
+		File.WriteAllText(Path.Combine(dir, "Fault", "rows.txt"), "~\tid\tname\tlevel\ticon\n\t1\t11\t1\ta\n\t1\t12\t1\tb\n\t2\t13\t1\t\n\t3\t14\tx\tc\n\t4\t15\t1\td\t9\n\t5\t16\t1\te\n\t6\t\t1\tf\n");
 		string old = Environment.GetEnvironmentVariable("GAME_RESOURCES");
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", dir);
 		try
@@ -105,6 +105,8 @@ public class DataTests
 			var rows = TableReader.Load<tbl_skill>("Fault/rows");
 			Assert.Equal(new uint[] { 1, 5 }, rows.Keys);
 			Assert.Equal(11u, rows[1].name);
+			TextParser parser = new TextParser();
+			Assert.True(parser.ReadTextTable("Fault/rows") && parser.GetItemValue(6, 2) == "1");
 		}
 		finally
 		{

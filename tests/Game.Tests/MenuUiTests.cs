@@ -195,7 +195,7 @@ public class MenuUiTests
 		User.EquipItemList[0].IsEquiped = true;
 		User.EquipSkillList.AddRange(new[] { new UserSkillInfo(2), new UserSkillInfo(0) });
 		CharacterStatusPanelHandler panel = Load<CharacterStatusPanelHandler>("CharacterStatusPanel");
-		Assert.Equal("16%|660|12.3%", panel.criticalChance.text + "|" + panel.rageDamage.text + "|" + panel.reduceDamage.text);
+		Assert.Equal("16.0%|660|12.3%", panel.criticalChance.text + "|" + panel.rageDamage.text + "|" + panel.reduceDamage.text);
 		List<StatusSkillInfoHandler> skills = panel.skillInfoList;
 		Assert.True(skills[0].infoRoot.activeSelf);
 		Assert.Equal("2|skill_guard", skills[0].skillLevel.text + "|" + skills[0].skillIcon.spriteName);

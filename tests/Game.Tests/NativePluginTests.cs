@@ -185,8 +185,7 @@ public class NativePluginTests
 			string products = Press(250);
 			Assert.Contains("responseHeaders value = HTTP/1.1 401 Unauthorized", products);
 			Assert.EndsWith("{\"error\":{\"code\":401,\"message\":\"Login Required\"}}", products);
-			// GetInAppProduct never clears isLoading: every later click starts nothing.
-			Assert.Equal("", Press(50));
+			Assert.StartsWith("{\"token_type\":\"Bearer\"", Press(50));
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_WWW_BASE", null); }
 	}

@@ -10,9 +10,9 @@ namespace Client.Data.Table
 {
     public static class TableReader
     {
-        // A row whose cell count differs from the field count (TextParser drops empty cells, so the
-        // rest would shift), or with a value that doesn't parse, is left out; of two rows with one
-        // key the first is kept. Each is logged.
+        // A row whose cell count differs from the field count (an empty last cell reads as a missing
+        // one), or with a value that doesn't parse, is left out; of two rows with one key the first
+        // is kept. Each is logged.
         public static Dictionary<uint, T> Load<T>(string path) where T : new()
         {
             Dictionary<uint, T> rows = new Dictionary<uint, T>();
