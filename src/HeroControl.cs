@@ -93,12 +93,8 @@ public class HeroControl : MonoBehaviour {
             return;
 
         prevPos = nextPos;
-
-        if(WayPointList.Count != 0)
-        {
-            nextPos = WayPointList[0];
-            WayPointList.RemoveAt(0);
-        }
+        nextPos = WayPointList[0];
+        WayPointList.RemoveAt(0);
 
         rot = GetNextTargetRot();
         moveDist = Vector3.Distance(prevPos.position, nextPos.position);
