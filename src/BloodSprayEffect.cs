@@ -27,47 +27,47 @@ public class BloodSprayEffect
 		Object fxobj = null;
 		GameObject effect = null;
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_BOTTOM");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_BOTTOM");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.BOTTOM,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_BOTTOM_LEFT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_BOTTOM_LEFT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.BOTTOM_LEFT,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_BOTTOM_RIGHT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_BOTTOM_RIGHT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.BOTTOM_RIGHT,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_LEFT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_LEFT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.LEFT,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_RIGHT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_RIGHT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.RIGHT,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_TOP");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_TOP");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.TOP,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_TOP_LEFT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_TOP_LEFT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.TOP_LEFT,effect);
 		
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD_TOP_RIGHT");
+		fxobj = Resource.Data.Load(strPath + "BLOOD_TOP_RIGHT");
 		effect = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(effect);
 		m_tTable.Add(GESTURE_DIR.TOP_RIGHT,effect);
 
-		fxobj = (Object)Resource.Data.Load(strPath + "BLOOD");
+		fxobj = Resource.Data.Load(strPath + "BLOOD");
 		m_pBleeding = (GameObject)(Object.Instantiate(fxobj));
 		Util.InitShader(m_pBleeding);
 				
