@@ -70,9 +70,7 @@ public class NativePlugin : Singleton<NativePlugin> {
 	}
 
 	public string GetPushId() {
-		string pushID = string.Empty;
-		pushID = Plugin.CallStatic<string>( "GetPushID" );
-		return pushID;
+		return Plugin.CallStatic<string>( "GetPushID" );
 	}
 
 	public void RegisterPush() {
@@ -191,9 +189,7 @@ public class NativePlugin : Singleton<NativePlugin> {
 	}
 
 	public bool authenticated() {
-		bool authenticated = false;
-		authenticated = Social.localUser.authenticated;
-		return authenticated;
+		return Social.localUser.authenticated;
 	}
 
 	public ILocalUser GetLocalUser() {

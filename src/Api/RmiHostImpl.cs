@@ -58,7 +58,7 @@ namespace Api
         /// <param name="pOutPackMessage"></param>
         public static void Packing(ECryptoType pCryptoType, string pKey, Message pMessage, out Message pOutPackMessage)
         {
-            Message pkZlibSrc = new Message();
+            Message pkZlibSrc;
             PacketCompress(pMessage, out pkZlibSrc);
             PacketEncrypt(pCryptoType, pKey, pkZlibSrc, out pOutPackMessage); 
         }
