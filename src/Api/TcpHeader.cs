@@ -22,7 +22,7 @@ namespace Api
 		/// <param name='pStream'> Stream to write the header to. </param>
 		public void Write(Stream pStream)
 		{
-			pStream.Write(BitConverter.GetBytes(mBodyLength), 0, 2);
+			pStream.Write(BitConverter.GetBytes(mBodyLength), 0, mSize);
 		}
 		
 		/// <summary>
