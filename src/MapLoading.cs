@@ -84,15 +84,15 @@ public class MapLoading : MonoBehaviour
 		// Restarting at full brightness makes every dimming fade from bright.
 		lightvar = 1.8f;
 		isDark = true;
-		GameObject obj = ObjectUtil.FindChildObject (gameObject, "Plane001");
-		GameObject obj2 = ObjectUtil.FindChildObject (gameObject, "Plane002");
-		GameObject obj3 = ObjectUtil.FindChildObject (gameObject, "Plane003");
-		if (obj != null)
-			obj.SetActive (false);
-		if (obj2 != null)
-			obj2.SetActive (false);
-		if (obj3 != null)
-			obj3.SetActive (false);
+		GameObject plane1 = ObjectUtil.FindChildObject (gameObject, "Plane001");
+		GameObject plane2 = ObjectUtil.FindChildObject (gameObject, "Plane002");
+		GameObject plane3 = ObjectUtil.FindChildObject (gameObject, "Plane003");
+		if (plane1 != null)
+			plane1.SetActive (false);
+		if (plane2 != null)
+			plane2.SetActive (false);
+		if (plane3 != null)
+			plane3.SetActive (false);
 	}
 
 	public void ResetSkillLight ()
@@ -103,15 +103,15 @@ public class MapLoading : MonoBehaviour
 		
 		lightvar = 0.1f;
 		isDark = false;
-		GameObject obj = ObjectUtil.FindChildObject (gameObject, "Plane001");
-		GameObject obj2 = ObjectUtil.FindChildObject (gameObject, "Plane002");
-		GameObject obj3 = ObjectUtil.FindChildObject (gameObject, "Plane003");
-		if (obj != null)
-			obj.SetActive (true);
-		if (obj2 != null)
-			obj2.SetActive (true);
-		if (obj3 != null)
-			obj3.SetActive (true);
+		GameObject plane1 = ObjectUtil.FindChildObject (gameObject, "Plane001");
+		GameObject plane2 = ObjectUtil.FindChildObject (gameObject, "Plane002");
+		GameObject plane3 = ObjectUtil.FindChildObject (gameObject, "Plane003");
+		if (plane1 != null)
+			plane1.SetActive (true);
+		if (plane2 != null)
+			plane2.SetActive (true);
+		if (plane3 != null)
+			plane3.SetActive (true);
 		
 	}
 }
