@@ -18,9 +18,9 @@ public class CameraViewportModifier : MonoBehaviour
 		// side.
 		float viewportScale = GameViewAspect / windowAspect;
 		
-		float viewportY = (1f - viewportScale) / 2f;
+		float viewportX = (1f - viewportScale) / 2f;
 		
-		camera.rect = new Rect(viewportY, 0f, viewportScale, 1f);
+		camera.rect = new Rect(viewportX, 0f, viewportScale, 1f);
 		// A screen narrower than 16:9 is letterboxed instead: 4:3 keeps 0.75 of the height.
 		if (viewportScale > 1f)
 			camera.rect = new Rect(0f, (1f - 1f / viewportScale) / 2f, 1f, 1f / viewportScale);

@@ -157,7 +157,7 @@ public class CharacterAnimTools : MonoBehaviour
 		// Column height in buttons: rows of 30 px that fit below y=50. A 650 px screen gives 20.
 		// Counting starts at 1 because the babarian button fills the first slot, so the first
 		// column holds one monster fewer.
-		int totalButtonCnt = (Screen.height - 50)/30 ;
+		int buttonsPerColumn = (Screen.height - 50)/30 ;
 		int currentButton = 1;
 		int buttonX = 10;
 		int buttonY = 50 + 30;
@@ -171,7 +171,7 @@ public class CharacterAnimTools : MonoBehaviour
 				InitMonster(monsterList[i-1]);
 			}
 			
-			if(currentButton == totalButtonCnt)
+			if(currentButton == buttonsPerColumn)
 			{
 				// After a wrap the count restarts at 0 and the next column starts at the top
 				// (y=50). Later columns therefore hold the full count.

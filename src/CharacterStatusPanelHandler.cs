@@ -51,7 +51,7 @@ public class CharacterStatusPanelHandler : MonoBehaviour
         float tempAtkPercent            = 1;
         float tempCriDamagePercent      = 200;
         float tempCriPercent            = 1;
-        float tempNuclealDamagePercent  = 0;
+        float tempRageChargePercent     = 0;
         float tempBlockPercent          = 0;
         float tempCooltimePercent       = 0;
         float tempPenetraionPercent     = 0;
@@ -103,7 +103,7 @@ public class CharacterStatusPanelHandler : MonoBehaviour
                         tempPenetraionPercent += Mathf.Round(o.Value / 1000000.0f);
                         break;
                     case Common.EOptionType.Rage_Rate:// 분노 충전율
-                        tempNuclealDamagePercent += Mathf.Round(o.Value / 1000000.0f);
+                        tempRageChargePercent += Mathf.Round(o.Value / 1000000.0f);
                         break;
                     case Common.EOptionType.Shield_Block:// 방어막 막기
                         tempBlockPercent += Mathf.Round(o.Value / 1000000.0f);
@@ -118,7 +118,7 @@ public class CharacterStatusPanelHandler : MonoBehaviour
         hp.text                 = info.MaxHP.ToString();
         attack.text             = info.Attack.ToString();
         deffense.text           = info.Defense.ToString();
-        rageCharge.text         = string.Format("{0:F1}%", tempNuclealDamagePercent);
+        rageCharge.text         = string.Format("{0:F1}%", tempRageChargePercent);
         criticalDamage.text     = string.Format("{0:F1}%", tempCriDamagePercent);
         criticalChance.text     = string.Format("{0:F1}%", tempCriPercent);
         blockDamage.text        = string.Format("{0:F1}%", tempBlockPercent);

@@ -317,7 +317,7 @@ public class EffectHandler : MonoBehaviour
     /// </summary>
     void SetMainOption()
     {
-        EquipItemInfo prevItem = Singleton<UserInfo>.Instance.FindEquippedOfType(curItemInfo.ItemType);
+        EquipItemInfo equippedItem = Singleton<UserInfo>.Instance.FindEquippedOfType(curItemInfo.ItemType);
 
         for (int i = 0; i < 2; i++)
         {
@@ -327,16 +327,16 @@ public class EffectHandler : MonoBehaviour
             upDownArrowList[i].gameObject.SetActive(false);
             mainOptUpDownValueList[i].gameObject.SetActive(false);
 
-            if (prevItem == null)
+            if (equippedItem == null)
                 continue;
 
             // Only options of the same type are compared. For example, equipped 120 and new 150
             // show a green "+30". Equal values or differing types show no arrow.
-            if (prevItem.MainOptList[i].Type == curItemInfo.MainOptList[i].Type)
+            if (equippedItem.MainOptList[i].Type == curItemInfo.MainOptList[i].Type)
             {
-                int n = Mathf.Abs(prevItem.MainOptList[i].Value - curItemInfo.MainOptList[i].Value);
+                int n = Mathf.Abs(equippedItem.MainOptList[i].Value - curItemInfo.MainOptList[i].Value);
 
-                if (prevItem.MainOptList[i].Value < curItemInfo.MainOptList[i].Value)
+                if (equippedItem.MainOptList[i].Value < curItemInfo.MainOptList[i].Value)
                 {
                     upDownArrowList[i].gameObject.SetActive(true);
                     upDownArrowList[i].spriteName = "icon_stat_up";
@@ -344,7 +344,7 @@ public class EffectHandler : MonoBehaviour
                     mainOptUpDownValueList[i].text = "+" + n.ToString();
                     mainOptUpDownValueList[i].color = Color.green;
                 }
-                else if (prevItem.MainOptList[i].Value > curItemInfo.MainOptList[i].Value)
+                else if (equippedItem.MainOptList[i].Value > curItemInfo.MainOptList[i].Value)
                 {
                     upDownArrowList[i].gameObject.SetActive(true);
                     upDownArrowList[i].spriteName = "icon_stat_down";

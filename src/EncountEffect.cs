@@ -10,14 +10,14 @@ public class EncountEffect : MonoBehaviour {
 	
 	MotionBlur motionBlur;
 	VortexEffect vortexEffect;
-	Vector3 LastPosition;
+	Vector3 startPosition;
 	AudioSource audioSource;
 	// Use this for initialization
 	void Awake () {
 		motionBlur = FindObjectOfType (typeof(MotionBlur)) as MotionBlur;		
 		vortexEffect = FindObjectOfType (typeof(VortexEffect)) as VortexEffect;		
 		// Cached before any movement so every enable starts from the same spot.
-		LastPosition = transform.localPosition;
+		startPosition = transform.localPosition;
 		audioSource = GetComponent<AudioSource>();
 	}
 	
@@ -33,7 +33,7 @@ public class EncountEffect : MonoBehaviour {
 		vortexEffect.enabled = true;
 		motionBlur.enabled = true;
 		vortexEffect.angle = 0;
-		transform.localPosition = LastPosition;
+		transform.localPosition = startPosition;
 		audioSource.Play();
 	}
 	
@@ -41,7 +41,7 @@ public class EncountEffect : MonoBehaviour {
 		vortexEffect.enabled = false;				
 		motionBlur.enabled = false;		
 		vortexEffect.angle = 0;
-		transform.localPosition = LastPosition;
+		transform.localPosition = startPosition;
 		audioSource.Stop();
 	}
 }

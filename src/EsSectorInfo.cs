@@ -119,9 +119,9 @@ public class EsSectorInfo : MonoBehaviour
             }
         }
 
-        string name1 = "Monster_";
-        name1 += (nForCount + 1);
-        Transform boss = monsterInfo.FindChild(name1);
+        string bossName = "Monster_";
+        bossName += (nForCount + 1);
+        Transform boss = monsterInfo.FindChild(bossName);
         EsDungeonCollideEvent bossEvent = boss.GetComponent<EsDungeonCollideEvent>();
         if (bossEvent == null)
         {
@@ -192,9 +192,9 @@ public class EsSectorInfo : MonoBehaviour
             }
         }
 
-        string name1 = "Monster_";
-        name1 += (nForCount + 1);
-        Transform boss = monsterInfo.FindChild(name1);
+        string bossName = "Monster_";
+        bossName += (nForCount + 1);
+        Transform boss = monsterInfo.FindChild(bossName);
         EsDungeonCollideEvent bossEvent = boss.GetComponent<EsDungeonCollideEvent>();
         if (bossEvent == null)
         {

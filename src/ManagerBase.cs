@@ -48,17 +48,17 @@ public class ManagerBase
 
     private bool XmlParse(string xmlTextData)
     {
-        XmlParser XmlParse = new XmlParser();
-        bool bResult = XmlParse.CreateXmlByString(xmlTextData);
+        XmlParser parser = new XmlParser();
+        bool bResult = parser.CreateXmlByString(xmlTextData);
 
         if (bResult == true)
         {
-            OnExecute(XmlParse);
+            OnExecute(parser);
         }
 
         // The parser is reset whether or not parsing worked, so subclasses must copy what they
         // need inside OnExecute.
-        XmlParse.Reset();
+        parser.Reset();
 
         return bResult;
     }
