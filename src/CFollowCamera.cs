@@ -121,7 +121,7 @@ public class CFollowCamera : MonoBehaviour {
         Vector3 CharPos = new Vector3(heroObj.transform.position.x, heroObj.transform.position.y + heroHeight, heroObj.transform.position.z);
             
         // 플레이어와 카메라 사이에 장애물이 감지 되었는지 확인
-        RaycastHit wallHit = new RaycastHit();
+        RaycastHit wallHit;
         bool hitWarll = false;
         // Casts from the head point to the wanted camera spot. A hit shortens the distance to the
         // hit point.

@@ -63,8 +63,7 @@ public class Card : MonoBehaviour {
     }
 
     /// <summary>
-    /// The front is filled before the manager is told. isOpened is set after the manager call, so
-    /// during that call this card still reads as not opened.
+    /// The front is filled before the manager is told.
     /// </summary>
     public void OnRotationFinish()
     {

@@ -5,8 +5,9 @@ using Common;
 using Client.Structure;
 
 /// <summary>
-/// Runs the preview as a state machine in Update. Each _ENTER state lasts one frame. The waits are
-/// 2.0, 0.2, 0.2, 0.4 and 0.5 seconds, about 3.3 seconds in total before OnFinishCallBack.
+/// Runs the preview as a state machine in Update. SHOW_FRONT_ENTER and SHOW_BACK_ENTER last one
+/// frame each. The waits are 2.0, 0.2, 0.2, 0.4 and 0.5 seconds, about 3.3 seconds in total before
+/// OnFinishCallBack.
 /// </summary>
 public class CardPreviewUI : MonoBehaviour {
 
@@ -172,8 +173,8 @@ public class CardPreviewUI : MonoBehaviour {
                     m_fAccumSec -= fDeltaTime;
                     if (0.0f >= m_fAccumSec)
                     {
-                        // OnFinishCallBack must be assigned before Init. Update then stops until
-                        // Init is called again.
+                        // OnFinishCallBack must be assigned before the preview reaches FINISH.
+                        // Update then stops until Init is called again.
                         OnFinishCallBack();
 
                         isUpdateAnim = false;

@@ -101,7 +101,6 @@ public class CardSelectHandler : MonoBehaviour {
         }
 
         cardnum = cardList.Count;
-        // InputManager is refreshed after each change to the collider states in this class.
         Singleton<InputManager>.Instance.Refresh();
     }
 

@@ -1,4 +1,4 @@
-// The client's requests to the game server: sent through an RmiHost over TcpClient (127.0.0.1, port GAME_SERVER_PORT, default 9100); each reply is applied to UserInfo, then the caller's callback runs.
+// The client's requests to the game server: sent through an RmiHost over TcpClient (127.0.0.1, port GAME_SERVER_PORT, default 9100); a reply may update UserInfo, and the caller's callback runs unless the reply reports a failure.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

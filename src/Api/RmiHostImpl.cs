@@ -110,7 +110,7 @@ namespace Api
         /// <param name="pOutMessage"></param>
         public static void PacketUnCompress(Message pMessage, out Message pOutMessage)
         {
-            byte blZipOn = 0;
+            byte blZipOn;
             pMessage.Read(out blZipOn);
             
             byte[] pPostBuffer;
