@@ -49,7 +49,7 @@ public static class Program
 		{
 			case "load":
 				var prefab = Resources.Load<GameObject>(t[1]) ?? throw new Exception("no prefab at Resources/" + t[1]);
-				var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				var go = UnityEngine.Object.Instantiate(prefab);
 				go.name = t.Count > 3 && t[2] == "as" ? t[3] : prefab.name;
 				break;
 			case "new":

@@ -30,12 +30,12 @@ namespace Api
 			}
 		}
 
-		private static byte[] __Blocks(byte[] pData, int pOffset, int pCount, int pBlock, Func<byte[], byte[]> pApply)
+		private static byte[] __Blocks(byte[] pData, int pOffset, int pCount, int pBlockSize, Func<byte[], byte[]> pApply)
 		{
 			MemoryStream aOut = new MemoryStream();
-			for (int i = 0; i < pCount; i += pBlock)
+			for (int i = 0; i < pCount; i += pBlockSize)
 			{
-				byte[] aBlock = new byte[Math.Min(pBlock, pCount - i)];
+				byte[] aBlock = new byte[Math.Min(pBlockSize, pCount - i)];
 				Array.Copy(pData, pOffset + i, aBlock, 0, aBlock.Length);
 				byte[] aDone = pApply(aBlock);
 				aOut.Write(aDone, 0, aDone.Length);

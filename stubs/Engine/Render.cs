@@ -24,7 +24,7 @@ namespace UnityEngine
 		public Material material { get => m_mats.FirstOrDefault(); set => m_mats = new[] { value }; }
 		public Material[] materials { get => m_mats; set => m_mats = value ?? new Material[0]; }
 		public Material[] sharedMaterials { get => m_mats; set => materials = value; }
-		internal override void Cloned() => m_mats = m_mats.Select(m => m == null ? null : (Material)Object.Instantiate(m)).ToArray();
+		internal override void Cloned() => m_mats = m_mats.Select(m => m == null ? null : Object.Instantiate(m)).ToArray();
 	}
 	public class MeshRenderer : Renderer { }
 

@@ -108,7 +108,7 @@ public class GameServer : IRmiRecv
 		aReply.Write(aResult == EResult.Ok ? aRune - __mMoreRewardCost : aRune);
 		if (aResult == EResult.Ok)
 		{
-			aReply.Write(1);
+			aReply.Write((int)Common.EObjectType.ITEM);
 			aReply.Write(aItems[Random.Shared.Next(aItems.Count)].id);
 			aReply.Write(1u);
 		}

@@ -31,7 +31,7 @@ public static class NGUITools
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		go.name = prefab.name;
 		Transform t = go.transform;
 		t.parent = parent.transform;
