@@ -30,19 +30,19 @@ public class GameOption
 	
 	public void Save()
 	{
-		if ( m_isSound )	PlayerPrefs.SetInt("OptionSound", 1);
+		if ( m_isSound )		PlayerPrefs.SetInt("OptionSound", 1);
 		else					PlayerPrefs.SetInt("OptionSound", 0);
 		
-		if ( m_isVib )	PlayerPrefs.SetInt("OptionVib", 1);
+		if ( m_isVib )			PlayerPrefs.SetInt("OptionVib", 1);
 		else					PlayerPrefs.SetInt("OptionVib", 0);
 
-		if ( m_isBattleFX )	PlayerPrefs.SetInt("BattleFX", 1);
+		if ( m_isBattleFX )			PlayerPrefs.SetInt("BattleFX", 1);
 		else						PlayerPrefs.SetInt("BattleFX", 0);
 
-		if ( m_isTermsAgree )	PlayerPrefs.SetInt("TermsAgree", 1);
+		if ( m_isTermsAgree )		PlayerPrefs.SetInt("TermsAgree", 1);
 		else						PlayerPrefs.SetInt("TermsAgree", 0);
 
-		if ( m_isSound )	AudioListener.volume = 1f;
+		if ( m_isSound )		AudioListener.volume = 1f;
 		else					AudioListener.volume = 0f;
 		
 		// Reloading makes the fields and the volume reflect exactly what was stored.
